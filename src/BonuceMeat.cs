@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// This bonus has no effect on take.
+/// </summary>
+public class BonuceMeat : Bonuce
+{
+	public override void OnTake ()
+	{
+	}
+
+	public override void Reload (float difficulity)
+	{
+
+	}
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Firebase.Analytics;
+
+/// <summary>
+/// Worm colour theme popup used from the theme tab.
+/// </summary>
+public class PopupSnakePaletteMenu : SimplePopup<PopupSnakePaletteMenu>
+{
+    public Tab3Snakes TabSnakeThemes { get; set; }
+    public Image sliderImage;
+    public Text notEnoughStars;
+    public Text starsToUpgradeText;
+    public int StarsToUpgrade = 50;
+    int starsCurrentUpgrade;
+
+    int index;
+    /// <summary>
+    /// Price is StarsToUpgrade * (index + 1), e.g. index 2 costs 150.
+    /// </summary>
+    public int Index { get { return index; } set { index = value; starsCurrentUpgrade = StarsToUpgrade * (index + 1); if (starsToUpgradeText != null) starsToUpgradeText.text = starsCurrentUpgrade.ToString(); } }
+    public void OnOpenNowClick()
+    {
+        Debug.Log("PopupSnakePaletteMenu snake index: " + Index);
+        if (notEnoughStars != null)
+        {
+            int importedStars = GameController.Instance.ResultStarsMaxSession;
+            // Price check and two-tap warning, as in the other purchase popups.
+            if (importedStars < starsCurrentUpgrade)
+            {
+                if (notEnoughStars.gameObject.activeSelf)
+                {
+                    notEnoughStars.gameObject.SetActive(false);
+                    OnPopupCloseClick();
+                }
+                else
+                {
+                    notEnoughStars.gameObject.SetActive(true);
+                }
+                return;
+            }
+            else
+            {
+                GameController.Instance.ResultStarsMaxSession = importedStars - starsCurrentUpgrade;
+                Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
+                DoClick();
+            }
+        }
+        else
+        {
+            //Skip price showing
+            OnPopupCloseClick();
+        }
+    }
+    public void OnTryClick()
+    {
+        OnPopupClick();
+
+        Debug.Log("PopupSnakePaletteMenu snake index: " + Index);
+    }
+    public void SetSlider(float normalizeValue)
+    {
+        sliderImage.fillAmount = normalizeValue;
+    }
+    void DoClick()
+    {
+        CommonActionPopupClick();
+        // Stars are already spent even when no tab is set and nothing gets unlocked.
+        if (TabSnakeThemes != null)
+        {
+            PlayerData.Instance.UnlockSnakeThemeIndex(index);
+            TabSnakeThemes.UnlockCell(index);
+        }
+        MenuManager.Instance.CloseMenu(this);
+    }
+}

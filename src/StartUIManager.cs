@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Exposes the most recently awakened instance as Instance.
+/// </summary>
+public class StartUIManager : MonoBehaviour
+{
+    void Awake()
+    {
+        instance = this;       
+    }
+
+    public void OnStartGameClick()
+    {
+    }
+
+    public void PlayNonStart()
+    {
+    }
+
+    static StartUIManager instance;
+    public static StartUIManager Instance { get { return instance; } }
+
+    private Vector3 needCamPos;
+}
