@@ -14,10 +14,12 @@ public class StartUIManager : MonoBehaviour
 
     public void OnStartGameClick()
     {
+        SimpleMenu<StartMenu2>.Show();
     }
 
     public void PlayNonStart()
     {
+        SimpleMenu<StartMenu2>.Show();
     }
 
     static StartUIManager instance;

@@ -580,6 +580,7 @@ public class VerticalScroll : MonoBehaviour
     /// </summary>
     virtual protected void StopScroll()
     {
+        StartCoroutine(SetLevelName());
         SetLock(previewIndex);
         SetColors(previewIndex);
         StartMenu2 startMenu = StartMenu2.Instance;

@@ -1,0 +1,196 @@
+// Part of the console host standing in for Unity's scene and prefab data: a level scene (all six levels share it).
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Make = Build;
+
+public static class LevelScene
+{
+	const float RoadWidth = 2.5f;
+	const float RoadLength = 3f;
+	const float SceneWidth = 12f;
+	const float SceneLength = 6f;
+	// Long enough for the last stage line and a run past it.
+	const float LevelLength = 2400f;
+
+	public static void Build()
+	{
+		GameController gc = GameController.Instance;
+		float finishZ = gc != null ? Last(gc.gameParameters.stagesStartZCoordinate) : GameAssets.StageLength * 8;
+
+		var start = Make.Obj("StartPosition");
+		start.transform.position = new Vector3(0f, 0.1f, 0f);
+		var finish = Make.Obj("FinishPosition");
+		finish.transform.position = new Vector3(0f, 0.1f, finishZ);
+
+		var camera = StartScene.Camera("Main Camera");
+		camera.transform.position = new Vector3(0f, 3f, -3.5f);
+		camera.transform.rotation = Quaternion.Euler(35f, 0f, 0f);
+		var background = Background(finishZ);
+		var mapCamera = Make.Add<Camera>(null, "MapCamera");
+		mapCamera.transform.position = new Vector3(0f, 60f, finishZ / 2f);
+		mapCamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+		mapCamera.gameObject.AddComponent<MapCamera>().trackBackground = background;
+		mapCamera.gameObject.AddComponent<CameraMyGausianBlur>().enabled = false;
+
+		var light = Make.Add<Light>(null, "Directional Light");
+		light.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
+		var fog = Make.Add<StandardFog>(null, "Fog");
+		fog.fog = true;
+		fog.fogMode = StandardFog.FogModes.Exponential;
+		fog.fogDensity = 0.03f;
+
+		var track = Make.Add<Road2Track>(null, "Road2Track");
+		track.gameDifficultySwitchingParameters = gc != null ? gc.gameParameters : null;
+		track.gameCamera = camera;
+		track.gameCameraTop = mapCamera;
+		track.startPosition = start.transform;
+		track.finishPosition = finish.transform;
+		track.trackData = TrackData(track.gameObject, gc != null ? gc.gameSceneParameters : null);
+
+		Trigger<RoadLeftBorder>("RoadLeftBorder", new Vector3(-RoadWidth / 2f, 0.1f, LevelLength / 2f), new Vector3(0.2f, 0.6f, LevelLength));
+		Trigger<RoadRightBorder>("RoadRightBorder", new Vector3(RoadWidth / 2f, 0.1f, LevelLength / 2f), new Vector3(0.2f, 0.6f, LevelLength));
+		Trigger<GameOverPlane>("GameOverPlane", new Vector3(0f, -1f, LevelLength / 2f), new Vector3(40f, 0.2f, LevelLength));
+
+		var canvas = Make.Obj("Canvas");
+		Make.Add<MenuManager>(canvas.transform, "MenuManager").menuPrefabs = MenuPrefabs.All();
+		StartScene.StatusBar(canvas.transform);
+	}
+
+	static float Last(float[] values)
+	{
+		return values.Length > 0 ? values[values.Length - 1] : 0f;
+	}
+
+	static Road2TrackData TrackData(GameObject go, GameSceneParameters sceneParameters)
+	{
+		var data = go.AddComponent<Road2TrackData>();
+		data.TrackNumber = 5;
+		data.BackgroundNumber = 5;
+		data.BackgroundInterchange = true;
+		data.roadMain = Piece<RoadMain>(Make.Prefab("RoadMain"), RoadWidth, RoadLength).gameObject;
+		data.scene1Prefab = Piece<Scene1>(Make.Prefab("Scene1"), SceneWidth, SceneLength).gameObject;
+		data.scene2Prefab = Piece<Scene2>(Make.Prefab("Scene2"), SceneWidth, SceneLength).gameObject;
+		data.scene3Prefab = Piece<Scene3>(Make.Prefab("Scene3"), SceneWidth, SceneLength).gameObject;
+		data.tracks = new List<Track> { Piece<RoadMain>(Make.Obj("RoadMain"), RoadWidth, RoadLength) };
+		data.backgrounds = new List<Track> { Piece<Scene1>(Make.Obj("Scene1"), SceneWidth, SceneLength) };
+		data.emptyForamtion = Make.Prefab<Formation>("EmptyFormation");
+		data.randomFormation = FormationPrefab(sceneParameters);
+		return data;
+	}
+
+	/// <summary>A road or scenery piece, sized through blockSizeDeltas (the art has no renderer on the root).</summary>
+	static T Piece<T>(GameObject go, float width, float length) where T : Track
+	{
+		var piece = go.AddComponent<T>();
+		piece.blockSizeDeltas = new Vector2(width, length);
+		if (typeof(T) == typeof(RoadMain))
+			GameAssets.Model(Make.Obj("Road", go.transform), Vector3.zero);
+		else
+			for (int side = -1; side <= 1; side += 2)
+				GameAssets.Model(Make.Obj(side < 0 ? "HillLeft" : "HillRight", go.transform), new Vector3(side * (RoadWidth + 2f), 0f, 0f));
+		return piece;
+	}
+
+	/// <summary>Scenery along the level that TrackBackgroundActivating splits into sectors.</summary>
+	static TrackBackgroundActivating Background(float length)
+	{
+		var background = Make.Add<TrackBackgroundActivating>(null, "TrackBackground");
+		for (float z = 0f; z <= length; z += 20f)
+			GameAssets.Model(Make.Obj("Tree", background.transform), new Vector3((z % 40f == 0f ? -1 : 1) * (RoadWidth + 1f), 0f, z));
+		return background;
+	}
+
+	static Formation5x5 FormationPrefab(GameSceneParameters sceneParameters)
+	{
+		var formation = Make.Prefab<Formation5x5>("Formation5x5");
+		var pool = formation.gameObject.AddComponent<FormationElementsPool>();
+		formation.elementsPool = pool;
+		pool.gameSceneParameters = sceneParameters;
+		var particle = Make.Prefab("BlockDestroyParticle");
+		particle.AddComponent<AudioSource>();
+		pool.block2dPrefab = Block<Blocker>("Block", particle, new Color(0.55f, 0.85f, 0.35f), new Color(0.85f, 0.2f, 0.25f));
+		pool.block2dBoostPrefab = Block<BoostBlocker>("BoostBlock", particle, new Color(1f, 0.9f, 0.4f), new Color(1f, 0.6f, 0.1f));
+		pool.fencePrefab = Wall<Fence>("Fence", 0.41f).gameObject;
+		pool.fenceSmallPrefab = Wall<FenceSmall>("FenceSmall", 0.2f).gameObject;
+		pool.numbersPrefabs = new GameObject[10];
+		for (int i = 0; i < 10; i++)
+		{
+			var number = Make.Prefab<BonuceNumber>("Number" + i);
+			number.bonusToScore = i;
+			Collider(number.gameObject, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f));
+			GameAssets.Model(Make.Obj("Circle", number.transform), Vector3.zero);
+			pool.numbersPrefabs[i] = number.gameObject;
+		}
+		var stage = Make.Prefab<StageCanvas>("StageCanvas");
+		stage.stageText = Make.Add<Text>(stage.transform, "stageText");
+		pool.stageCanvasPrefab = stage.gameObject;
+		pool.borderPrefab = GameAssets.Model(Make.Prefab("Border"), Vector3.zero);
+		pool.borderPrefab.AddComponent<Border>();
+		pool.levelFinishLine = GameAssets.Model(Make.Prefab("LevelFinishLine"), Vector3.zero);
+		return formation;
+	}
+
+	/// <summary>
+	/// A block as Blocker reads it: child 0 holds the numbered mesh (two quads for each of four faces),
+	/// its child 0 the second mesh. The collider is in local units; the pool scales blocks by 0.2.
+	/// </summary>
+	static GameObject Block<T>(string name, GameObject particle, Color low, Color high) where T : Blocker
+	{
+		var block = Make.Prefab<T>(name);
+		Collider(block.gameObject, Vector3.zero, new Vector3(2f, 2f, 2f));
+		var cube = GameAssets.Model(Make.Obj("Cube", block.transform), Vector3.zero, 8);
+		GameAssets.Model(Make.Obj("Top", cube.transform), Vector3.zero);
+		block.particleOnDestroy = particle;
+		block.gradients = new Gradient[PlayerData.ThemesCount];
+		for (int i = 0; i < block.gradients.Length; i++)
+		{
+			// Each blocker theme tints the same light-to-dark range a little differently.
+			float tint = i / (float)block.gradients.Length;
+			var gradient = new Gradient();
+			gradient.SetKeys(
+				new[] { new GradientColorKey(Color.Lerp(low, Color.white, tint * 0.5f), 0f), new GradientColorKey(Color.Lerp(high, Color.black, tint * 0.5f), 1f) },
+				new[] { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) });
+			block.gradients[i] = gradient;
+		}
+		return block.gameObject;
+	}
+
+	/// <summary>A wall along the road with its renderer and the front trigger that pushes the snake aside.</summary>
+	static T Wall<T>(string name, float length) where T : Component
+	{
+		var wall = Make.Prefab<T>(name);
+		var body = GameAssets.Model(Make.Obj("Wall", wall.transform), Vector3.zero);
+		body.transform.localScale = new Vector3(0.06f, 0.3f, length);
+		var forefront = Make.Obj("Forefront", wall.transform);
+		Collider(forefront, Vector3.zero, new Vector3(0.1f, 0.4f, length));
+		var trigger = forefront.AddComponent<WallForefront>();
+		if (wall is Fence fence)
+		{
+			fence.forefront = trigger;
+			fence.mainRenderer = body.GetComponent<MeshRenderer>();
+		}
+		else if (wall is FenceSmall small)
+		{
+			small.forefront = trigger;
+			small.mainRenderer = body.GetComponent<MeshRenderer>();
+		}
+		return wall;
+	}
+
+	static void Trigger<T>(string name, Vector3 position, Vector3 size) where T : Component
+	{
+		var go = Make.Add<T>(null, name).gameObject;
+		go.transform.position = position;
+		Collider(go, Vector3.zero, size);
+	}
+
+	static BoxCollider Collider(GameObject go, Vector3 center, Vector3 size)
+	{
+		var collider = go.AddComponent<BoxCollider>();
+		collider.isTrigger = true;
+		collider.center = center;
+		collider.size = size;
+		return collider;
+	}
+}

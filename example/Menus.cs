@@ -1,0 +1,101 @@
+// Part of the console host standing in for Unity's prefab data: the menu and popup prefabs that a
+// scene's MenuManager holds, with their UI fields filled by blank children.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class MenuPrefabs
+{
+	public static Menu[] All()
+	{
+		var menus = new List<Menu>
+		{
+			Popup<PopupMainPause>(), Popup<PopupMainLoading>(), Popup<PopupDonateMenu>(), Popup<PopupGDRPMenu>(),
+			Popup<PopupDailyRewardMenu>("thickBorders", PlayerData.DailyRewardCount, "thinBorders", PlayerData.DailyRewardCount,
+				"themes", PlayerData.ThemesCount),
+			Popup<PopupRatingMenu>("rateStars", 5),
+			Popup<PopupLevelMenuVS>(), Popup<PopupSnakeMenuVS>(), Popup<PopupPaletteMenu>(), Popup<PopupLevelMenu>(),
+			Popup<PopupSnakeMenu>(), Popup<PopupBlockerPaletteMenu>(), Popup<PopupSnakePaletteMenu>(), Popup<PopupMagicForestMenu>(),
+			Popup<PopupGainDurationMenu>(), Popup<PopupImpactForceMenu>(), Popup<PopupManeuverabilityMenu>(), Popup<PopupBoostDurationMenu>(),
+			Popup<PopupTapToStart>(), Popup<ForegroundPopupMenu>(), Popup<PopupTimerMenu>(), Popup<PopupGamePause>(), Popup<PopupTraining>(),
+			Popup<PopupQuestCompleted>(), Popup<PopupQuestUncompleted>(),
+			Popup<PopupGameOverMenu>("starsBorders", 3, "starsImages", 3),
+			Menu<MainMenu>(), Menu<GameMenu>(), Menu<OptionsMenu>(), Menu<PauseMenu>(), Menu<AwesomeMenu>(),
+			LevelsTabs(), SnakesTabs(),
+		};
+		Localised(Menu<PopupTapToStart>(menus).questText, Menu<PopupTapToStart>(menus).tapToStartInQuest);
+		Localised(Menu<PopupPaletteMenu>(menus).title);
+		var gameOver = Menu<PopupGameOverMenu>(menus);
+		gameOver.closeAnimationEvent = gameOver.gameObject.AddComponent<IncreaseGemsClose>();
+		gameOver.gemIncreasAnimation = gameOver.gameObject.AddComponent<UnityEngine.Playables.PlayableDirector>();
+		return menus.ToArray();
+	}
+
+	static T Menu<T>(List<Menu> menus) where T : Menu
+	{
+		return (T)menus.Find(m => m is T);
+	}
+
+	/// <summary>A full-screen menu: it hides the menus under it.</summary>
+	public static T Menu<T>(params object[] sizes) where T : Menu
+	{
+		var menu = Build.Fill(Build.Prefab<T>(), sizes);
+		foreach (var scaler in new[] { "canvasScaler" })
+			if (menu.GetType().GetField(scaler) != null)
+				Build.Set(menu, scaler, menu.gameObject.AddComponent<CanvasScaler>());
+		return menu;
+	}
+
+	/// <summary>A popup: the menus under it stay shown.</summary>
+	public static T Popup<T>(params object[] sizes) where T : Menu
+	{
+		var popup = Menu<T>(sizes);
+		popup.DisableMenusUnderneath = false;
+		return popup;
+	}
+
+	static void Localised(params Text[] labels)
+	{
+		foreach (var label in labels)
+			label.gameObject.AddComponent<LocalisedText>();
+	}
+
+	static T Tab<T>(Transform menu, Tabs tabs, int cells) where T : MonoBehaviour
+	{
+		var tab = Build.Fill(Build.Add<T>(menu), "thickBorders", cells, "thinBorders", cells, "locks", cells, "checkMark", cells);
+		Build.Set(tab, "tabs", tabs);
+		return tab;
+	}
+
+	static Menu LevelsTabs()
+	{
+		var menu = Menu<TabsLevelsMenu>();
+		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform));
+		Tab<Tab1Levels>(menu.transform, tabs, 6);
+		Tab<Tab2Levels>(menu.transform, tabs, PlayerData.ThemesCount);
+		Tab<Tab3Levels>(menu.transform, tabs, 7);
+		return menu;
+	}
+
+	static Menu SnakesTabs()
+	{
+		var menu = Menu<TabsSnakesMenu>();
+		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform));
+		Tab<Tab1Snakes>(menu.transform, tabs, 6);
+		Tab<Tab3Snakes>(menu.transform, tabs, PlayerData.ThemesInUse);
+		Slider<SliderStrength>(menu.transform, tabs);
+		Slider<SliderGainDuration>(menu.transform, tabs);
+		Slider<SliderImpactForce>(menu.transform, tabs);
+		Slider<SliderManeuverability>(menu.transform, tabs);
+		return menu;
+	}
+
+	static void Slider<T>(Transform menu, Tabs tabs) where T : SliderSquareButtons
+	{
+		var slider = Build.Fill(Build.Add<T>(menu));
+		slider.tabs = tabs;
+		slider.sliderButtons = new List<Image>();
+		for (int i = 0; i < 5; i++)
+			slider.sliderButtons.Add(Build.Add<Image>(slider.transform, "square" + i));
+	}
+}

@@ -1,0 +1,4 @@
+public enum AdGamePlace
+{
+    ContinueGame, DailyReward, DoubleStars, TryLevelOrSnake, TryPalette
+}

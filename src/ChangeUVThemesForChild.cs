@@ -1,0 +1,69 @@
+using UnityEngine;
+
+/// <summary>
+/// Recolours a level preview: every child mesh's UVs move to a palette's cell of the theme texture,
+/// from the UVs the meshes had at first.
+/// </summary>
+public class ChangeUVThemesForChild : MonoBehaviour
+{
+    /// <summary>
+    /// The level's own theme, counted from 1 as PlayerData's level themes are. The meshes' UVs start
+    /// in its cell.
+    /// </summary>
+    public int levelTheme = 1;
+
+    // Layout of the theme texture, as PlayerData.InitSkyFogColors reads it: 2048 px, cells 400 px
+    // wide and 198 px tall, 5 a row from the top.
+    private const float textureSize = 2048f;
+    private const float cellWidth = 400f;
+    private const float cellHeight = 198f;
+    private const int cellsInRow = 5;
+
+    private MeshFilter[] meshFilters;
+    private Vector2[][] defaultUvs;
+
+    private void Init()
+    {
+        if (meshFilters != null)
+            return;
+
+        meshFilters = GetComponentsInChildren<MeshFilter>(true);
+        defaultUvs = new Vector2[meshFilters.Length][];
+        for (int i = 0; i < meshFilters.Length; i++)
+        {
+            defaultUvs[i] = meshFilters[i].mesh.uv;
+        }
+    }
+
+    /// <summary>
+    /// Puts the UVs back on the object's own theme.
+    /// </summary>
+    public void changeThemeByUVsForAllChilds()
+    {
+        changeThemeByUVsForAllChilds(levelTheme - 1);
+    }
+
+    /// <summary>
+    /// Moves the UVs from the own theme's cell to the palette's cell, e.g. palette 6 is column 1 of
+    /// row 1.
+    /// </summary>
+    public void changeThemeByUVsForAllChilds(int palette)
+    {
+        Init();
+
+        int ownCell = levelTheme - 1;
+        Vector2 shift = new Vector2(
+            (palette % cellsInRow - ownCell % cellsInRow) * cellWidth / textureSize,
+            -(palette / cellsInRow - ownCell / cellsInRow) * cellHeight / textureSize);
+
+        for (int i = 0; i < meshFilters.Length; i++)
+        {
+            Vector2[] uvs = new Vector2[defaultUvs[i].Length];
+            for (int j = 0; j < uvs.Length; j++)
+            {
+                uvs[j] = defaultUvs[i][j] + shift;
+            }
+            meshFilters[i].mesh.uv = uvs;
+        }
+    }
+}

@@ -1,0 +1,5 @@
+public enum ControlType
+{
+    Touch = 0,
+    Gyro
+}

@@ -1,0 +1,4 @@
+public enum FormationTypes
+{
+    Empty, Random, Prepared
+}

@@ -1,0 +1,4 @@
+public enum FormationTypesTo
+{
+    ToAny, ToRandom, ToPrepared, Randomly
+}

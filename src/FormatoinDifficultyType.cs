@@ -1,0 +1,4 @@
+public enum FormatoinDifficultyType
+{
+    Empty, Training, Level1, Difficulty1, Difficulty2, Difficulty3
+}

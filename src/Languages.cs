@@ -1,0 +1,5 @@
+public enum Languages
+{
+    Russian = 0,
+    English = 1
+}

@@ -1,0 +1,4 @@
+public enum QuestTypes
+{
+    Type1, Type2, Type3, Type4, Type5, Type6, Type7, Type8, Type9, Type10, Type11, Type12
+}

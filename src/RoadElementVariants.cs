@@ -1,0 +1,4 @@
+public enum RoadElementVariants
+{
+    RoadMain, Scene1, Scene2, Scene3
+}

@@ -1,0 +1,4 @@
+public enum SliderPopupsId
+{
+    PopupGainDurationMenu, PopupImpactForceMenu, PopupManeuverabilityMenu, PopupBoostDurationMenu
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Simple Android Notifications asset (Assets.SimpleAndroidNotifications): the
+// settings of one notification, as NotificationManager.SendCustom takes them.
+using System;
+using UnityEngine;
+
+namespace Assets.SimpleAndroidNotifications
+{
+    public class NotificationParams
+    {
+        public int Id;
+        public TimeSpan Delay;
+        public string Title;
+        public string Message;
+        public string Ticker;
+        public bool Sound;
+        public bool Vibrate;
+        public bool Light;
+        public NotificationIcon SmallIcon;
+        public Color SmallIconColor;
+        public string LargeIcon;
+    }
+}

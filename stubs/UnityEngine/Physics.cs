@@ -1,0 +1,152 @@
+// Stand-in for Unity (part: plain physics - Rigidbody, Collider, BoxCollider, trigger messages).
+// Not the real engine: velocity integration and axis-aligned box overlap only (rotation ignored).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+        public bool isKinematic;
+        public bool useGravity = true; // stored only: no gravity is simulated
+        public float mass = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
+        public bool detectCollisions = true;
+        public RigidbodyConstraints constraints;
+        public CollisionDetectionMode collisionDetectionMode;
+        public RigidbodyInterpolation interpolation;
+        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+        public void MovePosition(Vector3 p) => transform.position = p;
+        public void MoveRotation(Quaternion r) => transform.rotation = r;
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            float dt = Time.Step, m = mass <= 0 ? 1f : mass;
+            switch (mode)
+            {
+                case ForceMode.Force: velocity += force * dt / m; break;
+                case ForceMode.Acceleration: velocity += force * dt; break;
+                case ForceMode.Impulse: velocity += force / m; break;
+                default: velocity += force; break;
+            }
+        }
+        public void Sleep() { }
+        public void WakeUp() { }
+    }
+
+    public class Collider : Component
+    {
+        bool _enabled = true;
+        public bool isTrigger;
+        public bool enabled { get => _enabled; set => _enabled = value; }
+        public Rigidbody attachedRigidbody
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t._parent) { var rb = t._go.GetComponent<Rigidbody>(); if (rb != null) return rb; }
+                return null;
+            }
+        }
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public Vector3 size = Vector3.one;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                Vector3 c = transform.position + Vector3.Scale(center, s);
+                Vector3 z = Vector3.Scale(size, s);
+                return new Bounds(c, new Vector3(Math.Abs(z.x), Math.Abs(z.y), Math.Abs(z.z)));
+            }
+        }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center = Vector3.zero;
+        public float radius = 0.5f;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
+                return new Bounds(transform.position + Vector3.Scale(center, s), new Vector3(2 * r, 2 * r, 2 * r));
+            }
+        }
+    }
+
+    public static class Physics
+    {
+        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+        static Dictionary<(int, int), (Collider a, Collider b)> s_contacts = new Dictionary<(int, int), (Collider, Collider)>();
+
+        internal static void ResetContacts() => s_contacts.Clear();
+        static bool Live(Collider c) => !c._destroyed && c.enabled && c._go.IsLive;
+
+        internal static void Step(float dt)
+        {
+            foreach (var rb in Engine.bodies.ToArray())
+                if (!rb._destroyed && !rb.isKinematic && rb._go.IsLive && rb.velocity != Vector3.zero)
+                    rb.transform.position += rb.velocity * dt;
+
+            var live = new List<Collider>();
+            foreach (var c in Engine.colliders) if (Live(c)) live.Add(c);
+            var bodyOf = new Dictionary<Collider, Rigidbody>();
+            foreach (var c in live) { var rb = c.attachedRigidbody; if (rb != null) bodyOf[c] = rb; }
+            var boxes = new Dictionary<Collider, Bounds>();
+            foreach (var c in live) boxes[c] = c.bounds;
+
+            var now = new Dictionary<(int, int), (Collider, Collider)>();
+            foreach (var a in bodyOf.Keys)
+                foreach (var b in live)
+                {
+                    if (a == (object)b || !(a.isTrigger || b.isTrigger)) continue;
+                    if (bodyOf.TryGetValue(b, out var rbB) && rbB == (object)bodyOf[a]) continue;
+                    var key = a._id < b._id ? (a._id, b._id) : (b._id, a._id);
+                    if (now.ContainsKey(key)) continue;
+                    Bounds x = boxes[a], y = boxes[b];
+                    if (x.min.x < y.max.x && x.max.x > y.min.x && x.min.y < y.max.y && x.max.y > y.min.y && x.min.z < y.max.z && x.max.z > y.min.z)
+                        now[key] = a._id < b._id ? (a, b) : (b, a);
+                }
+
+            var old = s_contacts;
+            s_contacts = now;
+            foreach (var kv in old)
+                if (!now.ContainsKey(kv.Key)) Send(kv.Value.a, kv.Value.b, "OnTriggerExit");
+            foreach (var kv in now)
+                Send(kv.Value.Item1, kv.Value.Item2, old.ContainsKey(kv.Key) ? "OnTriggerStay" : "OnTriggerEnter");
+        }
+
+        static void Send(Collider a, Collider b, string message)
+        {
+            SendTo(a, b, message);
+            SendTo(b, a, message);
+        }
+        static void SendTo(Collider self, Collider other, string message)
+        {
+            if (self._destroyed || !self._go.IsLive) return;
+            Deliver(self._go, other, message);
+            var rb = self.attachedRigidbody;
+            if (rb != null && rb._go != self._go) Deliver(rb._go, other, message);
+        }
+        static void Deliver(GameObject go, Collider other, string message)
+        {
+            foreach (var c in go._components.ToArray())
+                if (c is MonoBehaviour mb && mb._awoken && !mb._destroyed && go.IsLive) Engine.Call(mb, message, other, true);
+        }
+    }
+}
