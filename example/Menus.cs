@@ -43,6 +43,9 @@ public static class MenuPrefabs
 		foreach (var scaler in new[] { "canvasScaler" })
 			if (menu.GetType().GetField(scaler) != null)
 				Build.Set(menu, scaler, menu.gameObject.AddComponent<CanvasScaler>());
+		// A purchase popup's "not enough stars" warning starts hidden; its first tap without stars shows it.
+		if (menu.GetType().GetField("notEnoughStars")?.GetValue(menu) is Text warning)
+			warning.gameObject.SetActive(false);
 		return menu;
 	}
 

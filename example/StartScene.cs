@@ -36,8 +36,8 @@ public static class StartScene
 		var manager = B.Add<MenuManager>(canvas.transform, "MenuManager");
 		manager.menuPrefabs = MenuPrefabs.All();
 		StartMenu(manager.transform);
-		// The status bar outlives the scene (DontDestroyOnLoad keeps its root), so it has a canvas of its own.
-		StatusBar(B.Obj("StatusBarCanvas").transform);
+		// The status bar outlives the scene (DontDestroyOnLoad keeps a root object), so it is a canvas of its own.
+		StatusBar(null);
 
 		var levels = LevelsPreviews();
 		var snakes = SnakesPreviews();

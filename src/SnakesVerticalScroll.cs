@@ -26,6 +26,12 @@ public class SnakesVerticalScroll : VerticalScroll
         base.Start();
     }
 
+    protected override void StopScroll()
+    {
+        PlayerData.Instance.SetSnakeIndex(previewIndex);
+        base.StopScroll();
+    }
+
     public override void UnlockLevelNowClick()
     {
         if (PopupSnakeMenuVS.Instance == null)

@@ -55,7 +55,10 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject._dontDestroy = true;
+            if (go == null) return;
+            // As in Unity, only a root object is kept.
+            if (go.transform.parent != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects"); return; }
+            go._dontDestroy = true;
         }
 
         public static Object Instantiate(Object original) => Engine.Clone(original, null, false, false, default, default);
