@@ -20,13 +20,13 @@ public static class GameAssets
 			gc.levelNames[i] = new LevelEmenets { name = LevelNames[i] };
 		gc.snakePref = new GameObject[SnakesCount];
 		for (int i = 0; i < SnakesCount; i++)
-			gc.snakePref[i] = Snake(i);
+			gc.snakePref[i] = SnakePrefab(i);
 	}
 
 	static GameDifficultySwitchingParameters Parameters()
 	{
 		var parameters = Build.Asset<GameDifficultySwitchingParameters>();
-		// Eight stages of equal length; difficulty switches at the 4th and 8th line.
+		// Eight stages (a run plays one, about a minute); speed steps up each stage, formations get harder past the 4th and 8th line.
 		parameters.stagesStartZCoordinate = new float[9];
 		for (int i = 0; i < parameters.stagesStartZCoordinate.Length; i++)
 			parameters.stagesStartZCoordinate[i] = i * StageLength;
@@ -49,17 +49,16 @@ public static class GameAssets
 		return fps;
 	}
 
-	static GameObject Snake(int index)
+	static GameObject SnakePrefab(int index)
 	{
 		var root = Build.Prefab("Snake" + (index + 1));
-		root.tag = global::Snake.Tag;
+		root.tag = Snake.Tag;
 		root.AddComponent<Rigidbody>();
 		var collider = root.AddComponent<BoxCollider>();
 		collider.isTrigger = true;
 		collider.size = new Vector3(0.3f, 0.3f, 0.3f);
 		root.AddComponent<ChangeUVThemesSnakeSkinnedMesh>().snakeTheme = index + 1;
 		var snake = root.AddComponent<SnakeSkinnedMeshMover>();
-		snake.speed = 1.5f;
 		snake.zeroTail = Build.Obj("zeroTail", root.transform).transform;
 		Model(Build.Obj("Head", root.transform), Vector3.zero);
 		snake.armature = Build.Obj("Armature", root.transform);
@@ -85,8 +84,8 @@ public static class GameAssets
 	public static GameObject Model(GameObject go, Vector3 localPosition, int quads = 6)
 	{
 		go.transform.localPosition = localPosition;
-		go.AddComponent<MeshFilter>().mesh = Quads(quads);
-		go.AddComponent<MeshRenderer>().material = Material();
+		go.AddComponent<MeshFilter>().sharedMesh = Quads(quads);
+		go.AddComponent<MeshRenderer>().sharedMaterial = Material();
 		return go;
 	}
 

@@ -87,7 +87,8 @@ public static class Host
 		if (target == null)
 			return "no active " + typeName;
 		var method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-			.FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+			.Where(m => m.Name == methodName && m.GetParameters().Length == args.Length)
+			.OrderBy(m => m.GetParameters().Count(p => !typeof(IConvertible).IsAssignableFrom(p.ParameterType))).FirstOrDefault();
 		if (method == null)
 			return "no " + handler + " with " + args.Length + " arguments";
 		var values = method.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();

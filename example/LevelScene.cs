@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Make = Build;
+using B = Build;
 
 public static class LevelScene
 {
@@ -18,29 +18,29 @@ public static class LevelScene
 		GameController gc = GameController.Instance;
 		float finishZ = gc != null ? Last(gc.gameParameters.stagesStartZCoordinate) : GameAssets.StageLength * 8;
 
-		var start = Make.Obj("StartPosition");
+		var start = B.Obj("StartPosition");
 		start.transform.position = new Vector3(0f, 0.1f, 0f);
-		var finish = Make.Obj("FinishPosition");
+		var finish = B.Obj("FinishPosition");
 		finish.transform.position = new Vector3(0f, 0.1f, finishZ);
 
 		var camera = StartScene.Camera("Main Camera");
 		camera.transform.position = new Vector3(0f, 3f, -3.5f);
 		camera.transform.rotation = Quaternion.Euler(35f, 0f, 0f);
 		var background = Background(finishZ);
-		var mapCamera = Make.Add<Camera>(null, "MapCamera");
+		var mapCamera = B.Add<Camera>(null, "MapCamera");
 		mapCamera.transform.position = new Vector3(0f, 60f, finishZ / 2f);
 		mapCamera.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		mapCamera.gameObject.AddComponent<MapCamera>().trackBackground = background;
 		mapCamera.gameObject.AddComponent<CameraMyGausianBlur>().enabled = false;
 
-		var light = Make.Add<Light>(null, "Directional Light");
+		var light = B.Add<Light>(null, "Directional Light");
 		light.transform.rotation = Quaternion.Euler(50f, -30f, 0f);
-		var fog = Make.Add<StandardFog>(null, "Fog");
+		var fog = camera.gameObject.AddComponent<StandardFog>();
 		fog.fog = true;
 		fog.fogMode = StandardFog.FogModes.Exponential;
 		fog.fogDensity = 0.03f;
 
-		var track = Make.Add<Road2Track>(null, "Road2Track");
+		var track = B.Add<Road2Track>(null, "Road2Track");
 		track.gameDifficultySwitchingParameters = gc != null ? gc.gameParameters : null;
 		track.gameCamera = camera;
 		track.gameCameraTop = mapCamera;
@@ -50,11 +50,16 @@ public static class LevelScene
 
 		Trigger<RoadLeftBorder>("RoadLeftBorder", new Vector3(-RoadWidth / 2f, 0.1f, LevelLength / 2f), new Vector3(0.2f, 0.6f, LevelLength));
 		Trigger<RoadRightBorder>("RoadRightBorder", new Vector3(RoadWidth / 2f, 0.1f, LevelLength / 2f), new Vector3(0.2f, 0.6f, LevelLength));
+		// A snake whose head leaves the road falls; with no gravity here, planes beside the road catch it.
 		Trigger<GameOverPlane>("GameOverPlane", new Vector3(0f, -1f, LevelLength / 2f), new Vector3(40f, 0.2f, LevelLength));
+		for (int side = -1; side <= 1; side += 2)
+			Trigger<GameOverPlane>("GameOverPlane", new Vector3(side * (RoadWidth / 2f + 5.2f), 0f, LevelLength / 2f), new Vector3(10f, 1f, LevelLength));
 
-		var canvas = Make.Obj("Canvas");
-		Make.Add<MenuManager>(canvas.transform, "MenuManager").menuPrefabs = MenuPrefabs.All();
-		StartScene.StatusBar(canvas.transform);
+		var canvas = B.Obj("Canvas");
+		B.Add<MenuManager>(canvas.transform, "MenuManager").menuPrefabs = MenuPrefabs.All();
+		// Its own canvas at the root, as in the "Start" scene; a bar kept from an earlier scene makes this one destroy itself.
+		StartScene.StatusBar(null);
+		Extras.Level();
 	}
 
 	static float Last(float[] values)
@@ -68,13 +73,13 @@ public static class LevelScene
 		data.TrackNumber = 5;
 		data.BackgroundNumber = 5;
 		data.BackgroundInterchange = true;
-		data.roadMain = Piece<RoadMain>(Make.Prefab("RoadMain"), RoadWidth, RoadLength).gameObject;
-		data.scene1Prefab = Piece<Scene1>(Make.Prefab("Scene1"), SceneWidth, SceneLength).gameObject;
-		data.scene2Prefab = Piece<Scene2>(Make.Prefab("Scene2"), SceneWidth, SceneLength).gameObject;
-		data.scene3Prefab = Piece<Scene3>(Make.Prefab("Scene3"), SceneWidth, SceneLength).gameObject;
-		data.tracks = new List<Track> { Piece<RoadMain>(Make.Obj("RoadMain"), RoadWidth, RoadLength) };
-		data.backgrounds = new List<Track> { Piece<Scene1>(Make.Obj("Scene1"), SceneWidth, SceneLength) };
-		data.emptyForamtion = Make.Prefab<Formation>("EmptyFormation");
+		data.roadMain = Piece<RoadMain>(B.Prefab("RoadMain"), RoadWidth, RoadLength).gameObject;
+		data.scene1Prefab = Piece<Scene1>(B.Prefab("Scene1"), SceneWidth, SceneLength).gameObject;
+		data.scene2Prefab = Piece<Scene2>(B.Prefab("Scene2"), SceneWidth, SceneLength).gameObject;
+		data.scene3Prefab = Piece<Scene3>(B.Prefab("Scene3"), SceneWidth, SceneLength).gameObject;
+		data.tracks = new List<Track> { Piece<RoadMain>(B.Obj("RoadMain"), RoadWidth, RoadLength) };
+		data.backgrounds = new List<Track> { Piece<Scene1>(B.Obj("Scene1"), SceneWidth, SceneLength) };
+		data.emptyForamtion = B.Prefab<Formation>("EmptyFormation");
 		data.randomFormation = FormationPrefab(sceneParameters);
 		return data;
 	}
@@ -85,29 +90,29 @@ public static class LevelScene
 		var piece = go.AddComponent<T>();
 		piece.blockSizeDeltas = new Vector2(width, length);
 		if (typeof(T) == typeof(RoadMain))
-			GameAssets.Model(Make.Obj("Road", go.transform), Vector3.zero);
+			GameAssets.Model(B.Obj("Road", go.transform), Vector3.zero);
 		else
 			for (int side = -1; side <= 1; side += 2)
-				GameAssets.Model(Make.Obj(side < 0 ? "HillLeft" : "HillRight", go.transform), new Vector3(side * (RoadWidth + 2f), 0f, 0f));
+				GameAssets.Model(B.Obj(side < 0 ? "HillLeft" : "HillRight", go.transform), new Vector3(side * (RoadWidth + 2f), 0f, 0f));
 		return piece;
 	}
 
 	/// <summary>Scenery along the level that TrackBackgroundActivating splits into sectors.</summary>
 	static TrackBackgroundActivating Background(float length)
 	{
-		var background = Make.Add<TrackBackgroundActivating>(null, "TrackBackground");
+		var background = B.Add<TrackBackgroundActivating>(null, "TrackBackground");
 		for (float z = 0f; z <= length; z += 20f)
-			GameAssets.Model(Make.Obj("Tree", background.transform), new Vector3((z % 40f == 0f ? -1 : 1) * (RoadWidth + 1f), 0f, z));
+			GameAssets.Model(B.Obj("Tree", background.transform), new Vector3((z % 40f == 0f ? -1 : 1) * (RoadWidth + 1f), 0f, z));
 		return background;
 	}
 
 	static Formation5x5 FormationPrefab(GameSceneParameters sceneParameters)
 	{
-		var formation = Make.Prefab<Formation5x5>("Formation5x5");
+		var formation = B.Prefab<Formation5x5>("Formation5x5");
 		var pool = formation.gameObject.AddComponent<FormationElementsPool>();
 		formation.elementsPool = pool;
 		pool.gameSceneParameters = sceneParameters;
-		var particle = Make.Prefab("BlockDestroyParticle");
+		var particle = B.Prefab("BlockDestroyParticle");
 		particle.AddComponent<AudioSource>();
 		pool.block2dPrefab = Block<Blocker>("Block", particle, new Color(0.55f, 0.85f, 0.35f), new Color(0.85f, 0.2f, 0.25f));
 		pool.block2dBoostPrefab = Block<BoostBlocker>("BoostBlock", particle, new Color(1f, 0.9f, 0.4f), new Color(1f, 0.6f, 0.1f));
@@ -116,18 +121,18 @@ public static class LevelScene
 		pool.numbersPrefabs = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
-			var number = Make.Prefab<BonuceNumber>("Number" + i);
+			var number = B.Prefab<BonuceNumber>("Number" + i);
 			number.bonusToScore = i;
 			Collider(number.gameObject, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f));
-			GameAssets.Model(Make.Obj("Circle", number.transform), Vector3.zero);
+			GameAssets.Model(B.Obj("Circle", number.transform), Vector3.zero);
 			pool.numbersPrefabs[i] = number.gameObject;
 		}
-		var stage = Make.Prefab<StageCanvas>("StageCanvas");
-		stage.stageText = Make.Add<Text>(stage.transform, "stageText");
+		var stage = B.Prefab<StageCanvas>("StageCanvas");
+		stage.stageText = B.Add<Text>(stage.transform, "stageText");
 		pool.stageCanvasPrefab = stage.gameObject;
-		pool.borderPrefab = GameAssets.Model(Make.Prefab("Border"), Vector3.zero);
+		pool.borderPrefab = GameAssets.Model(B.Prefab("Border"), Vector3.zero);
 		pool.borderPrefab.AddComponent<Border>();
-		pool.levelFinishLine = GameAssets.Model(Make.Prefab("LevelFinishLine"), Vector3.zero);
+		pool.levelFinishLine = GameAssets.Model(B.Prefab("LevelFinishLine"), Vector3.zero);
 		return formation;
 	}
 
@@ -137,10 +142,10 @@ public static class LevelScene
 	/// </summary>
 	static GameObject Block<T>(string name, GameObject particle, Color low, Color high) where T : Blocker
 	{
-		var block = Make.Prefab<T>(name);
+		var block = B.Prefab<T>(name);
 		Collider(block.gameObject, Vector3.zero, new Vector3(2f, 2f, 2f));
-		var cube = GameAssets.Model(Make.Obj("Cube", block.transform), Vector3.zero, 8);
-		GameAssets.Model(Make.Obj("Top", cube.transform), Vector3.zero);
+		var cube = GameAssets.Model(B.Obj("Cube", block.transform), Vector3.zero, 8);
+		GameAssets.Model(B.Obj("Top", cube.transform), Vector3.zero);
 		block.particleOnDestroy = particle;
 		block.gradients = new Gradient[PlayerData.ThemesCount];
 		for (int i = 0; i < block.gradients.Length; i++)
@@ -159,10 +164,10 @@ public static class LevelScene
 	/// <summary>A wall along the road with its renderer and the front trigger that pushes the snake aside.</summary>
 	static T Wall<T>(string name, float length) where T : Component
 	{
-		var wall = Make.Prefab<T>(name);
-		var body = GameAssets.Model(Make.Obj("Wall", wall.transform), Vector3.zero);
+		var wall = B.Prefab<T>(name);
+		var body = GameAssets.Model(B.Obj("Wall", wall.transform), Vector3.zero);
 		body.transform.localScale = new Vector3(0.06f, 0.3f, length);
-		var forefront = Make.Obj("Forefront", wall.transform);
+		var forefront = B.Obj("Forefront", wall.transform);
 		Collider(forefront, Vector3.zero, new Vector3(0.1f, 0.4f, length));
 		var trigger = forefront.AddComponent<WallForefront>();
 		if (wall is Fence fence)
@@ -180,7 +185,7 @@ public static class LevelScene
 
 	static void Trigger<T>(string name, Vector3 position, Vector3 size) where T : Component
 	{
-		var go = Make.Add<T>(null, name).gameObject;
+		var go = B.Add<T>(null, name).gameObject;
 		go.transform.position = position;
 		Collider(go, Vector3.zero, size);
 	}

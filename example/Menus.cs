@@ -25,9 +25,9 @@ public static class MenuPrefabs
 		};
 		Localised(Menu<PopupTapToStart>(menus).questText, Menu<PopupTapToStart>(menus).tapToStartInQuest);
 		Localised(Menu<PopupPaletteMenu>(menus).title);
+		Warnings(menus);
 		var gameOver = Menu<PopupGameOverMenu>(menus);
-		gameOver.closeAnimationEvent = gameOver.gameObject.AddComponent<IncreaseGemsClose>();
-		gameOver.gemIncreasAnimation = gameOver.gameObject.AddComponent<UnityEngine.Playables.PlayableDirector>();
+		Extras.GemsAnimation(gameOver);
 		return menus.ToArray();
 	}
 
@@ -63,6 +63,17 @@ public static class MenuPrefabs
 			label.gameObject.AddComponent<LocalisedText>();
 	}
 
+	/// <summary>The purchase popups' "not enough stars" label, localised.</summary>
+	static void Warnings(List<Menu> menus)
+	{
+		foreach (var menu in menus)
+			if (menu.GetType().GetField("notEnoughStars")?.GetValue(menu) is Text warning)
+			{
+				warning.text = TextKeys.not_enough_stars;
+				Localised(warning);
+			}
+	}
+
 	static T Tab<T>(Transform menu, Tabs tabs, int cells) where T : MonoBehaviour
 	{
 		var tab = Build.Fill(Build.Add<T>(menu), "thickBorders", cells, "thinBorders", cells, "locks", cells, "checkMark", cells);
@@ -73,7 +84,7 @@ public static class MenuPrefabs
 	static Menu LevelsTabs()
 	{
 		var menu = Menu<TabsLevelsMenu>();
-		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform));
+		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform), "tabsImages", 3);
 		Tab<Tab1Levels>(menu.transform, tabs, 6);
 		Tab<Tab2Levels>(menu.transform, tabs, PlayerData.ThemesCount);
 		Tab<Tab3Levels>(menu.transform, tabs, 7);
@@ -83,7 +94,7 @@ public static class MenuPrefabs
 	static Menu SnakesTabs()
 	{
 		var menu = Menu<TabsSnakesMenu>();
-		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform));
+		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform), "tabsImages", 3);
 		Tab<Tab1Snakes>(menu.transform, tabs, 6);
 		Tab<Tab3Snakes>(menu.transform, tabs, PlayerData.ThemesInUse);
 		Slider<SliderStrength>(menu.transform, tabs);

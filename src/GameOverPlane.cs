@@ -32,6 +32,7 @@ public class GameOverPlane : MonoBehaviour
             gameController.SnakeDestroyed = true;
             gameController.GameOver();
             Snake snake = gameController.snakeInGame;
+            snake.SetContinuePosition();
             // The start marker moves to the snake's continue point before the snake is destroyed,
             // so a restart can resume there.
             gameController.StartPosition.transform.position = snake.ContinuePosition;
