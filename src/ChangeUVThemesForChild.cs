@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -19,19 +20,20 @@ public class ChangeUVThemesForChild : MonoBehaviour
     private const float cellHeight = 198f;
     private const int cellsInRow = 5;
 
-    private MeshFilter[] meshFilters;
-    private Vector2[][] defaultUvs;
+    private List<Mesh> meshes;
+    private List<Vector2[]> defaultUvs;
 
     private void Init()
     {
-        if (meshFilters != null)
+        if (meshes != null)
             return;
 
-        meshFilters = GetComponentsInChildren<MeshFilter>(true);
-        defaultUvs = new Vector2[meshFilters.Length][];
-        for (int i = 0; i < meshFilters.Length; i++)
+        meshes = new List<Mesh>();
+        defaultUvs = new List<Vector2[]>();
+        foreach (MeshFilter meshFilter in GetComponentsInChildren<MeshFilter>(true))
         {
-            defaultUvs[i] = meshFilters[i].mesh.uv;
+            meshes.Add(meshFilter.mesh);
+            defaultUvs.Add(meshFilter.mesh.uv);
         }
     }
 
@@ -43,27 +45,31 @@ public class ChangeUVThemesForChild : MonoBehaviour
         changeThemeByUVsForAllChilds(levelTheme - 1);
     }
 
-    /// <summary>
-    /// Moves the UVs from the own theme's cell to the palette's cell, e.g. palette 6 is column 1 of
-    /// row 1.
-    /// </summary>
     public void changeThemeByUVsForAllChilds(int palette)
     {
         Init();
+        MoveUVs(meshes, defaultUvs, levelTheme, palette);
+    }
 
-        int ownCell = levelTheme - 1;
+    /// <summary>
+    /// Moves the meshes' UVs from the own theme's cell to the palette's cell, e.g. palette 6 is
+    /// column 1 of row 1.
+    /// </summary>
+    public static void MoveUVs(List<Mesh> meshes, List<Vector2[]> defaultUvs, int ownTheme, int palette)
+    {
+        int ownCell = ownTheme - 1;
         Vector2 shift = new Vector2(
             (palette % cellsInRow - ownCell % cellsInRow) * cellWidth / textureSize,
             -(palette / cellsInRow - ownCell / cellsInRow) * cellHeight / textureSize);
 
-        for (int i = 0; i < meshFilters.Length; i++)
+        for (int i = 0; i < meshes.Count; i++)
         {
             Vector2[] uvs = new Vector2[defaultUvs[i].Length];
             for (int j = 0; j < uvs.Length; j++)
             {
                 uvs[j] = defaultUvs[i][j] + shift;
             }
-            meshFilters[i].mesh.uv = uvs;
+            meshes[i].uv = uvs;
         }
     }
 }

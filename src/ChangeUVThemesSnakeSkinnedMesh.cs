@@ -13,13 +13,6 @@ public class ChangeUVThemesSnakeSkinnedMesh : MonoBehaviour
     /// </summary>
     public int snakeTheme = 1;
 
-    // Layout of the theme texture, as PlayerData.InitSkyFogColors reads it: 2048 px, cells 400 px
-    // wide and 198 px tall, 5 a row from the top.
-    private const float textureSize = 2048f;
-    private const float cellWidth = 400f;
-    private const float cellHeight = 198f;
-    private const int cellsInRow = 5;
-
     private List<Mesh> meshes;
     private List<Vector2[]> defaultUvs;
 
@@ -60,27 +53,9 @@ public class ChangeUVThemesSnakeSkinnedMesh : MonoBehaviour
         changeThemeByUVsForAllChilds(snakeTheme - 1);
     }
 
-    /// <summary>
-    /// Moves the UVs from the own theme's cell to the palette's cell, e.g. palette 6 is column 1 of
-    /// row 1.
-    /// </summary>
     public void changeThemeByUVsForAllChilds(int palette)
     {
         Init();
-
-        int ownCell = snakeTheme - 1;
-        Vector2 shift = new Vector2(
-            (palette % cellsInRow - ownCell % cellsInRow) * cellWidth / textureSize,
-            -(palette / cellsInRow - ownCell / cellsInRow) * cellHeight / textureSize);
-
-        for (int i = 0; i < meshes.Count; i++)
-        {
-            Vector2[] uvs = new Vector2[defaultUvs[i].Length];
-            for (int j = 0; j < uvs.Length; j++)
-            {
-                uvs[j] = defaultUvs[i][j] + shift;
-            }
-            meshes[i].uv = uvs;
-        }
+        ChangeUVThemesForChild.MoveUVs(meshes, defaultUvs, snakeTheme, palette);
     }
 }
