@@ -28,9 +28,12 @@ public class MainMenuTests
 	[Fact]
 	public void M1_LaunchShowsTheSavedLevelsHighScoreThemeColoursAndSchedulesTheReminder()
 	{
-		Launch(() => { PlayerPrefs.SetInt("levelIndex", 1); PlayerPrefs.SetInt("highScore1", 77); PlayerPrefs.SetInt("levelThemeIndex1", 3); PlayerPrefs.SetInt("language", 1); });
+		Launch(() => { PlayerPrefs.SetInt("levelIndex", 1); PlayerPrefs.SetInt("highScore1", 77); PlayerPrefs.SetInt("levelThemeIndex1", 3); PlayerPrefs.SetInt("language", 1); PlayerPrefs.SetInt("stars", 42); });
 		Play.Do("seconds 4");
 		var screen = Play.Screen();
+		Assert.Equal(1, MenuManager.Instance.MenuCount());
+		Assert.True(StartMenu2.Instance.gameObject.activeSelf);
+		Assert.Contains("StatusBarMenu/starsMax: 42", screen);
 		Assert.Contains("highScoreValue: 77", screen);
 		Assert.Contains("highScoreText: HIGH SCORE", screen);
 		Assert.Contains("LevelName: FROST", screen);
