@@ -1,5 +1,6 @@
 // Part of the console host standing in for Unity's scene and prefab data: a level scene (all six levels share it).
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using B = Build;
@@ -12,6 +13,8 @@ public static class LevelScene
 	const float SceneLength = 6f;
 	// Long enough for the last stage line and a run past it.
 	const float LevelLength = 2400f;
+	// The bonuses' lane: the leftmost of the formations' five (cells 0.41 apart around the centre).
+	const float BonusLane = -0.82f;
 
 	public static void Build()
 	{
@@ -55,11 +58,45 @@ public static class LevelScene
 		for (int side = -1; side <= 1; side += 2)
 			Trigger<GameOverPlane>("GameOverPlane", new Vector3(side * (RoadWidth / 2f + 5.2f), 0f, LevelLength / 2f), new Vector3(10f, 1f, LevelLength));
 
+		if (gc != null)
+			Bonuses(gc);
+
 		var canvas = B.Obj("Canvas");
-		B.Add<MenuManager>(canvas.transform, "MenuManager").menuPrefabs = MenuPrefabs.All();
+		var menus = MenuPrefabs.All();
+		B.Add<MenuManager>(canvas.transform, "MenuManager").menuPrefabs = menus;
+		// The ends of the map strip that the run's marker moves along (the prefab's blank children stand at its centre).
+		var map = menus.OfType<ForegroundPopupMenu>().First();
+		map.mapStartPoint.localPosition = new Vector3(-400f, 0f, 0f);
+		map.mapFinishPoint.localPosition = new Vector3(400f, 0f, 0f);
 		// Its own canvas at the root, as in the "Start" scene; a bar kept from an earlier scene makes this one destroy itself.
 		StartScene.StatusBar(null);
 		Extras.Level();
+	}
+
+	/// <summary>
+	/// The bonuses a level designer puts on the road (no formation places them): a few metres past each
+	/// stage's start, where a run begins, a ring, a carrot, a second ring (worth double after the carrot)
+	/// and a mine, in the left lane, for a player who steers there.
+	/// </summary>
+	static void Bonuses(GameController gc)
+	{
+		var ring = Bonus<Ring>("Ring");
+		var carrot = Bonus<BonuceCarrot>("Carrot");
+		var mine = Bonus<BonuceMine>("Mine");
+		for (int stage = 0; stage < gc.gameParameters.stagesStartZCoordinate.Length - 1; stage++)
+		{
+			float z = gc.GetStageStartZ(stage);
+			foreach (var (bonus, dz) in new[] { (ring, 3f), (carrot, 5f), (ring, 7f), (mine, 9f) })
+				Object.Instantiate(bonus, new Vector3(BonusLane, 0.041f, z + dz), Quaternion.identity);
+		}
+	}
+
+	static GameObject Bonus<T>(string name) where T : Bonuce
+	{
+		var bonus = B.Prefab<T>(name).gameObject;
+		Collider(bonus, Vector3.zero, new Vector3(0.3f, 0.3f, 0.3f));
+		GameAssets.Model(B.Obj("Model", bonus.transform), Vector3.zero);
+		return bonus;
 	}
 
 	static float Last(float[] values)

@@ -26,6 +26,12 @@ public static class MenuPrefabs
 		Localised(Menu<PopupTapToStart>(menus).questText, Menu<PopupTapToStart>(menus).tapToStartInQuest);
 		Localised(Menu<PopupPaletteMenu>(menus).title);
 		Warnings(menus);
+		var tapToStart = Menu<PopupTapToStart>(menus);
+		StartScene.Label(tapToStart.tapToStart, "$tap_to_start");
+		StartScene.Label(tapToStart.improveText, "$improve");
+		StartScene.Label(Build.Add<Text>(Menu<PopupTraining>(menus).transform, "title"), "$training_up");
+		StartScene.Label(Build.Add<Text>(Menu<PopupTimerMenu>(menus).transform, "title"), "$continue");
+		StartScene.Label(Build.Add<Text>(Menu<PopupGameOverMenu>(menus).transform, "title"), "$result");
 		var gameOver = Menu<PopupGameOverMenu>(menus);
 		Extras.GemsAnimation(gameOver);
 		return menus.ToArray();

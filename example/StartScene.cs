@@ -108,7 +108,7 @@ public static class StartScene
 	}
 
 	/// <summary>A UI label whose text is its localisation key.</summary>
-	static void Label(Text text, string key)
+	public static void Label(Text text, string key)
 	{
 		text.text = key;
 		text.gameObject.AddComponent<LocalisedText>();

@@ -596,6 +596,11 @@ public class GameController : MonoBehaviour
 				QuestController.Instance.ReinitQuest();
 				SimpleMenu<PopupTapToStart>.Show();
 			}	
+			else if (!PlayerData.Instance.GetTrainingShown())
+			{
+				PlayerData.Instance.SetTrainingShown(true);
+				SimpleMenu<PopupTraining>.Show();
+			}
 			else
 			{
 				SimpleMenu<PopupTapToStart>.Show();

@@ -12,6 +12,8 @@ public static class Play
 	public static void Launch(Action saved = null, int frames = 30)
 	{
 		EngineHost.Reset();
+		// A player who has seen the training offer of the first level load, unless a test says otherwise.
+		PlayerPrefs.SetInt("trainingShown", 0);
 		saved?.Invoke();
 		// The app's process-wide singletons start again, as in a new process.
 		Renew(PlayerData.Instance);
