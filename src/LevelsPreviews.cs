@@ -71,6 +71,9 @@ public class LevelsPreviews : MonoBehaviour
 
         Debug.Log("previewMainCameras : " + previewMainCameras.Length);
 
+        for (int i = 0; i < levelsPreview.Length; i++)
+            PlayerData.Instance.SetLevelOwnTheme(i, levelsPreview[i].levelTheme);
+
         // Instance is set only at the end, after the arrays are filled.
         instance = this;
     }

@@ -11,7 +11,7 @@ public class QuestTests
 	static string Blocks(int left, string rule, int value) => $"{LocaliseManager.Instance.GetTextForKey("$blockers")} {left} {rule} {value}";
 
 	/// <summary>
-	/// All level themes locked, the given start circles (duration upgrade) and saved stage (8: the level
+	/// All level themes locked, the third level chosen, the given start circles (duration upgrade) and saved stage (8: the level
 	/// was finished once, so its road runs faster with the later formations); tries theme `cell` of the
 	/// levels tab through the ad and starts the run.
 	/// </summary>
@@ -22,7 +22,9 @@ public class QuestTests
 			Play.RewardTakenToday();
 			PlayerPrefs.SetString("unlockThemes", "000000000000");
 			PlayerPrefs.SetInt("duration0", circles / 5);
-			PlayerPrefs.SetInt("levelStageIndex0", stage);
+			// The third level: its own theme (cell 3) is open whatever the unlock string says.
+			PlayerPrefs.SetInt("levelIndex", 2);
+			PlayerPrefs.SetInt("levelStageIndex2", stage);
 		});
 		Play.Do("tap StartMenu2.OnLevelsShopClick", $"tap Tab2Levels.Cell{cell}Click", "tap PopupPaletteMenu.OnTryClick", "frames 5",
 			"tap PopupTapToStart.OnTapToStartClick");

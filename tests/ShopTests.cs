@@ -55,6 +55,12 @@ public class ShopTests
 		Assert.Equal(800, PlayerPrefs.GetInt("stars"));
 		Assert.Equal(PlayerData.Instance.GetSkyColor(3), Camera.main.backgroundColor);
 		Assert.True(Shown(Active<Tab2Levels>().checkMark, 3));
+
+		// A level's own theme is open in the tab while that level is chosen.
+		Launch(0, () => { PlayerPrefs.SetString("unlockLevels", "1111100"); PlayerPrefs.SetInt("levelIndex", 4); });
+		Play.Do("tap StartMenu2.OnLevelsShopClick");
+		Assert.False(Shown(Active<Tab2Levels>().locks, 4));
+		Assert.True(Shown(Active<Tab2Levels>().locks, 5));
 	}
 
 	[Fact]
