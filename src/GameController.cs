@@ -880,6 +880,12 @@ public class GameController : MonoBehaviour
 		{
 			LevelsPreviews.Instance.ShowMainPreview (levelIndex);
 		}
+		LevelsVerticalScroll levelsScroll = LevelsVerticalScroll.Instance;
+		if (levelsScroll != null)
+		{
+			levelsScroll.SetUnlockPrevies(PlayerData.Instance.GetUnlockLevels());
+			levelsScroll.ShowPreview(levelIndex);
+		}
 		ResultHighScore = PlayerData.Instance.GetHighScore();
 		if (Menu<StartMenu2>.Instance != null)
 		{
@@ -911,6 +917,12 @@ public class GameController : MonoBehaviour
 		if (SnakesPreviews.Instance != null) 
 		{
 			SnakesPreviews.Instance.ShowMainPreview (snakeIndex);
+		}
+		SnakesVerticalScroll snakesScroll = SnakesVerticalScroll.Instance;
+		if (snakesScroll != null)
+		{
+			snakesScroll.SetUnlockPrevies(PlayerData.Instance.GetUnlockSnakes());
+			snakesScroll.ShowPreview(snakeIndex);
 		}
 		Debug.Log("Snake Index: " + snakeIndex);
 	}

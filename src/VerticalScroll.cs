@@ -494,6 +494,18 @@ public class VerticalScroll : MonoBehaviour
         SetLock(previewIndex);
     }
 
+    /// <summary>
+    /// Moves the list to a choice made elsewhere (the shop tabs), as Start places it, and settles there.
+    /// </summary>
+    public void ShowPreview(int index)
+    {
+        previewIndex = index;
+        nextPreviewIndex = index;
+        playableDirector.time = animationPoints[GetPreviewIndex()];
+        playableDirector.Evaluate();
+        StopScroll();
+    }
+
     public bool IsPreviewLocked()
     {
         return previewLocked;

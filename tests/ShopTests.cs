@@ -39,6 +39,11 @@ public class ShopTests
 		Play.Do("tap TabsLevelsMenu.OnCloseAllTabsClick");
 		Assert.Equal("77", Menu<StartMenu2>.Instance.highScoreValue.text);
 		Assert.Contains("starsMax: 100", Play.Screen());
+		// The start menu's list shows the level bought, open, and plays it.
+		Assert.Equal(3, LevelsVerticalScroll.Instance.GetPreviewIndex());
+		Assert.False(LevelsVerticalScroll.Instance.IsPreviewLocked());
+		Play.Do("tap StartMenu2.OnPlayCenterButtonClick", "frames 30");
+		Assert.Equal("Mushrooms", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -102,6 +107,7 @@ public class ShopTests
 		Assert.Equal(4, PlayerPrefs.GetInt("snakeIndex"));
 		Assert.Equal(750, PlayerPrefs.GetInt("stars"));
 		Assert.True(Shown(Active<Tab1Snakes>().checkMark, 4));
+		Assert.Equal(4, SnakesVerticalScroll.Instance.GetPreviewIndex());
 	}
 
 	[Fact]
