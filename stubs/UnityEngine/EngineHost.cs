@@ -14,7 +14,6 @@ namespace UnityEngine
         public static void RegisterScene(string name, Action build)
         {
             Engine.builders[name] = build;
-            if (!Engine.buildOrder.Contains(name)) Engine.buildOrder.Add(name);
         }
 
         // An asset GameObject: it and everything parented under it never get lifecycle messages,
@@ -26,19 +25,9 @@ namespace UnityEngine
             return go;
         }
 
-        // Convenience: a child GameObject parented at once (local pose kept), e.g. inside a prefab.
-        public static GameObject NewChild(GameObject parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
-
         public static void LoadFirstScene(string name) => Engine.LoadSceneNow(name, LoadSceneMode.Single);
 
         public static void Frame() => Engine.Frame();
-
-        public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
 
         public static void Reset()
         {

@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 #pragma warning disable SYSLIB0050 // NotSerialized / Serializable flags mirror Unity's serialisation rules
 
@@ -12,18 +11,6 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float _seconds; public WaitForSeconds(float seconds) { _seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal readonly float _seconds; public WaitForSecondsRealtime(float time) { _seconds = time; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => p(); }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -31,10 +18,9 @@ namespace UnityEngine
         internal IEnumerator _routine;
         internal Coroutine _parent, _child;
         internal bool _done;
-        internal int _kind; // 0 next frame, 1 game seconds, 2 realtime seconds, 3 child, 4 custom, 5 end of frame
+        internal int _kind; // 0 next frame, 1 game seconds, 3 child
         internal int _resumeFrame;
         internal double _resumeTime;
-        internal CustomYieldInstruction _custom;
     }
 
     internal static class Engine
@@ -134,7 +120,6 @@ namespace UnityEngine
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex); }
             catch (Exception ex) { Debug.LogException(ex); }
         }
-        internal static void SendMessage(MonoBehaviour mb, string name) => Call(mb, name);
         internal static void CallPlain(Object o, string name)
         {
             var mi = FindMessage(o.GetType(), name, 0);
@@ -276,7 +261,7 @@ namespace UnityEngine
         }
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(src.name, false, src._transform is RectTransform) { tag = src.tag, layer = src.layer };
+            var g = new GameObject(src.name, false, src._transform is RectTransform) { tag = src.tag };
             g._activeSelf = src._activeSelf;
             map[src] = g; map[src._transform] = g._transform;
             foreach (var c in src._components)
@@ -315,7 +300,7 @@ namespace UnityEngine
         static bool Serializable(Type t, bool allowCollection)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
-            if (typeof(Object).IsAssignableFrom(t) || typeof(UnityEventBase).IsAssignableFrom(t)) return true;
+            if (typeof(Object).IsAssignableFrom(t)) return true;
             if (t.IsArray) return allowCollection && t.GetArrayRank() == 1 && Serializable(t.GetElementType(), false);
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return allowCollection && Serializable(t.GetGenericArguments()[0], false);
             if (t.Namespace != null && t.Namespace.StartsWith("System")) return false;
@@ -332,7 +317,6 @@ namespace UnityEngine
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             var t = v.GetType();
             if (t.IsValueType || v is string) return v;
-            if (v is UnityEventBase ev) return ev.CloneRemapped(map);
             if (depth > 8) return null;
             if (v is Array a)
             {
@@ -387,20 +371,16 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogException(e); c._done = true; return; }
                 if (!moved) { c._done = true; return; }
                 object y = c._routine.Current;
-                c._custom = null;
                 switch (y)
                 {
                     case WaitForSeconds w: c._kind = 1; c._resumeTime = Time.s_time + w._seconds; return;
-                    case WaitForSecondsRealtime w: c._kind = 2; c._resumeTime = Time.s_unscaled + w._seconds; return;
                     case Coroutine child:
                         if (child._done) continue;
                         c._kind = 3; c._child = child; return;
-                    case CustomYieldInstruction cy: c._kind = 4; c._custom = cy; return;
                     case IEnumerator e:
                         var ch = StartCoroutine(c._owner, e, c);
                         if (ch == null || ch._done) continue;
                         c._kind = 3; c._child = ch; return;
-                    case WaitForEndOfFrame _: c._kind = 5; return;
                     default: c._kind = 0; c._resumeFrame = Time.frameCount + 1; return;
                 }
             }
@@ -410,10 +390,7 @@ namespace UnityEngine
             switch (c._kind)
             {
                 case 1: return Time.s_time >= c._resumeTime - 1e-6;
-                case 2: return Time.s_unscaled >= c._resumeTime - 1e-6;
                 case 3: return c._child._done;
-                case 4: return !c._custom.keepWaiting;
-                case 5: return endOfFrame;
                 default: return !endOfFrame && Time.frameCount >= c._resumeFrame;
             }
         }
@@ -440,7 +417,6 @@ namespace UnityEngine
 
         // ---------- scenes ----------
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        internal static readonly List<string> buildOrder = new List<string>();
         internal static string pendingScene;
         internal static LoadSceneMode pendingMode;
 
@@ -457,9 +433,8 @@ namespace UnityEngine
                     if (!go._destroyed && go._transform._parent == null && !go._dontDestroy && !go.IsAsset) DestroyNow(go);
                 Purge();
             }
-            var scene = new Scene(name, buildOrder.IndexOf(name));
+            var scene = new Scene(name);
             SceneManager.s_active = scene;
-            Time.s_levelLoad = Time.s_time;
             deferDepth++;
             try { build(); }
             catch (Exception e) { Debug.LogException(e); }

@@ -4,9 +4,7 @@ using System;
 
 namespace UnityEngine.Playables
 {
-    public enum PlayState { Paused, Playing, Delayed }
-    public enum DirectorWrapMode { Hold, Loop, None }
-    public enum DirectorUpdateMode { DSPClock, GameTime, UnscaledGameTime, Manual }
+    public enum PlayState { Paused, Playing }
 
     // Unity's duration is read-only and comes from the asset's tracks; here the host sets it.
     public class PlayableAsset : ScriptableObject
@@ -18,33 +16,16 @@ namespace UnityEngine.Playables
     public class PlayableDirector : Behaviour
     {
         public PlayableAsset playableAsset;
-        public DirectorWrapMode extrapolationMode = DirectorWrapMode.Hold;
-        public DirectorUpdateMode timeUpdateMode = DirectorUpdateMode.GameTime;
-        public bool playOnAwake;
-        public double initialTime;
         double _time;
         [NonSerialized] PlayState _state = PlayState.Paused;
         [NonSerialized] int _lastFrame = -1;
-        public event Action<PlayableDirector> played, paused, stopped;
 
         public double duration => playableAsset != null ? playableAsset.duration : 0;
         public PlayState state => _state;
         public double time { get => _time; set => _time = value; }
-        public int evaluations { get; private set; }
 
-        public void Play() { _state = PlayState.Playing; _lastFrame = Time.frameCount; Track(); played?.Invoke(this); }
-        public void Play(PlayableAsset asset) { playableAsset = asset; Play(); }
-        public void Play(PlayableAsset asset, DirectorWrapMode mode) { extrapolationMode = mode; Play(asset); }
-        public void Pause() { if (_state != PlayState.Playing) return; _state = PlayState.Paused; paused?.Invoke(this); }
-        public void Resume() { _state = PlayState.Playing; _lastFrame = Time.frameCount; Track(); }
-        public void Stop()
-        {
-            bool was = _state == PlayState.Playing;
-            _state = PlayState.Paused; _time = initialTime;
-            if (was) stopped?.Invoke(this);
-        }
-        public void Evaluate() => evaluations++;
-        public void RebuildGraph() { }
+        public void Play() { _state = PlayState.Playing; _lastFrame = Time.frameCount; Track(); }
+        public void Evaluate() { }
 
         void Track() { if (!Engine.directors.Contains(this)) Engine.directors.Add(this); }
 
@@ -55,12 +36,7 @@ namespace UnityEngine.Playables
             if (!enabled || _destroyed || !_go.IsLive) return;
             _time += dt;
             double d = duration;
-            if (_time >= d)
-            {
-                if (extrapolationMode == DirectorWrapMode.Loop && d > 0) _time %= d;
-                else if (extrapolationMode == DirectorWrapMode.Hold) _time = d;
-                else { _time = d; Stop(); }
-            }
+            if (_time >= d) _time = d;
         }
     }
 }
