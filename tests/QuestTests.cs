@@ -146,21 +146,24 @@ public class QuestTests
 	}
 
 	[Fact]
-	public void ALockedLevelTriedThroughAnAdIsPlayedAndStaysLockedAndUnchosen()
+	public void ALockedLevelAndSnakeTriedThroughAnAdArePlayedAndStayLockedAndUnchosen()
 	{
-		Play.Launch(Play.RewardTakenToday);
+		// The fifth snake, locked, is the one on the snakes list.
+		Play.Launch(() => { Play.RewardTakenToday(); PlayerPrefs.SetInt("snakeIndex", 4); });
 		// Up to the fourth level, locked; the centre button opens its unlock popup.
 		Play.Do("swipe 540 600 540 1300", "frames 30", "swipe 540 600 540 1300", "frames 30", "swipe 540 600 540 1300", "frames 30",
 			"tap StartMenu2.OnPlayCenterButtonClick", "frames 30");
 		int chosen = PlayerData.Instance.GetLevelIndex();
 		Play.Do("tap PopupLevelMenuVS.OnTryClick", "frames 5");
 		Assert.Equal(GameAssets.LevelNames[3], SceneManager.GetActiveScene().name);
-		Assert.StartsWith("Snake1", GameController.Instance.snakeInGame.name);
+		Assert.StartsWith("Snake5", GameController.Instance.snakeInGame.name);
 
 		Play.Do("tap PopupTapToStart.OnTapToStartClick", "seconds 3", "tap StatusBarMenu.OnHomeButtonClick", "tap PopupGamePause.OnMainMenuClick", "frames 5");
 		Assert.Equal("Start", SceneManager.GetActiveScene().name);
 		Assert.False(GameController.Instance.TryLevelMode);
 		Assert.Equal(chosen, PlayerData.Instance.GetLevelIndex());
 		Assert.Equal("1110000", PlayerData.Instance.GetUnlockLevels());
+		Assert.Equal('0', PlayerData.Instance.GetUnlockSnakes()[4]);
+		Assert.Equal(4, PlayerData.Instance.GetSnakeIndex());
 	}
 }
