@@ -249,7 +249,10 @@ public class MainMenuTests
 		Play.Launch();
 		Play.Do("back");
 		Assert.Null(PopupDailyRewardMenu.Instance);
-		Play.Do("tap StatusBarMenu.OnHomeButtonClick", "back");
+		// A popup keeps the start menu shown under it.
+		Play.Do("tap StatusBarMenu.OnHomeButtonClick");
+		Assert.True(PopupMainPause.Instance != null && StartMenu2.Instance.gameObject.activeSelf);
+		Play.Do("back");
 		Assert.Null(PopupMainPause.Instance);
 		Assert.False(EngineHost.QuitRequested);
 		Play.Do("back");

@@ -19,34 +19,15 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void APopupKeepsTheStartMenuShownAndBackClosesIt()
-	{
-		Play.Launch(Play.RewardTakenToday);
-		Play.Do("tap StatusBarMenu.OnHomeButtonClick");
-		Assert.NotNull(Menu<PopupMainPause>.Instance);
-		Assert.True(Menu<StartMenu2>.Instance.gameObject.activeSelf);
-
-		Play.Do("back");
-		Assert.Null(Menu<PopupMainPause>.Instance);
-		Assert.False(EngineHost.QuitRequested);
-	}
-
-	[Fact]
 	public void CloseAllTabsGoesBackToTheBaseMenuFromTwoMenusDeep()
 	{
 		Play.Launch(Play.RewardTakenToday);
-		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap StartMenu2.OnSnakesShopClick");
+		// A locked level's popup over the levels tabs.
+		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap Tab1Levels.Cell4Click");
+		Assert.Equal(3, MenuManager.Instance.MenuCount());
 		Play.Do("tap StatusBarMenu.OnHomeButtonClick");
 		Assert.Equal(1, MenuManager.Instance.MenuCount());
 		Assert.True(Menu<StartMenu2>.Instance.gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void BackOnTheStartMenuExits()
-	{
-		Play.Launch(Play.RewardTakenToday);
-		Play.Do("back");
-		Assert.True(EngineHost.QuitRequested);
 	}
 
 	[Fact]

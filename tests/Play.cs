@@ -44,7 +44,12 @@ public static class Play
 	public static void Do(params string[] commands)
 	{
 		foreach (var command in commands)
-			Host.Run(command, _ => { });
+			Host.Run(command, output =>
+			{
+				// A tap that finds no active handler is a mistake of the test, not a tap that did nothing.
+				if (output.StartsWith("no ") || output.StartsWith("unknown command"))
+					throw new InvalidOperationException(command + ": " + output);
+			});
 	}
 
 	public static string Screen()
