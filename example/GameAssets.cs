@@ -30,14 +30,8 @@ public static class GameAssets
 		parameters.stagesStartZCoordinate = new float[9];
 		for (int i = 0; i < parameters.stagesStartZCoordinate.Length; i++)
 			parameters.stagesStartZCoordinate[i] = i * StageLength;
-		parameters.snakeStartSpeed = 1.5f;
-		parameters.snakeMaxSpeed = 3f;
-		parameters.snakeSpeedInc = 0.25f;
-		parameters.snakeBoostSpeed = 4f;
-		parameters.leftFallBorder = -1.16f;
-		parameters.rightFallBorder = 1.16f;
+		// The speeds and fall borders keep the asset's defaults.
 		parameters.speedSwitchingDeltaZ = StageLength;
-		parameters.stageStartDelta = -12f;
 		return parameters;
 	}
 
