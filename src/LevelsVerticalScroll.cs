@@ -42,5 +42,8 @@ public class LevelsVerticalScroll : VerticalScroll
         // and colours refresh.
         PlayerData.Instance.SetLevelIndex(previewIndex);
         base.StopScroll();
+        GameController.Instance.ResultHighScore = PlayerData.Instance.GetHighScore();
+        if (Menu<StartMenu2>.Instance != null)
+            Menu<StartMenu2>.Instance.SetHighScore(GameController.Instance.ResultHighScore);
     }
 }

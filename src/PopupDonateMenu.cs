@@ -48,6 +48,11 @@ public class PopupDonateMenu : SimplePopup<PopupDonateMenu>
         }
     }
 
+    public override void OnBackPressed()
+    {
+        OnPopupCloseClick();
+    }
+
     public override void OnPopupClick()
     {
         DoClick();

@@ -71,6 +71,8 @@ public class PopupGDRPMenu : SimpleMenu<PopupGDRPMenu>
     public void OnPayAddsFreeClick()
     {
         GameController.Instance.ResultStarsMaxSession = 10001;
+        if (Menu<StatusBarMenu>.Instance != null)
+            Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
         Menu<PopupGDRPMenu>.Close();
     }
 }

@@ -15,6 +15,12 @@ public class PopupGamePause : SimpleMenu<PopupGamePause>
         GameController.Instance.BlurOut();
     }
 
+    public override void OnBackPressed()
+    {
+        base.OnBackPressed();
+        GameController.Instance.RestoreInGameFromPauseOrDonate();
+    }
+
     public void OnRestartClick()
     {
         GameController.Instance.ReloadLevel(this);

@@ -46,6 +46,7 @@ public class PopupRatingMenu : SimpleMenu<PopupRatingMenu>
             return;
         click = true;
 
+        PlayerData.Instance.SetCanShowRating(false);
         Menu<PopupRatingMenu>.Close();
     }
     public void OnRateStarClick(int starNumber)

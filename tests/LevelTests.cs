@@ -282,6 +282,16 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void BackOnThePauseOrDonatePopupResumesTheRunAsHomeDoes()
+	{
+		Level(circles: 50, stage: 2);
+		Play.Do("tap PopupTapToStart.OnTapToStartClick", "tap StatusBarMenu.OnHomeButtonClick", "back");
+		float z = At.z;
+		Play.Do("tap StatusBarMenu.OnDonateClick", "back", "frames 30");
+		Assert.False(Game.Paused || At.z <= z);
+	}
+
+	[Fact]
 	public void G8_TheTrainingOfferPlaysTheTrainingFormationsOnYesAndGoesBackToTapToStartOnNo()
 	{
 		// The first level load offers the training in tap to start's place, once.

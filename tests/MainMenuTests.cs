@@ -46,12 +46,14 @@ public class MainMenuTests
 	[Fact]
 	public void M2_SwipesStepTheLevelAndSnakeAndSlideBetweenTheListsAndTheChoiceIsKept()
 	{
-		Launch();
+		Launch(() => PlayerPrefs.SetInt("highScore1", 77));
 		Play.Do(Up, Settle);
 		Assert.Equal(1, Int("levelIndex"));
 		Assert.Contains("LevelName: ЗИМА", Play.Screen());
+		Assert.Contains("highScoreValue: 77", Play.Screen());
 		Assert.False(LevelsVerticalScroll.Instance.lockImage.activeSelf);
 		Play.Do(Up, Settle, Up, Settle);
+		Assert.DoesNotContain("highScoreValue", Play.Screen());
 		Assert.True(LevelsVerticalScroll.Instance.lockImage.activeSelf);
 		Assert.False(StartMenu2.Instance.centerButton.activeSelf);
 		Play.Do(ToSnakes, Settle, Up, Settle);
@@ -175,6 +177,7 @@ public class MainMenuTests
 		Assert.Equal(0, Int("gdrp"));
 		Play.Do("tap StatusBarMenu.OnSettingsClick", "tap StatusBarMenu.OnGDRPClick", "tap PopupGDRPMenu.OnPayAddsFreeClick");
 		Assert.Equal(10001, Int("stars"));
+		Assert.Contains("starsMax: 10001", Play.Screen());
 	}
 
 	[Fact]
@@ -235,6 +238,7 @@ public class MainMenuTests
 		Launch();
 		PlayARun();
 		Play.Do("tap PopupRatingMenu.OnNeverClick");
+		Assert.Equal(1, Int("canShowRating"));
 		PlayARun();
 		Assert.Equal("Start", SceneManager.GetActiveScene().name);
 		Assert.Null(PopupRatingMenu.Instance);
