@@ -38,16 +38,21 @@ public class ChangeUVThemesForChild : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the UVs back on the object's own theme.
+    /// Shows the theme saved for the cached level.
     /// </summary>
     public void changeThemeByUVsForAllChilds()
     {
-        changeThemeByUVsForAllChilds(levelTheme - 1);
+        changeThemeByUVsForAllChilds(PlayerData.Instance.GetLevelThemeIndex(PlayerData.Instance.GetLevelIndexCached()));
     }
 
+    /// <summary>
+    /// A palette of PlayerData.IntNotSet (no theme saved) is the object's own theme.
+    /// </summary>
     public void changeThemeByUVsForAllChilds(int palette)
     {
         Init();
+        if (palette == PlayerData.IntNotSet)
+            palette = levelTheme - 1;
         MoveUVs(meshes, defaultUvs, levelTheme, palette);
     }
 

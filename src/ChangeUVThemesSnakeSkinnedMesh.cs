@@ -46,16 +46,21 @@ public class ChangeUVThemesSnakeSkinnedMesh : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the UVs back on the object's own theme.
+    /// Shows the theme saved for the cached snake.
     /// </summary>
     public void changeThemeByUVsForAllChilds()
     {
-        changeThemeByUVsForAllChilds(snakeTheme - 1);
+        changeThemeByUVsForAllChilds(PlayerData.Instance.GetSnakeThemeIndex(PlayerData.Instance.GetSnakeIndexCached()));
     }
 
+    /// <summary>
+    /// A palette of PlayerData.IntNotSet (no theme saved) is the snake's own theme.
+    /// </summary>
     public void changeThemeByUVsForAllChilds(int palette)
     {
         Init();
+        if (palette == PlayerData.IntNotSet)
+            palette = snakeTheme - 1;
         ChangeUVThemesForChild.MoveUVs(meshes, defaultUvs, snakeTheme, palette);
     }
 }

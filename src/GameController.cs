@@ -514,6 +514,8 @@ public class GameController : MonoBehaviour
 			// Stored or try indices outside the prefab range are clamped rather than rejected.
 			currentSnake = Mathf.Clamp(currentSnake, 0, snakePref.Length - 1);
 			GameObject snk =  Instantiate(snakePref[currentSnake], position, rotation);
+			snk.GetComponent<ChangeUVThemesSnakeSkinnedMesh>().changeThemeByUVsForAllChilds(PlayerData.Instance.SnakeTryThemeIndex >= 0
+				? PlayerData.Instance.SnakeTryThemeIndex : PlayerData.Instance.GetSnakeThemeIndex(currentSnake));
 			Snake s = snk.GetComponent<Snake>();
 			s.Initialize();
 			snakeInGame = s;

@@ -131,8 +131,7 @@ public class LevelsPreviews : MonoBehaviour
     }
 
     /// <summary>
-    /// The palette argument is ignored; it uses the cached level index and the changer's default
-    /// theme.
+    /// The palette argument is ignored; it shows the theme saved for the cached level.
     /// </summary>
     public void ChangeTheme(int palette)
     {

@@ -17,6 +17,9 @@ public class ShopTests
 
 	static bool Shown(Image[] images, int i) => images[i].gameObject.activeSelf;
 
+	/// <summary>Where a snake's first UV stands: (0, 0) on its own theme's cell of the theme texture.</summary>
+	static Vector2 UV(Component snake) => snake.GetComponentInChildren<MeshFilter>().mesh.uv[0];
+
 	[Fact]
 	public void S1_LevelsTabSelectsAnOpenLevelAndSellsALockedOne()
 	{
@@ -116,12 +119,30 @@ public class ShopTests
 		Launch(1000, () => PlayerPrefs.SetInt("snakeIndex", 2));
 		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap Tab3Snakes.Cell2Click");
 		Assert.Equal(1, PlayerPrefs.GetInt("snakeThemeIndex2"));
+		// Both tab previews of snake 2 move from its own theme's cell (3) to theme 2's.
+		foreach (var previews in new[] { "snakesPreviews", "mainPreviews" })
+			Assert.Equal(new Vector2(-400f / 2048f, 0f), UV(((Snake[])Build.Get(SnakesPreviews.Instance, previews))[2]));
 
 		Play.Do("tap Tab3Snakes.Cell6Click", "tap PopupSnakePaletteMenu.OnOpenNowClick");
 		Assert.Equal("111001000000", PlayerPrefs.GetString("unlockSnakeThemes"));
 		Assert.Equal(5, PlayerPrefs.GetInt("snakeThemeIndex2"));
 		Assert.Equal(700, PlayerPrefs.GetInt("stars"));
 		Assert.False(Shown(Active<Tab3Snakes>().locks, 5));
+	}
+
+	[Fact]
+	public void TheRunsSnakeWearsTheThemeTriedFromTheSnakesListElseItsSavedOneElseItsOwn()
+	{
+		Launch(0, () => PlayerPrefs.SetInt("snakeIndex", 2));
+		Play.Do("tap StartMenu2.OnPlayCenterButtonClick", "frames 30");
+		Assert.Equal(Vector2.zero, UV(GameController.Instance.snakeInGame));
+		System.Action saved = () => { PlayerPrefs.SetInt("snakeIndex", 2); PlayerPrefs.SetInt("snakeThemeIndex2", 5); };
+		Launch(0, saved);
+		Play.Do("tap StartMenu2.OnPlayCenterButtonClick", "frames 30");
+		Assert.Equal(new Vector2(-800f / 2048f, -198f / 2048f), UV(GameController.Instance.snakeInGame));
+		Launch(0, saved);
+		Play.Do("swipe 900 1000 300 1000", "frames 20", "tap StartMenu2.OnPalette8Click", "tap PopupPaletteMenu.OnTryClick", "frames 30");
+		Assert.Equal(new Vector2(0f, -198f / 2048f), UV(GameController.Instance.snakeInGame));
 	}
 
 	[Fact]
