@@ -1,7 +1,8 @@
-// Part of the console host standing in for Unity's scene and prefab data: what the other parts of
-// issue 9 live on (the road pieces' animators, the results popup's gem animation).
+// Part of the console host standing in for Unity's scene and prefab data: the road pieces' animators
+// and the results popup's gem animation.
 using UnityEngine;
 using UnityEngine.Playables;
+using UnityEngine.Timeline;
 
 public static class Extras
 {
@@ -35,18 +36,5 @@ public static class Extras
 		var track = popup.gameObject.AddComponent<ActivationTrack>();
 		track.director = director;
 		track.target = close;
-	}
-}
-
-/// <summary>Stands in for a Timeline activation track: the target is switched on once the director has played to the end.</summary>
-public class ActivationTrack : MonoBehaviour
-{
-	public PlayableDirector director;
-	public GameObject target;
-
-	void Update()
-	{
-		if (director.state == PlayState.Playing && director.time >= director.duration && !target.activeSelf)
-			target.SetActive(true);
 	}
 }
