@@ -13,7 +13,8 @@ public static class Extras
 		var pieces = new System.Collections.Generic.List<GameObject> { data.roadMain };
 		foreach (var track in data.tracks)
 			pieces.Add(track.gameObject);
-		foreach (var piece in pieces)
+		// The prefab road piece, shared by the level's loads, has them from the first load.
+		foreach (var piece in pieces.FindAll(p => p.GetComponent<RoadAnimator>() == null))
 		{
 			piece.AddComponent<Animator>().Play("Idle");
 			piece.AddComponent<RoadAnimator>();

@@ -18,6 +18,7 @@ public static class Host
 	/// <summary>Registers the scene builders and loads the "Start" scene.</summary>
 	public static void Start()
 	{
+		Build.Built.Clear();
 		EngineHost.RegisterScene(FirstScene, StartScene.Build);
 		EngineHost.LoadFirstScene(FirstScene);
 		foreach (var level in UnityEngine.Object.FindObjectOfType<GameController>().levelNames)

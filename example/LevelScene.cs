@@ -62,7 +62,7 @@ public static class LevelScene
 			Bonuses(gc);
 
 		var canvas = B.Obj("Canvas");
-		var menus = MenuPrefabs.All();
+		var menus = B.Once("Menus", MenuPrefabs.All);
 		B.Add<MenuManager>(canvas.transform, "MenuManager").menuPrefabs = menus;
 		// The ends of the map strip that the run's marker moves along (the prefab's blank children stand at its centre).
 		var map = menus.OfType<ForegroundPopupMenu>().First();
@@ -80,9 +80,9 @@ public static class LevelScene
 	/// </summary>
 	static void Bonuses(GameController gc)
 	{
-		var ring = Bonus<Ring>("Ring");
-		var carrot = Bonus<BonuceCarrot>("Carrot");
-		var mine = Bonus<BonuceMine>("Mine");
+		var ring = B.Once("Ring", () => Bonus<Ring>("Ring"));
+		var carrot = B.Once("Carrot", () => Bonus<BonuceCarrot>("Carrot"));
+		var mine = B.Once("Mine", () => Bonus<BonuceMine>("Mine"));
 		for (int stage = 0; stage < gc.gameParameters.stagesStartZCoordinate.Length - 1; stage++)
 		{
 			float z = gc.GetStageStartZ(stage);
@@ -110,14 +110,14 @@ public static class LevelScene
 		data.TrackNumber = 5;
 		data.BackgroundNumber = 5;
 		data.BackgroundInterchange = true;
-		data.roadMain = Piece<RoadMain>(B.Prefab("RoadMain"), RoadWidth, RoadLength).gameObject;
-		data.scene1Prefab = Piece<Scene1>(B.Prefab("Scene1"), SceneWidth, SceneLength).gameObject;
-		data.scene2Prefab = Piece<Scene2>(B.Prefab("Scene2"), SceneWidth, SceneLength).gameObject;
-		data.scene3Prefab = Piece<Scene3>(B.Prefab("Scene3"), SceneWidth, SceneLength).gameObject;
+		data.roadMain = B.Once("RoadMain", () => Piece<RoadMain>(B.Prefab("RoadMain"), RoadWidth, RoadLength).gameObject);
+		data.scene1Prefab = B.Once("Scene1", () => Piece<Scene1>(B.Prefab("Scene1"), SceneWidth, SceneLength).gameObject);
+		data.scene2Prefab = B.Once("Scene2", () => Piece<Scene2>(B.Prefab("Scene2"), SceneWidth, SceneLength).gameObject);
+		data.scene3Prefab = B.Once("Scene3", () => Piece<Scene3>(B.Prefab("Scene3"), SceneWidth, SceneLength).gameObject);
 		data.tracks = new List<Track> { Piece<RoadMain>(B.Obj("RoadMain"), RoadWidth, RoadLength) };
 		data.backgrounds = new List<Track> { Piece<Scene1>(B.Obj("Scene1"), SceneWidth, SceneLength) };
-		data.emptyForamtion = B.Prefab<Formation>("EmptyFormation");
-		data.randomFormation = FormationPrefab(sceneParameters);
+		data.emptyForamtion = B.Once("EmptyFormation", () => B.Prefab<Formation>("EmptyFormation"));
+		data.randomFormation = B.Once("Formation5x5", () => FormationPrefab(sceneParameters));
 		return data;
 	}
 

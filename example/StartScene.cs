@@ -34,7 +34,7 @@ public static class StartScene
 
 		var canvas = B.Obj("Canvas");
 		var manager = B.Add<MenuManager>(canvas.transform, "MenuManager");
-		manager.menuPrefabs = MenuPrefabs.All();
+		manager.menuPrefabs = B.Once("Menus", MenuPrefabs.All);
 		StartMenu(manager.transform);
 		// The status bar outlives the scene (DontDestroyOnLoad keeps a root object), so it is a canvas of its own.
 		StatusBar(null);

@@ -317,6 +317,16 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void ALevelLoadedFiveTimesHoldsAsManyObjectsAsLoadedOnce()
+	{
+		Level();
+		int once = Resources.FindObjectsOfTypeAll(typeof(GameObject)).Length;
+		for (int i = 0; i < 4; i++)
+			Play.Do("tap StatusBarMenu.OnHomeButtonClick", "tap PopupGamePause.OnRestartClick", "frames 30");
+		Assert.Equal(once, Resources.FindObjectsOfTypeAll(typeof(GameObject)).Length);
+	}
+
+	[Fact]
 	public void TheHighScoreIsKeptPerLevelAndOnlyRaised()
 	{
 		void Lose()
