@@ -51,8 +51,9 @@ public static class Host
 				Frames((int)Math.Round(Number(args[0]) * 30));
 				break;
 			case "touch":
-				Touch(Enum.Parse<TouchPhase>(args[0], true), new Vector2(Number(args[1]), Number(args[2])),
-					args.Length > 4 ? new Vector2(Number(args[3]), Number(args[4])) : Vector2.zero);
+				// x y [dx dy [x2 y2 dx2 dy2]]: a position and a delta for each finger.
+				var v = args.Skip(1).Select(Number).Concat(new float[2]).ToArray();
+				Touch(Enum.Parse<TouchPhase>(args[0], true), Enumerable.Range(0, v.Length / 4 * 2).Select(i => new Vector2(v[2 * i], v[2 * i + 1])).ToArray());
 				break;
 			case "swipe":
 				Swipe(new Vector2(Number(args[0]), Number(args[1])), new Vector2(Number(args[2]), Number(args[3])));
@@ -104,15 +105,21 @@ public static class Host
 		return "tapped " + handler;
 	}
 
-	/// <summary>One finger for one frame; a finger that began or moved stays down, stationary, until it ends.</summary>
-	public static void Touch(TouchPhase phase, Vector2 position, Vector2 delta)
+	/// <summary>
+	/// One finger, or two, for one frame (a position and a delta each); fingers that began or moved stay down,
+	/// stationary, until they end.
+	/// </summary>
+	public static void Touch(TouchPhase phase, params Vector2[] fingers)
 	{
-		Input.SetTouches(new UnityEngine.Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta });
+		var touches = new UnityEngine.Touch[fingers.Length / 2];
+		for (int i = 0; i < touches.Length; i++)
+			touches[i] = new UnityEngine.Touch { fingerId = i, phase = phase, position = fingers[2 * i], deltaPosition = fingers[2 * i + 1] };
+		Input.SetTouches(touches);
 		Frames(1);
 		if (phase == TouchPhase.Ended || phase == TouchPhase.Canceled)
 			Input.SetTouches();
 		else
-			Input.SetTouches(new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Stationary, position = position });
+			Input.SetTouches(touches.Select(t => new UnityEngine.Touch { fingerId = t.fingerId, phase = TouchPhase.Stationary, position = t.position }).ToArray());
 	}
 
 	public static void Swipe(Vector2 from, Vector2 to, int steps = 6)

@@ -53,10 +53,7 @@ public class PartsTests
 		// A 100 px drag turns it 5 degrees; two fingers spreading move it 0.05 nearer.
 		Play.Do("touch Began 540 1700", "touch Moved 640 1700 100 0", "touch Ended 640 1700");
 		Assert.Equal(355f, main.transform.rotation.eulerAngles.y, 2);
-		Input.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Moved, position = new Vector2(300, 1500), deltaPosition = new Vector2(-50, 0) },
-			new Touch { fingerId = 1, phase = TouchPhase.Moved, position = new Vector2(800, 1500), deltaPosition = new Vector2(50, 0) });
-		Play.Do("frames 1");
-		Input.SetTouches();
+		Play.Do("touch Began 350 1500 0 0 750 1500 0 0", "touch Moved 300 1500 -50 0 800 1500 50 0", "touch Ended 300 1500 0 0 800 1500 0 0");
 		Assert.Equal(0.95f, main.transform.position.z, 3);
 
 		Play.Do("tap TabsSnakesMenu.OnCloseAllTabsClick", "tap StartMenu2.OnLevelsShopClick");
