@@ -80,20 +80,19 @@ public static class MenuPrefabs
 			}
 	}
 
-	static T Tab<T>(Transform menu, Tabs tabs, int cells) where T : MonoBehaviour
+	static GameObject Tab<T>(Transform menu, Tabs tabs, int cells) where T : MonoBehaviour
 	{
 		var tab = Build.Fill(Build.Add<T>(menu), "thickBorders", cells, "thinBorders", cells, "locks", cells, "checkMark", cells);
 		Build.Set(tab, "tabs", tabs);
-		return tab;
+		return tab.gameObject;
 	}
 
 	static Menu LevelsTabs()
 	{
 		var menu = Menu<TabsLevelsMenu>();
 		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform), "tabsImages", 3);
-		Tab<Tab1Levels>(menu.transform, tabs, 6);
-		Tab<Tab2Levels>(menu.transform, tabs, PlayerData.ThemesCount);
-		Tab<Tab3Levels>(menu.transform, tabs, 7);
+		Pages(tabs, Tab<Tab1Levels>(menu.transform, tabs, 6), Tab<Tab2Levels>(menu.transform, tabs, PlayerData.ThemesCount),
+			Tab<Tab3Levels>(menu.transform, tabs, 7));
 		return menu;
 	}
 
@@ -101,13 +100,22 @@ public static class MenuPrefabs
 	{
 		var menu = Menu<TabsSnakesMenu>();
 		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform), "tabsImages", 3);
-		Tab<Tab1Snakes>(menu.transform, tabs, 6);
-		Tab<Tab3Snakes>(menu.transform, tabs, PlayerData.ThemesInUse);
-		Slider<SliderStrength>(menu.transform, tabs);
-		Slider<SliderGainDuration>(menu.transform, tabs);
-		Slider<SliderImpactForce>(menu.transform, tabs);
-		Slider<SliderManeuverability>(menu.transform, tabs);
+		var snakes = Tab<Tab1Snakes>(menu.transform, tabs, 6);
+		var upgrades = Build.Obj("Upgrades", menu.transform);
+		Slider<SliderStrength>(upgrades.transform, tabs);
+		Slider<SliderGainDuration>(upgrades.transform, tabs);
+		Slider<SliderImpactForce>(upgrades.transform, tabs);
+		Slider<SliderManeuverability>(upgrades.transform, tabs);
+		Pages(tabs, snakes, upgrades, Tab<Tab3Snakes>(menu.transform, tabs, PlayerData.ThemesInUse));
 		return menu;
+	}
+
+	/// <summary>A tabs menu's pages, the first shown; the header's buttons switch them.</summary>
+	static void Pages(Tabs tabs, params GameObject[] pages)
+	{
+		var header = tabs.gameObject.AddComponent<TabPages>();
+		header.pages = pages;
+		header.Show(1);
 	}
 
 	static void Slider<T>(Transform menu, Tabs tabs) where T : SliderSquareButtons
@@ -117,5 +125,17 @@ public static class MenuPrefabs
 		slider.sliderButtons = new List<Image>();
 		for (int i = 0; i < 5; i++)
 			slider.sliderButtons.Add(Build.Add<Image>(slider.transform, "square" + i));
+	}
+}
+
+/// <summary>The tab header's buttons, wired in the editor: button n shows page n (from 1) and hides the others.</summary>
+public class TabPages : MonoBehaviour
+{
+	public GameObject[] pages;
+
+	public void Show(int page)
+	{
+		for (int i = 0; i < pages.Length; i++)
+			pages[i].SetActive(i == page - 1);
 	}
 }

@@ -130,7 +130,7 @@ public class MainMenuTests
 		Assert.Equal(1 / 12f, RenderSettings.fogColor.r, 3);
 		Assert.Equal(u + 400f / 2048f, mesh.mesh.uv[0].x, 4);
 		// A theme chosen in the shop puts the preview back on its own theme.
-		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap Tab2Levels.Cell1Click", "tap TabsLevelsMenu.OnCloseAllTabsClick");
+		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 2", "tap Tab2Levels.Cell1Click", "tap TabsLevelsMenu.OnCloseAllTabsClick");
 		Assert.Equal(u, mesh.mesh.uv[0].x, 4);
 		Play.Do("tap StartMenu2.OnPalette5Click", "tap PopupPaletteMenu.OnOpenNowClick");
 		Assert.Equal(50, Int("stars"));

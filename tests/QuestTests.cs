@@ -26,7 +26,7 @@ public class QuestTests
 			PlayerPrefs.SetInt("levelIndex", 2);
 			PlayerPrefs.SetInt("levelStageIndex2", stage);
 		});
-		Play.Do("tap StartMenu2.OnLevelsShopClick", $"tap Tab2Levels.Cell{cell}Click", "tap PopupPaletteMenu.OnTryClick", "frames 5",
+		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 2", $"tap Tab2Levels.Cell{cell}Click", "tap PopupPaletteMenu.OnTryClick", "frames 5",
 			"tap PopupTapToStart.OnTapToStartClick");
 	}
 

@@ -50,7 +50,7 @@ public class ShopTests
 	public void S2_LevelThemesTabAppliesAnOpenThemeAndSellsALockedOne()
 	{
 		Launch(1000);
-		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap Tab2Levels.Cell2Click");
+		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 2", "tap Tab2Levels.Cell2Click");
 		Assert.Equal(1, PlayerPrefs.GetInt("levelThemeIndex0"));
 		Assert.Null(PopupPaletteMenu.Instance);
 
@@ -63,7 +63,7 @@ public class ShopTests
 
 		// A level's own theme is open in the tab while that level is chosen.
 		Launch(0, () => { PlayerPrefs.SetString("unlockLevels", "1111100"); PlayerPrefs.SetInt("levelIndex", 4); });
-		Play.Do("tap StartMenu2.OnLevelsShopClick");
+		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 2");
 		Assert.False(Shown(Active<Tab2Levels>().locks, 4));
 		Assert.True(Shown(Active<Tab2Levels>().locks, 5));
 	}
@@ -72,7 +72,7 @@ public class ShopTests
 	public void S3_BlockerThemeBoughtInTheTabColoursTheBlocksOfTheNextRun()
 	{
 		Launch(1000);
-		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap Tab3Levels.Cell3Click", "tap PopupBlockerPaletteMenu.OnOpenNowClick");
+		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 3", "tap Tab3Levels.Cell3Click", "tap PopupBlockerPaletteMenu.OnOpenNowClick");
 		Assert.Equal("1010000", PlayerPrefs.GetString("unlockBlockerThemes"));
 		Assert.Equal(850, PlayerPrefs.GetInt("stars"));
 		// An open theme is selected at once, without a popup.
@@ -114,7 +114,7 @@ public class ShopTests
 	public void S5_SnakeThemesTabSelectsAndSellsThemesOfTheChosenSnake()
 	{
 		Launch(1000, () => PlayerPrefs.SetInt("snakeIndex", 2));
-		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap Tab3Snakes.Cell2Click");
+		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap TabPages.Show 3", "tap Tab3Snakes.Cell2Click");
 		Assert.Equal(1, PlayerPrefs.GetInt("snakeThemeIndex2"));
 
 		Play.Do("tap Tab3Snakes.Cell6Click", "tap PopupSnakePaletteMenu.OnOpenNowClick");
@@ -128,7 +128,7 @@ public class ShopTests
 	public void S6_UpgradesArePaidWarnedSavedAndUsedByTheNextRun()
 	{
 		Launch(230);
-		Play.Do("tap StartMenu2.OnSnakesShopClick",
+		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap TabPages.Show 2",
 			"tap SliderStrength.SliderClick", "tap PopupGainDurationMenu.OnPopupClick",
 			"tap SliderGainDuration.SliderClick", "tap PopupBoostDurationMenu.OnPopupClick",
 			"tap SliderManeuverability.SliderClick", "tap PopupManeuverabilityMenu.OnPopupClick",
@@ -177,7 +177,7 @@ public class ShopTests
 	public void S7_CloseAllTabsWaitsForThePopupOverTheTabs()
 	{
 		Launch(0);
-		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap SliderManeuverability.SliderClick");
+		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap TabPages.Show 2", "tap SliderManeuverability.SliderClick");
 		var tabs = Active<Tabs>();
 		Assert.True(tabs.PopupShown);
 		Assert.False(tabs.tabsImages[0].gameObject.activeSelf);
@@ -203,17 +203,17 @@ public class ShopTests
 		Assert.Equal("600", Price(PopupLevelMenu.Instance));
 		Play.Do("tap Tab1Levels.Cell6Click");
 		Assert.Equal("800", Price(PopupLevelMenu.Instance));
-		Play.Do("tap PopupLevelMenu.OnPopupCloseClick", "tap Tab2Levels.Cell12Click");
+		Play.Do("tap PopupLevelMenu.OnPopupCloseClick", "tap TabPages.Show 2", "tap Tab2Levels.Cell12Click");
 		Assert.Equal("600", Price(PopupPaletteMenu.Instance));
-		Play.Do("tap PopupPaletteMenu.OnPopupCloseClick", "tap Tab3Levels.Cell7Click");
+		Play.Do("tap PopupPaletteMenu.OnPopupCloseClick", "tap TabPages.Show 3", "tap Tab3Levels.Cell7Click");
 		Assert.Equal("350", Price(PopupBlockerPaletteMenu.Instance));
 
 		Play.Do("tap PopupBlockerPaletteMenu.OnPopupCloseClick", "tap TabsLevelsMenu.OnCloseAllTabsClick",
 			"tap StartMenu2.OnSnakesShopClick", "tap Tab1Snakes.Cell4Click");
 		Assert.Equal("200", Price(PopupSnakeMenu.Instance));
-		Play.Do("tap PopupSnakeMenu.OnPopupCloseClick", "tap Tab3Snakes.Cell10Click");
+		Play.Do("tap PopupSnakeMenu.OnPopupCloseClick", "tap TabPages.Show 3", "tap Tab3Snakes.Cell10Click");
 		Assert.Equal("500", Price(PopupSnakePaletteMenu.Instance));
-		Play.Do("tap PopupSnakePaletteMenu.OnPopupCloseClick", "tap SliderImpactForce.SliderClick");
+		Play.Do("tap PopupSnakePaletteMenu.OnPopupCloseClick", "tap TabPages.Show 2", "tap SliderImpactForce.SliderClick");
 		Assert.Equal("200", Price(PopupImpactForceMenu.Instance));
 		Assert.Equal("+ 40%", PopupImpactForceMenu.Instance.value.text);
 		Play.Do("tap SliderStrength.SliderClick");
@@ -221,18 +221,17 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void UpgradeLevelsAreKeptPerSnake()
+	public void UpgradeLevelsAreKeptPerSnakeAndTheUpgradesPageShowsTheSnakeChosenOnTheGridPage()
 	{
 		Launch(500, () => PlayerPrefs.SetInt("impactForce0", 2));
-		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap Tab1Snakes.Cell2Click", "tap TabsSnakesMenu.OnCloseAllTabsClick",
-			"tap StartMenu2.OnSnakesShopClick");
-		Assert.Equal(0, Active<SliderImpactForce>().InitialValue);
-		Play.Do("tap SliderImpactForce.SliderClick", "tap PopupImpactForceMenu.OnPopupClick");
+		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap Tab1Snakes.Cell2Click", "tap TabPages.Show 2", "tap SliderImpactForce.SliderClick");
+		Assert.Equal(("50", "+ 10%"), (Price(PopupImpactForceMenu.Instance), PopupImpactForceMenu.Instance.value.text));
+		Play.Do("tap PopupImpactForceMenu.OnPopupClick");
 		Assert.Equal(1, PlayerPrefs.GetInt("impactForce1"));
 		Assert.Equal(2, PlayerPrefs.GetInt("impactForce0"));
 		Assert.Equal(450, PlayerPrefs.GetInt("stars"));
 
-		Play.Do("tap Tab1Snakes.Cell1Click", "tap TabsSnakesMenu.OnCloseAllTabsClick", "tap StartMenu2.OnSnakesShopClick");
+		Play.Do("tap TabPages.Show 1", "tap Tab1Snakes.Cell1Click", "tap TabPages.Show 2");
 		Assert.Equal(2, Active<SliderImpactForce>().InitialValue);
 	}
 
@@ -254,6 +253,7 @@ public class ShopTests
 		Play.Do("tap TabsLevelsMenu.OnCloseAllTabsClick", "tap StartMenu2.OnSnakesShopClick");
 		Assert.True(Shown(Active<Tab1Snakes>().locks, 2));
 		Assert.Equal("110000000", PlayerPrefs.GetString("unlockSnakes"));
+		Play.Do("tap TabPages.Show 3");
 		Assert.True(Shown(Active<Tab3Snakes>().locks, 3));
 		Assert.Equal("111000000000", PlayerPrefs.GetString("unlockSnakeThemes"));
 	}
