@@ -5,6 +5,7 @@ public static class Program
 {
 	public static void Main()
 	{
+		UnityEngine.PlayerPrefs.Load();
 		Host.Start();
 		Host.Frames(1);
 		string line;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Assets.SimpleAndroidNotifications;
 using UnityEngine;
@@ -193,6 +194,18 @@ public class MainMenuTests
 		Play.Do("tap PopupDailyRewardMenu.OnX2Click");
 		Assert.Equal(75, Int("stars"));
 		Assert.Contains("starsMax: 75", Play.Screen());
+	}
+
+	[Fact]
+	public void ALaunchOnTheSameSavesFileKeepsTheBalanceAndTheDaysRewardTaken()
+	{
+		var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		Play.Launch(() => PlayerPrefs.Load(file));
+		Play.Do("tap PopupDailyRewardMenu.OnOkClick");
+		Play.Launch(() => PlayerPrefs.Load(file));
+		File.Delete(file);
+		Assert.Null(PopupDailyRewardMenu.Instance);
+		Assert.Contains("starsMax: 25", Play.Screen());
 	}
 
 	[Fact]

@@ -34,7 +34,7 @@ namespace UnityEngine
             Engine.ResetAll();
             Time.Reset();
             Input.Reset();
-            PlayerPrefs.DeleteAll();
+            PlayerPrefs.Reset();
             Application.Reset();
             SceneManager.Reset();
             RenderSettings.Reset();

@@ -1,7 +1,9 @@
 // Stand-in for Unity (part: plain services - Time, Input, Application, Screen, PlayerPrefs, Debug,
-// WWW, Resources). Not the real engine: deterministic, in-memory versions.
+// WWW, Resources). Not the real engine: deterministic, in-memory versions; PlayerPrefs kept in a file.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -89,16 +91,31 @@ namespace UnityEngine
         internal static void Reset() { width = 1080; height = 1920; sleepTimeout = SleepTimeout.SystemSetting; }
     }
 
-    // In memory only.
+    // The device's saves: in memory, and once the host loads a file, written to it (JSON) at each change.
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> s = new Dictionary<string, object>();
-        public static void SetInt(string key, int value) => s[key] = value;
-        public static void SetString(string key, string value) => s[key] = value ?? "";
+        static string s_file;
+        public static void SetInt(string key, int value) { s[key] = value; Write(); }
+        public static void SetString(string key, string value) { s[key] = value ?? ""; Write(); }
         public static int GetInt(string key, int defaultValue = 0) => s.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static string GetString(string key, string defaultValue = "") => s.TryGetValue(key, out var v) && v is string t ? t : defaultValue;
-        public static void DeleteKey(string key) => s.Remove(key);
-        public static void DeleteAll() => s.Clear();
+        public static void DeleteKey(string key) { s.Remove(key); Write(); }
+        public static void DeleteAll() { s.Clear(); Write(); }
+        static void Write() { if (s_file != null) File.WriteAllText(s_file, JsonSerializer.Serialize(s)); }
+
+        // Host side: a launch reads the saves of the file (PLAYER_PREFS_FILE, else the user's local
+        // application data folder); a missing file is a fresh install.
+        public static void Load(string file = null)
+        {
+            s_file = Path.GetFullPath(file ?? Environment.GetEnvironmentVariable("PLAYER_PREFS_FILE") ?? Path.Combine(
+                Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), Application.identifier, "PlayerPrefs.json"));
+            Directory.CreateDirectory(Path.GetDirectoryName(s_file));
+            if (File.Exists(s_file))
+                foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(s_file)))
+                    s[kv.Key] = kv.Value.ValueKind == JsonValueKind.Number ? kv.Value.GetInt32() : kv.Value.GetString();
+        }
+        internal static void Reset() { s_file = null; s.Clear(); }
     }
 
     public static class Debug
