@@ -45,24 +45,21 @@ public class ChangeUVThemesForChild : MonoBehaviour
         changeThemeByUVsForAllChilds(PlayerData.Instance.GetLevelThemeIndex(PlayerData.Instance.GetLevelIndexCached()));
     }
 
-    /// <summary>
-    /// A palette of PlayerData.IntNotSet (no theme saved) is the object's own theme.
-    /// </summary>
     public void changeThemeByUVsForAllChilds(int palette)
     {
         Init();
-        if (palette == PlayerData.IntNotSet)
-            palette = levelTheme - 1;
         MoveUVs(meshes, defaultUvs, levelTheme, palette);
     }
 
     /// <summary>
     /// Moves the meshes' UVs from the own theme's cell to the palette's cell, e.g. palette 6 is
-    /// column 1 of row 1.
+    /// column 1 of row 1. A palette of PlayerData.IntNotSet (no theme saved) is the own theme.
     /// </summary>
     public static void MoveUVs(List<Mesh> meshes, List<Vector2[]> defaultUvs, int ownTheme, int palette)
     {
         int ownCell = ownTheme - 1;
+        if (palette == PlayerData.IntNotSet)
+            palette = ownCell;
         Vector2 shift = new Vector2(
             (palette % cellsInRow - ownCell % cellsInRow) * cellWidth / textureSize,
             -(palette / cellsInRow - ownCell / cellsInRow) * cellHeight / textureSize);

@@ -53,14 +53,9 @@ public class ChangeUVThemesSnakeSkinnedMesh : MonoBehaviour
         changeThemeByUVsForAllChilds(PlayerData.Instance.GetSnakeThemeIndex(PlayerData.Instance.GetSnakeIndexCached()));
     }
 
-    /// <summary>
-    /// A palette of PlayerData.IntNotSet (no theme saved) is the snake's own theme.
-    /// </summary>
     public void changeThemeByUVsForAllChilds(int palette)
     {
         Init();
-        if (palette == PlayerData.IntNotSet)
-            palette = snakeTheme - 1;
         ChangeUVThemesForChild.MoveUVs(meshes, defaultUvs, snakeTheme, palette);
     }
 }
