@@ -220,6 +220,7 @@ public class Blocker : MonoBehaviour {
 
 		// For example, point 5 and dif 2 give 10 + (-2..1) + 1, which is 9..12.
 		_circles = point * dif + UnityEngine.Random.Range(-2, 2) + 1;
+		startCircles = _circles;
 		
 		if(_circles < 1){
 			gameObject.SetActive(false);
@@ -331,7 +332,7 @@ public class Blocker : MonoBehaviour {
             {   
 
                 GameController.Instance.currentScore += legacyCirclesCount;
-                DamageBlock ((int)(legacyCirclesCount));
+                DamageBlock (_circles);
                 GameController.Instance.UpdateCirclesCounter ();
                 lastShot = 0;
                 snake.UpdateCounterInHead ();

@@ -43,9 +43,8 @@ public class ElementsPool<T> where T : MonoBehaviour
 			// Passing true keeps the prefab's world position when parenting under the pool root.
 			var obj = Object.Instantiate (prefab.GetComponent<T> (), poolRoot.transform, true);
 			if(rotation != null) {
-				// The rotation vector fills the quaternion's x, y and z with w set to zero, so it
-				// is not read as Euler angles.
-				obj.gameObject.transform.rotation = new Quaternion(rotation.Value.x, rotation.Value.y, rotation.Value.z, 0);
+				// The rotation vector holds Euler angles.
+				obj.gameObject.transform.rotation = Quaternion.Euler(rotation.Value);
 			}
 			if(scale != null)
 			{

@@ -1041,8 +1041,8 @@ public class GameController : MonoBehaviour
 	int uiDarkColorCount = 0;
 	public int uiDarkThemeNumber = 2;
 	/// <summary>
-	/// The dark-colour count only ever drops to zero. Repeated white calls after that do nothing,
-	/// so dark and white calls pair up.
+	/// The dark colour is on or off: a repeated dark call does not stack, so one white call
+	/// undoes it, and white calls after that do nothing.
 	/// </summary>
 	public void SetUIWhiteColor()
 	{
@@ -1055,7 +1055,7 @@ public class GameController : MonoBehaviour
 
 	public void SetUIDarkColor()
 	{
-		uiDarkColorCount++;
+		uiDarkColorCount = 1;
 		SetUIColor (uiDarkColor);
 	}
 

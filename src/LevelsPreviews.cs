@@ -169,15 +169,17 @@ public class LevelsPreviews : MonoBehaviour
     }
 
     /// <summary>
-    /// Expects both preview slots at index to be set; a null slot throws here.
+    /// Shows the saved theme on both preview slots at index; an empty slot is skipped.
     /// </summary>
     public void ClearLevelsPreviews(int index)
     {
         if (index < 0 || index >= levelsPreviews.Length)
             return;
 
-        levelsPreviews[index].GetComponent<ChangeUVThemesForChild>().changeThemeByUVsForAllChilds();
-        mainPreviews[index].GetComponent<ChangeUVThemesForChild>().changeThemeByUVsForAllChilds();
+        if (levelsPreviews[index] != null)
+            levelsPreviews[index].GetComponent<ChangeUVThemesForChild>().changeThemeByUVsForAllChilds();
+        if (mainPreviews[index] != null)
+            mainPreviews[index].GetComponent<ChangeUVThemesForChild>().changeThemeByUVsForAllChilds();
     }
 
     private void DestroyLevelsPreview(GameObject g)

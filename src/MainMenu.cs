@@ -13,7 +13,7 @@ public class MainMenu : SimpleMenu<MainMenu>
     }
     public void OnOptionsPressed()
     {
-        StatusBarMenu.Show();
+        OptionsMenu.Show();
     }
 
     public override void OnBackPressed()

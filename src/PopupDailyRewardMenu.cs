@@ -100,7 +100,8 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
         }
         if(!find)
         {
-            themeImage.sprite = gem;
+            if (themeImage != null)
+                themeImage.sprite = gem;
             unlockGem = true;
         }
 
@@ -155,19 +156,19 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
 
     public void OnX2Click()
     {
-        // The day is marked claimed before the ad plays; if no ad is available nothing is paid out
-        // and the popup stays open.
+        // The day is marked claimed just before the ad plays; if no ad is available the popup stays
+        // open and the day's reward can still be taken.
         if (PlayerData.Instance.IsDailyRewardTodayGetDone())
         {
             OnPopupCloseClick();
             return;
         }
-        PlayerData.Instance.SetDailyRewardGetDay();
         var instance = UnityAdsPlacement.Instance;
         if (instance != null)
         {
             if (instance.IsAvailable())
             {
+                PlayerData.Instance.SetDailyRewardGetDay();
                 UnityAdsPlacement.Instance.ShowRewardedAd(AdGamePlace.DailyReward);
                 return;
             }

@@ -67,7 +67,7 @@ public class QuestBase
 
     /// <summary>
     /// Formats a remaining time as "MM.SS" and clamps negatives to zero, so an overrun timer shows
-    /// "00.00". For example, 75.4 seconds gives m = 1 and 15.4 rounds to "15", so it shows "01.15".
+    /// "00.00". The seconds are rounded first: 75.4 shows "01.15", and 119.7 shows "02.00".
     /// </summary>
     protected string GetMinutesSecondsStr(float seconds)
     {
@@ -75,6 +75,7 @@ public class QuestBase
         {
             seconds = 0;
         }
+        seconds = Mathf.Round(seconds);
 
         int m = (int)(seconds / 60);
         return string.Format("{0}.{1}", m.ToString("00"), (seconds - m * 60).ToString("00"));

@@ -78,7 +78,7 @@ public class Road2Track : TrackBase
             ContinueTrack();
         }
 
-        if (trackData.BackgroundInterchange && snakeTransform.position.z - backgrounds[0].transform.position.z > backgrounds[0].BlockHeight + alternationDelta)
+        if (trackData.BackgroundInterchange && snakeTransform.position.z - backgrounds[0].transform.position.z > backgrounds[0].BlockHeight + alternationBackgroundDelta)
         {
             ContinueBackground();
         }

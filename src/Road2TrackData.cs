@@ -76,8 +76,8 @@ public class Road2TrackData : MonoBehaviour
 		bool first = true;
 
 		Vector3 position = tracks[0].transform.position;
-		// Outside quests the road starts at the saved stage's start z so a later stage resumes in
-		// place.
+		// Outside quests the road, and the scenery with it, starts at the saved stage's start z so
+		// a later stage resumes in place.
 		if (!QuestController.Instance.IsQuest())
 		{
 			GameController gameController = GameController.Instance;
@@ -87,6 +87,8 @@ public class Road2TrackData : MonoBehaviour
 				if (stageCurr > 0)
 				{
 					position.z = gameController.GetStageStartZ(stageCurr);
+					if (BackgroundInterchange)
+						backgrounds[0].transform.position += Vector3.forward * (position.z - tracks[0].transform.position.z);
 					tracks[0].transform.position = position;
 				}
 			}

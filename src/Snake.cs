@@ -71,6 +71,7 @@ public class Snake : MonoBehaviour
 		}
 		set{
 			fallMode = value;
+			fallModeFrame = 0;
 		}
 	}
 
@@ -164,8 +165,8 @@ public class Snake : MonoBehaviour
 		}
 
 		if (fallMode) {
-			// Game-over for a fall fires only on its first frame; later frames just keep moving
-			// along fallVector.
+			// Game-over for a fall fires only on the fall's first frame; later frames just keep
+			// moving along fallVector.
 			if (fallModeFrame == 0) {
 				GameController.Instance.SetSnakeFallMode ();
                 SetContinuePosition();

@@ -11,7 +11,7 @@ public class SnakeSkinnedMeshMover : Snake
     public Transform zeroTail;
     List<float> tailDistances = new List<float>();
     public GameObject armature; //The armature of the SkinnedMesh
-    GameObject[] snakeTailParams;
+    GameObject[] snakeTailParams = new GameObject[0];
     float smoothSpeed;
 
     GameObject[] snakeTail;

@@ -122,10 +122,10 @@ public class StartMenu2 : SimpleMenu<StartMenu2>
 				return;
 			}
 
-			// A slide in progress leaves onPlay set; ResetOnPlay has to clear it before Play works
-			// again.
+			// A slide in progress ignores the tap and clears onPlay, so Play works once it ends.
 			if (levelsScroll.IsCameraSlideOn() || snakesScroll.IsCameraSlideOn())
 			{
+				onPlay = false;
 				return;
 			}
 
@@ -182,6 +182,10 @@ public class StartMenu2 : SimpleMenu<StartMenu2>
 
 				return;
 			}
+
+			// Nothing locked: the chosen level loads as from the centre button.
+			HidePaletteButtons();
+			GameController.Instance.LoadPlaySceneMain(!levelsScroll.Active && snakesScroll.Active ? (VerticalScroll)snakesScroll : levelsScroll);
 		}
 	}
 

@@ -446,6 +446,7 @@ public class StatusBarMenu : SimpleMenu<StatusBarMenu>
         {
 			text = string.Empty;
         }
+		scoreValueCached = int.MaxValue;
 		scoreValue.text = text;
 	}
 

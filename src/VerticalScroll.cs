@@ -306,6 +306,8 @@ public class VerticalScroll : MonoBehaviour
                 {
                     scrollY = 0;
                 }
+                // The pixels up or down are scaled before they meet scrollYDelta.
+                scrollY *= scrollYCoefficient;
 
                 touchStartPosition = null;
 

@@ -16,7 +16,7 @@ public class LevelTests
 	static readonly float[] Lanes = { -0.82f, -0.41f, 0f, 0.41f, 0.82f };
 
 	/// <summary>Launches with the start circles' upgrade (5 a level) and the first level's saved stage; plays it.</summary>
-	static void Level(int circles = 0, int stage = 0, Action saved = null)
+	static void Level(int circles = 0, int stage = 0, Action saved = null, int frames = 30)
 	{
 		Play.Launch(() =>
 		{
@@ -25,7 +25,7 @@ public class LevelTests
 			PlayerPrefs.SetInt("levelStageIndex0", stage);
 			saved?.Invoke();
 		});
-		Play.Do("tap StartMenu2.OnPlayCenterButtonClick", "frames 30");
+		Play.Do("tap StartMenu2.OnPlayCenterButtonClick", "frames " + frames);
 	}
 
 	static void Until(Func<bool> done, int frames = 3000)
@@ -69,10 +69,11 @@ public class LevelTests
 	[Fact]
 	public void G1_TapToStartWaitsWithTheSnakeAndRoadAtTheSavedStageWithItsUpgradedCircles()
 	{
-		Level(circles: 25, stage: 2);
-		Play.Do("seconds 1");
+		// Stage 2 starts 12 m before its line at 240, and so do the road and, from the first frame, the scenery.
+		Level(circles: 25, stage: 2, frames: 10);
+		Assert.Equal(228f, P(Object.FindObjectOfType<Road2TrackData>().backgrounds[0]).z, 3);
+		Play.Do("frames 20", "seconds 1");
 		Assert.True(Game.Paused && Menu<PopupTapToStart>.Instance != null);
-		// Stage 2 starts 12 m before its line at 240, and so does the road.
 		Assert.Equal(228f, At.z, 3);
 		Assert.Equal(228f, P(Object.FindObjectOfType<Road2TrackData>().tracks[0]).z, 3);
 		Assert.Equal(("25", 0), (Snake.headCounter.text, Game.currentScore));

@@ -75,7 +75,8 @@ public class MainMenuTests
 		Play.Do("swipe 300 800 700 1300", Settle);
 		Assert.Equal(1, Int("levelIndex"));
 		Assert.Equal(-200f, Camera.main.transform.position.x, 3);
-		Play.Do("swipe 500 300 500 1000", Settle, "swipe 500 1800 500 1000", Settle, "swipe 500 1000 494 1000", Settle);
+		// A tap whose finger drifts a few pixels up is no swipe either.
+		Play.Do("swipe 500 300 500 1000", Settle, "swipe 500 1800 500 1000", Settle, "swipe 500 1000 494 1000", Settle, "swipe 500 1000 500 1005", Settle);
 		Assert.Equal(1, Int("levelIndex"));
 		Assert.Equal(-200f, Camera.main.transform.position.x, 3);
 	}
@@ -87,6 +88,11 @@ public class MainMenuTests
 		Play.Do(Up, Settle, "tap StartMenu2.OnPlayCenterButtonClick", Settle);
 		Assert.Equal("Frost", SceneManager.GetActiveScene().name);
 		Assert.StartsWith("Snake3", GameController.Instance.snakeInGame.name);
+
+		// The Play button plays the chosen level too.
+		Launch(() => PlayerPrefs.SetInt("levelIndex", 1));
+		Play.Do("tap StartMenu2.OnPlayClick", Settle);
+		Assert.Equal("Frost", SceneManager.GetActiveScene().name);
 
 		Launch(() => PlayerPrefs.SetInt("levelIndex", 4));
 		Play.Do("tap StartMenu2.OnPlayCenterButtonClick");
@@ -192,6 +198,14 @@ public class MainMenuTests
 		Play.Do("tap PopupDailyRewardMenu.OnOkClick");
 		Assert.Null(PopupDailyRewardMenu.Instance);
 		Assert.Equal(100, Int("stars"));
+
+		// No ad to show: the day's reward is still there for OK.
+		Play.Launch();
+		UnityEngine.Monetization.Monetization.TestReady = false;
+		try { Play.Do("tap PopupDailyRewardMenu.OnX2Click"); }
+		finally { UnityEngine.Monetization.Monetization.TestReady = true; }
+		Play.Do("tap PopupDailyRewardMenu.OnOkClick");
+		Assert.Equal(25, Int("stars"));
 
 		Play.Launch();
 		Play.Do("tap PopupDailyRewardMenu.OnX2Click");

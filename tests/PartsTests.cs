@@ -146,7 +146,7 @@ public class PartsTests
 		Assert.True(PauseMenu.Instance == null && GameMenu.Instance == null);
 		Assert.True(MainMenu.Instance.gameObject.activeSelf);
 
-		OptionsMenu.Show();
+		Play.Do("tap MainMenu.OnOptionsPressed");
 		OptionsMenu.Instance.Slider.value = 0.5f;
 		Play.Do("tap OptionsMenu.OnMagicButtonPressed");
 		Assert.Equal(string.Format("This menu is {0:P} awesome", 0.5f), AwesomeMenu.Instance.Title.text);
