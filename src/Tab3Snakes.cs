@@ -24,41 +24,6 @@ public class Tab3Snakes : ThemesTab<PopupSnakePaletteMenu>
         popup.Index = index;
     }
 
-    public void Cell1Click()
-    {
-        CellClick(0);
-    }
-
-    public void Cell2Click()
-    {
-        CellClick(1);
-    }
-
-    public void Cell3Click()
-    {
-        CellClick(2);
-    }
-
-    public void Cell4Click()
-    {
-        CellClick(3);
-    }
-
-    public void Cell5Click()
-    {
-        CellClick(4);
-    }
-
-    public void Cell6Click()
-    {
-        CellClick(5);
-    }
-
-    public void Cell7Click()
-    {
-        CellClick(6);
-    }
-
     public void Cell8Click()
     {
         CellClick(7);

@@ -69,6 +69,42 @@ public abstract class ThemesTab<TPopup> : MonoBehaviour where TPopup : SimplePop
         ShowPopup(index);
     }
 
+    // The cells' buttons; a tab with more cells adds its own.
+    public void Cell1Click()
+    {
+        CellClick(0);
+    }
+
+    public void Cell2Click()
+    {
+        CellClick(1);
+    }
+
+    public void Cell3Click()
+    {
+        CellClick(2);
+    }
+
+    public void Cell4Click()
+    {
+        CellClick(3);
+    }
+
+    public void Cell5Click()
+    {
+        CellClick(4);
+    }
+
+    public void Cell6Click()
+    {
+        CellClick(5);
+    }
+
+    public void Cell7Click()
+    {
+        CellClick(6);
+    }
+
     private void SetCellIndex(int index)
     {
         index = Mathf.Clamp(index, 0, thickBorders.Length - 1);
