@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>A level's jobs (shared/JOBS.md G1-G9) and the rules they rest on, each from the start.</summary>
+/// <summary>A level's jobs and the rules they rest on, each from the start.</summary>
 public class LevelTests
 {
 	static GameController Game => GameController.Instance;
@@ -67,7 +67,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G1_TapToStartWaitsWithTheSnakeAndRoadAtTheSavedStageWithItsUpgradedCircles()
+	public void TapToStartWaitsWithTheSnakeAndRoadAtTheSavedStageWithItsUpgradedCircles()
 	{
 		// Stage 2 starts 12 m before its line at 240, and so do the road and, from the first frame, the scenery.
 		Level(circles: 25, stage: 2, frames: 10);
@@ -83,7 +83,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G2_TheRunSteersByTouchRecyclesTheRoadAndCountsMetersScoreAndTheMapMarker()
+	public void TheRunSteersByTouchRecyclesTheRoadAndCountsMetersScoreAndTheMapMarker()
 	{
 		Level(circles: 100);
 		var road = Object.FindObjectOfType<Road2TrackData>().tracks;
@@ -123,7 +123,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G3_ANumberOrRingAddsCirclesDoubledForFiveSecondsAfterACarrotAndAMineTakesAThird()
+	public void ANumberOrRingAddsCirclesDoubledForFiveSecondsAfterACarrotAndAMineTakesAThird()
 	{
 		Level(circles: 100);
 		Play.Do("tap PopupTapToStart.OnTapToStartClick");
@@ -149,7 +149,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G4_ABlockCostsACirclePerTickUnlessImpactForceOrBoostBreakItAtOnceAndAWallPushesAside()
+	public void ABlockCostsACirclePerTickUnlessImpactForceOrBoostBreakItAtOnceAndAWallPushesAside()
 	{
 		// No impact force: the snake stops at the block in its lane, trading a circle for a point each 0.1 s.
 		Level(circles: 100);
@@ -196,7 +196,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G5_TheNextStageLineCompletesTheLevelWithResultsAndTheNextRunStartsAtTheSavedStage()
+	public void TheNextStageLineCompletesTheLevelWithResultsAndTheNextRunStartsAtTheSavedStage()
 	{
 		Level(circles: 30, saved: () => PlayerPrefs.SetInt("stars", 40));
 		Play.Do("tap PopupTapToStart.OnTapToStartClick", "seconds 3");
@@ -216,7 +216,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G6_AFallOrTooFewCirclesEndTheRunTheCountdownContinuesItOnceALoadAndTheResultsAddTheStars()
+	public void AFallOrTooFewCirclesEndTheRunTheCountdownContinuesItOnceALoadAndTheResultsAddTheStars()
 	{
 		Level(circles: 10, saved: () => PlayerPrefs.SetInt("stars", 40));
 		Play.Do("tap PopupTapToStart.OnTapToStartClick", "seconds 4");
@@ -256,7 +256,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G7_HomePausesAndClosingRestoresTheEarlierPauseStateAndThePopupRestartsLeavesOrExits()
+	public void HomePausesAndClosingRestoresTheEarlierPauseStateAndThePopupRestartsLeavesOrExits()
 	{
 		Level(circles: 50, stage: 2);
 		// Paused under tap to start, and still so after the pause popup.
@@ -293,7 +293,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G8_TheTrainingOfferPlaysTheTrainingFormationsOnYesAndGoesBackToTapToStartOnNo()
+	public void TheTrainingOfferPlaysTheTrainingFormationsOnYesAndGoesBackToTapToStartOnNo()
 	{
 		// The first level load offers the training in tap to start's place, once.
 		Level(circles: 25, saved: () => PlayerPrefs.DeleteKey("trainingShown"));
@@ -316,7 +316,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void G9_ImproveOnTapToStartOpensTheSnakeTabsInTheLevelAndClosingThemGoesBack()
+	public void ImproveOnTapToStartOpensTheSnakeTabsInTheLevelAndClosingThemGoesBack()
 	{
 		Level();
 		Play.Do("tap PopupTapToStart.OnImproveClick");

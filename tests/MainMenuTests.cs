@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The main menu's jobs (shared/JOBS.md M1-M10), each from the start.</summary>
+/// <summary>The main menu's jobs, each from the start.</summary>
 public class MainMenuTests
 {
 	static readonly string Today = DateTime.Now.ToString(PlayerData.DateFormat);
@@ -27,7 +27,7 @@ public class MainMenuTests
 		"tap PopupGamePause.OnMainMenuClick", "frames 10");
 
 	[Fact]
-	public void M1_LaunchShowsTheSavedLevelsHighScoreThemeColoursAndSchedulesTheReminder()
+	public void LaunchShowsTheSavedLevelsHighScoreThemeColoursAndSchedulesTheReminder()
 	{
 		Launch(() => { PlayerPrefs.SetInt("levelIndex", 1); PlayerPrefs.SetInt("highScore1", 77); PlayerPrefs.SetInt("levelThemeIndex1", 3); PlayerPrefs.SetInt("language", 1); PlayerPrefs.SetInt("stars", 42); });
 		Play.Do("seconds 4");
@@ -45,7 +45,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M2_SwipesStepTheLevelAndSnakeAndSlideBetweenTheListsAndTheChoiceIsKept()
+	public void SwipesStepTheLevelAndSnakeAndSlideBetweenTheListsAndTheChoiceIsKept()
 	{
 		Launch(() => PlayerPrefs.SetInt("highScore1", 77));
 		Play.Do(Up, Settle);
@@ -82,7 +82,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M3_TheCentreButtonPlaysTheChosenLevelWithTheChosenSnakeOrOffersTheUnlock()
+	public void TheCentreButtonPlaysTheChosenLevelWithTheChosenSnakeOrOffersTheUnlock()
 	{
 		Launch(() => PlayerPrefs.SetInt("snakeIndex", 2));
 		Play.Do(Up, Settle, "tap StartMenu2.OnPlayCenterButtonClick", Settle);
@@ -101,7 +101,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M4_UnlockingALockedLevelAndSnakePaysTheirPriceAndSelectsThem()
+	public void UnlockingALockedLevelAndSnakePaysTheirPriceAndSelectsThem()
 	{
 		Launch(() => { PlayerPrefs.SetInt("stars", 1000); PlayerPrefs.SetInt("levelIndex", 3); PlayerPrefs.SetInt("snakeIndex", 4); });
 		Play.Do("tap StartMenu2.OnPlayCenterButtonClick", "tap PopupLevelMenuVS.OnOpenNowClick");
@@ -129,7 +129,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M5_APaletteButtonSavesAnOpenThemeAndSellsALockedOne()
+	public void APaletteButtonSavesAnOpenThemeAndSellsALockedOne()
 	{
 		Launch(() => PlayerPrefs.SetInt("stars", 300));
 		var mesh = LevelsPreviews.Instance.levelsPreview[0].GetComponentInChildren<MeshFilter>();
@@ -151,7 +151,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M6_TheStatusBarSwitchesSettingsSoundControlAndLanguageAndOpensItsPopups()
+	public void TheStatusBarSwitchesSettingsSoundControlAndLanguageAndOpensItsPopups()
 	{
 		Launch();
 		var bar = StatusBarMenu.Instance;
@@ -172,7 +172,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M7_TheConsentPopupSavesTheAnswerOpensThePoliciesAndSellsTheAdFreeBalance()
+	public void TheConsentPopupSavesTheAnswerOpensThePoliciesAndSellsTheAdFreeBalance()
 	{
 		Launch();
 		Play.Do("tap StatusBarMenu.OnSettingsClick", "tap StatusBarMenu.OnGDRPClick", "tap PopupGDRPMenu.OnOpenGoogleAdMobPolicy",
@@ -188,7 +188,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M8_TheDailyRewardPaysTheDaysStarsOnceAndThreeTimesThroughTheAd()
+	public void TheDailyRewardPaysTheDaysStarsOnceAndThreeTimesThroughTheAd()
 	{
 		Play.Launch(() => { PlayerPrefs.SetInt("rewardIndex", 1); PlayerPrefs.SetString("rewardChangeDay", Yesterday); });
 		Assert.True(PopupDailyRewardMenu.Instance.thickBorders[2].gameObject.activeSelf);
@@ -240,7 +240,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M9_AfterARunTheRatingSendsFourStarsAndMoreToTheStoreAndLessToMail()
+	public void AfterARunTheRatingSendsFourStarsAndMoreToTheStoreAndLessToMail()
 	{
 		Launch();
 		PlayARun();
@@ -275,7 +275,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void M10_BackClosesTheTopMenuAndOnTheStartMenuExits()
+	public void BackClosesTheTopMenuAndOnTheStartMenuExits()
 	{
 		Play.Launch();
 		Play.Do("back");

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The shop jobs S1-S7: the levels and snakes tabs, their purchase popups and the upgrades.</summary>
+/// <summary>The shop: the levels and snakes tabs, their purchase popups and the upgrades.</summary>
 public class ShopTests
 {
 	static void Launch(int stars, System.Action saved = null)
@@ -21,7 +21,7 @@ public class ShopTests
 	static Vector2 UV(Component snake) => snake.GetComponentInChildren<MeshFilter>(true).mesh.uv[0];
 
 	[Fact]
-	public void S1_LevelsTabSelectsAnOpenLevelAndSellsALockedOne()
+	public void LevelsTabSelectsAnOpenLevelAndSellsALockedOne()
 	{
 		Launch(700, () => PlayerPrefs.SetInt("highScore3", 77));
 		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap Tab1Levels.Cell2Click");
@@ -50,7 +50,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void S2_LevelThemesTabAppliesAnOpenThemeAndSellsALockedOne()
+	public void LevelThemesTabAppliesAnOpenThemeAndSellsALockedOne()
 	{
 		Launch(1000);
 		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 2", "tap Tab2Levels.Cell2Click");
@@ -72,7 +72,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void S3_BlockerThemeBoughtInTheTabColoursTheBlocksOfTheNextRun()
+	public void BlockerThemeBoughtInTheTabColoursTheBlocksOfTheNextRun()
 	{
 		Launch(1000);
 		Play.Do("tap StartMenu2.OnLevelsShopClick", "tap TabPages.Show 3", "tap Tab3Levels.Cell3Click", "tap PopupBlockerPaletteMenu.OnOpenNowClick");
@@ -90,7 +90,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void S4_SnakesTabShowsThePreviewsAndSellsALockedSnake()
+	public void SnakesTabShowsThePreviewsAndSellsALockedSnake()
 	{
 		Launch(1000);
 		Play.Do("tap StartMenu2.OnSnakesShopClick");
@@ -114,7 +114,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void S5_SnakeThemesTabSelectsAndSellsThemesOfTheChosenSnake()
+	public void SnakeThemesTabSelectsAndSellsThemesOfTheChosenSnake()
 	{
 		Launch(1000, () => PlayerPrefs.SetInt("snakeIndex", 2));
 		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap TabPages.Show 3", "tap Tab3Snakes.Cell2Click");
@@ -146,7 +146,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void S6_UpgradesArePaidWarnedSavedAndUsedByTheNextRun()
+	public void UpgradesArePaidWarnedSavedAndUsedByTheNextRun()
 	{
 		Launch(230);
 		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap TabPages.Show 2",
@@ -195,7 +195,7 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void S7_CloseAllTabsWaitsForThePopupOverTheTabs()
+	public void CloseAllTabsWaitsForThePopupOverTheTabs()
 	{
 		Launch(0);
 		Play.Do("tap StartMenu2.OnSnakesShopClick", "tap TabPages.Show 2", "tap SliderManeuverability.SliderClick");
