@@ -32,12 +32,10 @@ public static class Play
 
 	static void Renew(object singleton)
 	{
-		foreach (var field in singleton.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			field.SetValue(singleton, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 		// Fields without an initializer (auto-properties such as PlayWas) keep their value through a
 		// second constructor call, so every field starts from its default first.
-		foreach (var f in singleton.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-			f.SetValue(singleton, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+		foreach (var field in singleton.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			field.SetValue(singleton, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 		singleton.GetType().GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, Type.EmptyTypes).Invoke(singleton, null);
 	}
 
