@@ -738,7 +738,7 @@ public class GameController : MonoBehaviour
 	public IEnumerator ScheduleDailyRewardNotification()
 	{
 		yield return new WaitForSeconds (1.0f);
-		NotificationController.Instance.CancelDailryRewardNotification ();
+		NotificationController.Instance.CancelDailyRewardNotification ();
 		yield return new WaitForSeconds (2.0f);
 		NotificationController.Instance.DailyRewardNotification ();
 	}

@@ -25,7 +25,7 @@ public class NotificationController
         public static readonly NotificationController instance = new NotificationController();
     }
 
-    public void CancelDailryRewardNotification()
+    public void CancelDailyRewardNotification()
     {
         NotificationManager.Cancel(DailyRewardNotificationId);
     }
