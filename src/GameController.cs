@@ -224,12 +224,12 @@ public class GameController : MonoBehaviour
 			else if( snakeInGame.targetSpeed == 0f)
 			{
 				float zDelta = Mathf.Abs (snakeInGame.transform.position.z - InitialStartPosition.z);
-				if (PlayerData.Instance.LevelCompletedCound > 0) 
+				if (PlayerData.Instance.LevelCompletedCount > 0) 
 				{
 					var arr = gameParameters.stagesStartZCoordinate;
 					// Each completed level adds one full track length, from the start to the last
 					// stage coordinate, to the distance. Returning players therefore start faster.
-					float levelCompletedDelta =  Mathf.Abs ((arr [arr.Length - 1] - InitialStartPosition.z)) * PlayerData.Instance.LevelCompletedCound;
+					float levelCompletedDelta =  Mathf.Abs ((arr [arr.Length - 1] - InitialStartPosition.z)) * PlayerData.Instance.LevelCompletedCount;
 					zDelta += levelCompletedDelta;
 				}
 				// Speed rises in whole steps: the distance is truncated to a count of
@@ -394,7 +394,7 @@ public class GameController : MonoBehaviour
 
 	public void LoadScene(string lsceneName)
 	{
-        PlayerData.Instance.PreparStages();
+        PlayerData.Instance.PrepareStages();
 		SceneManager.LoadScene (lsceneName);
 	}
 
@@ -569,7 +569,7 @@ public class GameController : MonoBehaviour
 			PopupTimerMenu.ShownOnce = false;
 
 			PlayerData.Instance.CountGameManeuverability ();
-			PlayerData.Instance.CountGameImpactForece ();
+			PlayerData.Instance.CountGameImpactForce ();
 			PlayerData.Instance.CountGameBoostTime ();
 
 
@@ -745,7 +745,7 @@ public class GameController : MonoBehaviour
 
 	public void ReloadLevel(Menu menu)
 	{
-        PlayerData.Instance.PreparStages();
+        PlayerData.Instance.PrepareStages();
 		// Fall mode is cleared only when the snake was destroyed.
 		if (SnakeDestroyed)
 		{

@@ -33,7 +33,7 @@ public class PlayerData
     /// Base steering sensitivity; each maneuverability upgrade level adds 0.1 on top of it.
     /// </summary>
     private const float startManeuverability = 0.2f;
-    private float controllSensitive;
+    private float controlSensitivity;
     private const string impactForceKey = "impactForce";
     private const int startImpactForce = 0;
     private int impactForce;
@@ -300,7 +300,7 @@ public class PlayerData
     /// The impact force is copied into a field so gameplay reads a fixed value instead of querying
     /// PlayerPrefs.
     /// </summary>
-    public void CountGameImpactForece()
+    public void CountGameImpactForce()
     {
         impactForce = GetImpactForce();
     }
@@ -310,7 +310,7 @@ public class PlayerData
         // Upgrades are stored per snake; for example, with snake index 2 the key is
         // "impactForce2".
         PlayerPrefs.SetInt(impactForceKey + snakeIndexCached.ToString(), force);
-        CountGameImpactForece();
+        CountGameImpactForce();
     }
 
     public int GetImpactForce()
@@ -322,14 +322,14 @@ public class PlayerData
     {
         get
         {
-            return controllSensitive;
+            return controlSensitivity;
         }
     }
 
     public void CountGameManeuverability()
     {
         // Integer upgrade level over 10 plus the base; level 3 gives 0.2 + 0.3 = 0.5.
-        controllSensitive = startManeuverability + (GetManeuverability() / 10.0f);
+        controlSensitivity = startManeuverability + (GetManeuverability() / 10.0f);
     }
 
     public void SetManeuverability(int maneuverability)
@@ -1000,8 +1000,8 @@ public class PlayerData
     {
         // EscapeURL encodes spaces as '+', which mail clients would show literally in the subject,
         // so they are turned into %20.
-        string to = WWW.EscapeURL(LocaliseManager.Instance.GetTextForKey("$tellMeWhatsWrong")).Replace("+", "%20");
-        return "mailto:feedback@support.example?subject=" + to;
+        string subject = WWW.EscapeURL(LocaliseManager.Instance.GetTextForKey("$tellMeWhatsWrong")).Replace("+", "%20");
+        return "mailto:feedback@support.example?subject=" + subject;
     }
 
     #endregion // levels unlock
@@ -1109,15 +1109,15 @@ public class PlayerData
     /// Issue : 45, outcome: 1
     /// Issue: 80, outcome: 2
     /// </summary>
-    /// <value>The level completed cound.</value>
-    public int LevelCompletedCound { get; set; }
+    /// <value>The level completed count.</value>
+    public int LevelCompletedCount { get; set; }
 
     public bool LevelStartStage { get; set; }
 
     /// <summary>
     /// Подготавливает доступные этапы уровня.
     /// </summary>
-    public void PreparStages()
+    public void PrepareStages()
     {
         GameController gameController;
         int levelStageIndex;
@@ -1170,14 +1170,14 @@ public class PlayerData
         levelStartStageIndex *= Instance.StageCount;
         Instance.LevelStartStageIndex = levelStartStageIndex;
         Instance.LevelStartStage = levelStageIndex == Instance.LevelStartStageIndex;
-        int levelValue = levelStageIndex;
-        if (levelValue >= Instance.StageCount)
+        int stageIndexClamped = levelStageIndex;
+        if (stageIndexClamped >= Instance.StageCount)
         {
-            levelValue %= Instance.StageCount;
+            stageIndexClamped %= Instance.StageCount;
         }
 
-        Instance.StageIndexClamped = levelValue;
-        Instance.LevelCompletedCound =
+        Instance.StageIndexClamped = stageIndexClamped;
+        Instance.LevelCompletedCount =
             Instance.LevelStartStageIndex / Instance.StageCount;
     }
 
@@ -1244,18 +1244,18 @@ public class PlayerData
         Texture2D back = GameController.Instance.backFacesBasic.mainTexture as Texture2D;
         for (int i = 0; i < ThemesCount; i++)
         {
-            int modulo = i % 5;
+            int column = i % 5;
             int segmentIndex = i / 5;
-            int x = 218 + 400 * modulo;
+            int x = 218 + 400 * column;
 
             // Texture y runs upward, so offsets measured from the top are subtracted from 2048.
-            int y = (int)(2048f - (184 + segmentIndex * 198));
+            int y = 2048 - (184 + segmentIndex * 198);
             skyColors[i] = back.GetPixel(x, y);
 
-            y = (int)(2048f - (138 + segmentIndex * 198));
+            y = 2048 - (138 + segmentIndex * 198);
             fogColors[i] = back.GetPixel(x, y);
 
-            y = (int)(2048f - (92 + segmentIndex * 198));
+            y = 2048 - (92 + segmentIndex * 198);
             mainLightColors[i] = back.GetPixel(x, y);
         }
     }
