@@ -45,7 +45,7 @@ public class GameController : MonoBehaviour
 
 		// If the screen is wider than the UI's reference ratio, the canvas should match height.
 		// The value is exposed through GetMatchWidthOrHeight.
-		float aspect = (float)Screen.width / (float)Screen.height;
+		float aspect = (float)Screen.width / Screen.height;
 		if (aspect > UIAspectRatio)
 			matchWidthOrHeight = 1f;
 
@@ -127,7 +127,7 @@ public class GameController : MonoBehaviour
 		}
 	}
 
-	int currentScoreList;
+	int currentScoreIndex;
 	int blurInCount = 0;
 
 	public bool GameMode { get; set; }
@@ -170,10 +170,9 @@ public class GameController : MonoBehaviour
 		if (ResultTotalScore > ResultHighScore)
 			ResultHighScore = ResultTotalScore;
 
-		int total = ResultTotalScore;
 		ResultOverallStarMark = 0;
 		// This mark is only 0 or 1 here. RecountSpeed raises it to 2 or 3 by distance.
-		if (total > 10)
+		if (ResultTotalScore > 10)
 			ResultOverallStarMark = 1;
 	}
 
@@ -226,10 +225,10 @@ public class GameController : MonoBehaviour
 				float zDelta = Mathf.Abs (snakeInGame.transform.position.z - InitialStartPosition.z);
 				if (PlayerData.Instance.LevelCompletedCount > 0) 
 				{
-					var arr = gameParameters.stagesStartZCoordinate;
+					var stageStarts = gameParameters.stagesStartZCoordinate;
 					// Each completed level adds one full track length, from the start to the last
 					// stage coordinate, to the distance. Returning players therefore start faster.
-					float levelCompletedDelta =  Mathf.Abs ((arr [arr.Length - 1] - InitialStartPosition.z)) * PlayerData.Instance.LevelCompletedCount;
+					float levelCompletedDelta =  Mathf.Abs ((stageStarts [stageStarts.Length - 1] - InitialStartPosition.z)) * PlayerData.Instance.LevelCompletedCount;
 					zDelta += levelCompletedDelta;
 				}
 				// Speed rises in whole steps: the distance is truncated to a count of
@@ -296,7 +295,7 @@ public class GameController : MonoBehaviour
 
 		// The continue timer is offered only once per scene load. A second fail goes straight to
 		// results.
-		if (PopupTimerMenu.ShownOnce == false && Menu<PopupTimerMenu>.Instance == null)
+		if (!PopupTimerMenu.ShownOnce && Menu<PopupTimerMenu>.Instance == null)
 		{
 			PopupTimerMenu.ShownOnce = true;
 			SimpleMenu<PopupTimerMenu> .Show();	
@@ -386,16 +385,16 @@ public class GameController : MonoBehaviour
 	/// </summary>
 	public int currentScore
 	{
-		get{ return _currentScore[currentScoreList]; }
-		set{ _currentScore[currentScoreList] = value; }
+		get{ return _currentScore[currentScoreIndex]; }
+		set{ _currentScore[currentScoreIndex] = value; }
 	}
 
 	float matchWidthOrHeight;
 
-	public void LoadScene(string lsceneName)
+	public void LoadScene(string sceneName)
 	{
         PlayerData.Instance.PrepareStages();
-		SceneManager.LoadScene (lsceneName);
+		SceneManager.LoadScene (sceneName);
 	}
 
 	public void LoadMainScene()
@@ -420,7 +419,7 @@ public class GameController : MonoBehaviour
 		// Only the first step passes true.
 		for(int i = 0, c = verticalScroll.previewScaleSteps; i < c; ++i)
 		{
-			verticalScroll.ScalePreviewIn (i / ((float)c), i == 0 ? true : false);
+			verticalScroll.ScalePreviewIn (i / ((float)c), i == 0);
 			yield return null;
 		}
 
@@ -513,12 +512,12 @@ public class GameController : MonoBehaviour
 			}
 			// Stored or try indices outside the prefab range are clamped rather than rejected.
 			currentSnake = Mathf.Clamp(currentSnake, 0, snakePref.Length - 1);
-			GameObject snk =  Instantiate(snakePref[currentSnake], position, rotation);
-			snk.GetComponent<ChangeUVThemesSnakeSkinnedMesh>().changeThemeByUVsForAllChilds(PlayerData.Instance.SnakeTryThemeIndex >= 0
+			GameObject snakeObject =  Instantiate(snakePref[currentSnake], position, rotation);
+			snakeObject.GetComponent<ChangeUVThemesSnakeSkinnedMesh>().changeThemeByUVsForAllChilds(PlayerData.Instance.SnakeTryThemeIndex >= 0
 				? PlayerData.Instance.SnakeTryThemeIndex : PlayerData.Instance.GetSnakeThemeIndex(currentSnake));
-			Snake s = snk.GetComponent<Snake>();
-			s.Initialize();
-			snakeInGame = s;
+			Snake snake = snakeObject.GetComponent<Snake>();
+			snake.Initialize();
+			snakeInGame = snake;
 		}
 		
 		snakeInGame.transform.position = position;
@@ -554,7 +553,7 @@ public class GameController : MonoBehaviour
 			// Each play-scene load adds a fresh score slot and points currentScore at it. Loading
 			// the main scene clears the list.
 			_currentScore.Add(0);
-			currentScoreList = _currentScore.Count - 1;
+			currentScoreIndex = _currentScore.Count - 1;
 			currentScore = 0;
 			CreateFpsCounter();
 			CreateSnake();
@@ -627,8 +626,8 @@ public class GameController : MonoBehaviour
 		{
 			GameMode = false;
 			TryLevelMode = false;
-			PlayerData.Instance.LevelTryIndex = -1;
-			PlayerData.Instance.SnakeTryIndex = -1;
+			PlayerData.Instance.LevelTryIndex = PlayerData.IntNotSet;
+			PlayerData.Instance.SnakeTryIndex = PlayerData.IntNotSet;
 			resultStarsMaxSession = PlayerData.Instance.GetStarsMax();
 			if (Menu<StatusBarMenu>.Instance != null) 
 			{
@@ -662,8 +661,8 @@ public class GameController : MonoBehaviour
 			ResetBlurSceneObject();
 			bool backFromQuest = QuestController.Instance.BackFromQuest;
 
-			PlayerData.Instance.LevelTryThemeIndex = -1;
-			PlayerData.Instance.SnakeTryThemeIndex = -1;
+			PlayerData.Instance.LevelTryThemeIndex = PlayerData.IntNotSet;
+			PlayerData.Instance.SnakeTryThemeIndex = PlayerData.IntNotSet;
 			QuestController.Instance.ClearQuest();
 
 			if (PlayerData.Instance.IsSkyColorsReady ()) 
@@ -705,16 +704,16 @@ public class GameController : MonoBehaviour
 
 		bool sound = PlayerData.Instance.GetSound();
 		AudioSource[] sources = FindObjectsOfType<AudioSource>();
-		foreach (var musicSource in sources)
+		foreach (var source in sources)
 		{
 			// Sound off mutes every source but never unmutes. Sound on sets the volume only.
 			if (sound)
 			{
-				musicSource.volume = PlayerData.Instance.soundVolume;
+				source.volume = PlayerData.Instance.soundVolume;
 			}
 			else
 			{
-				musicSource.mute = true;
+				source.mute = true;
 			}
 		}
 		StartCoroutine(LateStart(0.1f));
@@ -825,11 +824,11 @@ public class GameController : MonoBehaviour
 
 		// Only the most recently pushed state is restored. States left behind are dropped when a
 		// scene loads or when this is called outside GameMode.
-		GameWindowState gws = GameWindowState;
-		if(gws == null)
+		GameWindowState windowState = GameWindowState;
+		if(windowState == null)
 			return;
 		
-		Instance.Paused = gws.Pause;
+		Instance.Paused = windowState.Pause;
 	}
 
     public void UpdateCirclesCounter()
@@ -1088,11 +1087,11 @@ public class GameController : MonoBehaviour
 		{
 			for (int i = 0; i < uiTexts.Length; i++)
 			{
-				Text img = uiTexts[i] as Text;
-				if (img != null)
+				Text text = uiTexts[i] as Text;
+				if (text != null)
 				{
-					Color clrImg = img.color;
-					img.color = new Color(uiColor.r, uiColor.g, uiColor.b, clrImg.a);
+					Color clrText = text.color;
+					text.color = new Color(uiColor.r, uiColor.g, uiColor.b, clrText.a);
 				}
 			}
 		}
@@ -1116,15 +1115,15 @@ public class GameController : MonoBehaviour
 		if(!PlayerData.Instance.IsSkyColorsReady())
 			return;
 		
-		var offlight = GameObject.Find("Directional Light");
-		if (offlight != null) 
+		var lightObject = GameObject.Find("Directional Light");
+		if (lightObject != null) 
 		{
-			var component = offlight.GetComponent<Light>();
-			if (component != null)
+			var mainLight = lightObject.GetComponent<Light>();
+			if (mainLight != null)
 			{
 				int theme = PlayerData.Instance.GetLevelThemeIndex();
 				Color clr = PlayerData.Instance.GetMainLightColor(theme);
-				component.color = clr;
+				mainLight.color = clr;
 				Debug.Log("SetMainLightColor : " + clr);
 			}
 		}
