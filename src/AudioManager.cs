@@ -11,11 +11,11 @@ public class AudioManager : MonoBehaviour
     /// clips or fewer.
     /// </summary>
     private int currentMusicNum = 1;
-    private float currendMusicVolume = 0.75f;
+    private float currentMusicVolume = 0.75f;
     private float currentEffectsVolume = 0.75f;
     public float GetMusicVolume()
     {
-        return currendMusicVolume;
+        return currentMusicVolume;
     }
     public void SetMusicVolume(Slider sliderControl)
     {
@@ -23,7 +23,7 @@ public class AudioManager : MonoBehaviour
     }
     public void SetMusicVolume(float volume)
     {
-        currendMusicVolume = volume;
+        currentMusicVolume = volume;
         aSource.volume = volume;
     }
     public void MuteAllSounds()
@@ -77,7 +77,7 @@ public class AudioManager : MonoBehaviour
     {
         // This is also true before anything has played, so the first track starts on the first
         // physics step.
-        if (aSource.isPlaying == false)
+        if (!aSource.isPlaying)
         {
             NextMusic();
         }
