@@ -89,15 +89,15 @@ public class Formation5x5 : RandomFormation
         // it.
         if (!Formation5x5.levelCompleted && !isEmptyFormation)
         {
-            FormationTypesTo forTo = this.FormationTypeTo;
+            FormationTypesTo formationTypeTo = this.FormationTypeTo;
 
-            if (forTo == FormationTypesTo.Randomly)
+            if (formationTypeTo == FormationTypesTo.Randomly)
             {
                 // With Randomly, each activation has even odds of a random or a prepared layout.
-                forTo = (UnityEngine.Random.value < 0.5f) ? FormationTypesTo.ToRandom : FormationTypesTo.ToPrepared;
+                formationTypeTo = (UnityEngine.Random.value < 0.5f) ? FormationTypesTo.ToRandom : FormationTypesTo.ToPrepared;
             }
 
-            if (forTo == FormationTypesTo.ToRandom)
+            if (formationTypeTo == FormationTypesTo.ToRandom)
             {
                 this.FormationType = FormationTypes.Random;
 
@@ -403,11 +403,11 @@ public class Formation5x5 : RandomFormation
     {
         foreach (var wall in fencesSmall)
         {
-            int fenceMoveRightCell = wall.CellX - 1;          
+            int leftCellX = wall.CellX - 1;          
 
-            if (fenceMoveRightCell >= 0)
+            if (leftCellX >= 0)
             {
-                if (this.blockCells[wall.CellX, wall.CellY] || this.blockCells[fenceMoveRightCell, wall.CellY])
+                if (this.blockCells[wall.CellX, wall.CellY] || this.blockCells[leftCellX, wall.CellY])
                 {
                     wall.forefront.gameObject.SetActive(false);
                 }
@@ -438,19 +438,19 @@ public class Formation5x5 : RandomFormation
     {
         foreach (var wall in fences)
         {
-            int fenceMoveRightCell = wall.CellX - 1;
+            int leftCellX = wall.CellX - 1;
 
-            int cellYup = wall.CellY - 1;
+            int lowerCellY = wall.CellY - 1;
 
-            if (cellYup < 0)
+            if (lowerCellY < 0)
             {
                 wall.forefront.gameObject.SetActive(true);
             }
             else
             {
-                if (fenceMoveRightCell >= 0)
+                if (leftCellX >= 0)
                 {
-                    if (this.blockCells[wall.CellX, cellYup] || this.blockCells[fenceMoveRightCell, cellYup])
+                    if (this.blockCells[wall.CellX, lowerCellY] || this.blockCells[leftCellX, lowerCellY])
                     {
                         wall.forefront.gameObject.SetActive(false);
                     }
@@ -461,7 +461,7 @@ public class Formation5x5 : RandomFormation
                 }
                 else
                 {
-                    if (this.blockCells[wall.CellX, cellYup])
+                    if (this.blockCells[wall.CellX, lowerCellY])
                     {
                         wall.forefront.gameObject.SetActive(false);
                     }
@@ -483,7 +483,7 @@ public class Formation5x5 : RandomFormation
     {
         foreach (var wall in fences)
         {
-            bool finded = false;
+            bool found = false;
 
             Color blockColor = GameController.Instance.gameSceneParameters.WallDefaultColor;
 
@@ -500,7 +500,7 @@ public class Formation5x5 : RandomFormation
 
                     if (wall.mainRenderer != null)
                     {
-                        finded = true;
+                        found = true;
 
                         wall.mainRenderer.material.color = block.BaseColor;
                     }
@@ -509,7 +509,7 @@ public class Formation5x5 : RandomFormation
                 }
             }
 
-            if (!finded && wall.mainRenderer != null)
+            if (!found && wall.mainRenderer != null)
             {
                 wall.mainRenderer.material.color = blockColor;
             }
@@ -517,7 +517,7 @@ public class Formation5x5 : RandomFormation
 
         foreach (var wall in fencesSmall)
         {
-            bool finded = false;
+            bool found = false;
 
             Color blockColor = GameController.Instance.gameSceneParameters.WallDefaultColor;
 
@@ -534,7 +534,7 @@ public class Formation5x5 : RandomFormation
 
                     if (wall.mainRenderer != null)
                     {
-                        finded = true;
+                        found = true;
 
                         wall.mainRenderer.material.color = block.BaseColor;
                     }
@@ -543,7 +543,7 @@ public class Formation5x5 : RandomFormation
                 }
             }
 
-            if (!finded && wall.mainRenderer != null)
+            if (!found && wall.mainRenderer != null)
             {
                 wall.mainRenderer.material.color = blockColor;
             }
