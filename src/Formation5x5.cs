@@ -572,7 +572,7 @@ public class Formation5x5 : RandomFormation
         this.FormNumber(4, 0, UnityEngine.Random.Range(numberValueMin, numberValueMax + 1));
     }
 
-    public void FormBockLineWithTwoWallsAndBlock(int leftMiddleRight, int valueMin, int valueMax)
+    public void FormBlockLineWithTwoWallsAndBlock(int leftMiddleRight, int valueMin, int valueMax)
     {
         this.FormLineWithCheckpoint(4, valueMin, valueMax);
 
@@ -614,7 +614,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(x, y - 2, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith4SmallWallsAnd3Blocks(int valueMin, int valueMax)
+    public void FormBlockLineWith4SmallWallsAnd3Blocks(int valueMin, int valueMax)
     {
         this.FormLineWithCheckpoint(4, valueMin, valueMax);
 
@@ -636,7 +636,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(0, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith2SmallWallsAnd4Blocks(int valueMin, int valueMax)
+    public void FormBlockLineWith2SmallWallsAnd4Blocks(int valueMin, int valueMax)
     {
         // x 0..2 keeps x + 2 within column 4.
         int x = UnityEngine.Random.Range(0, 3);
@@ -656,7 +656,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(3, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void Form2BocksWith3SmallWalls(int valueMin, int valueMax)
+    public void Form2BlocksWith3SmallWalls(int valueMin, int valueMax)
     {
         // x is 2 or 3, so both x − 1 and x + 1 stay in range.
         int x = UnityEngine.Random.Range(2, 4);
@@ -672,7 +672,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(x - 1, 1, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith4Walls(int valueMin, int valueMax)
+    public void FormBlockLineWith4Walls(int valueMin, int valueMax)
     {
         this.FormFence(4, 4);
 
@@ -685,7 +685,7 @@ public class Formation5x5 : RandomFormation
         this.FormFence(3, 1);
     }
 
-    public void Form4BocksWith3Walls(int valueMin, int valueMax)
+    public void Form4BlocksWith3Walls(int valueMin, int valueMax)
     {
         // x is 0 or 1, so x + 3 reaches column 3 or 4 at most.
         int x = UnityEngine.Random.Range(0, 2);
@@ -705,7 +705,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(x + 3, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith3SmallWalls2Walls1Block(int valueMin, int valueMax)
+    public void FormBlockLineWith3SmallWalls2Walls1Block(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(0, 2);
 
@@ -726,7 +726,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(UnityEngine.Random.Range(0, 5), 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void Form3Bocks3SmallWalls1Wall(int valueMin, int valueMax)
+    public void Form3Blocks3SmallWalls1Wall(int valueMin, int valueMax)
     {
         this.FormFence(UnityEngine.Random.Range(1, 5), 4);
 
@@ -748,7 +748,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(UnityEngine.Random.Range(0, 5), 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBoostBock2Blocks2SmallWalls3Wall(int valueMin, int valueMax)
+    public void FormBoostBlock2Blocks2SmallWalls3Wall(int valueMin, int valueMax)
     {
         FormFence(1, 4);
 
@@ -767,7 +767,7 @@ public class Formation5x5 : RandomFormation
         FormBlock(4, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLine1Block1SmallWall2Walls(int valueMin, int valueMax)
+    public void FormBlockLine1Block1SmallWall2Walls(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 3);
 
@@ -782,7 +782,7 @@ public class Formation5x5 : RandomFormation
         FormLineWithCheckpoint(0, valueMin, valueMax);
     }
 
-    public void FormBoostBock2WallsLeft(int valueMin, int valueMax)
+    public void FormBoostBlock2WallsLeft(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 5);
 
@@ -793,7 +793,7 @@ public class Formation5x5 : RandomFormation
         this.FormFence(x, 1);
     }
 
-    public void FormBoostBock2WallsRight(int valueMin, int valueMax)
+    public void FormBoostBlock2WallsRight(int valueMin, int valueMax)
     {
         // x 0..3 keeps the walls at x + 1 inside the grid.
         int x = UnityEngine.Random.Range(0, 4);
@@ -805,7 +805,7 @@ public class Formation5x5 : RandomFormation
         this.FormFence(x + 1, 1);
     }
 
-    public void FormBoostBock2SmallWallsLeft(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsLeft(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 5);
 
@@ -816,7 +816,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x, 1);
     }
 
-    public void FormBoostBock2SmallWallsRight(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsRight(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(0, 4);
 
@@ -827,7 +827,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x + 1, 1);
     }
 
-    public void FormBoostBock2SmallWallsLeftRight(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsLeftRight(int valueMin, int valueMax)
     {
         // x 1..3 keeps both x and x + 1 within columns 1–4.
         int x = UnityEngine.Random.Range(1, 4);
@@ -839,7 +839,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x, 1);
     }
 
-    public void FormBoostBock2SmallWallsRightLeft(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsRightLeft(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 4);
 
@@ -850,7 +850,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x + 1, 1);
     }
 
-    public void FormBottomBockLine4SmallWalls3Blocks(int valueMin, int valueMax)
+    public void FormBottomBlockLine4SmallWalls3Blocks(int valueMin, int valueMax)
     {
         this.FormBlock(2, 4, UnityEngine.Random.Range(valueMin, valueMax + 1));
 

@@ -172,43 +172,43 @@ public class FormationDifficulty1 : FormingAlgorithm
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 5:
-				randomFormation5x5.Form2BocksWith3SmallWalls(borderNegative, borderPositive);
+				randomFormation5x5.Form2BlocksWith3SmallWalls(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 6:
-				randomFormation5x5.Form4BocksWith3Walls(borderNegative, borderPositive);
+				randomFormation5x5.Form4BlocksWith3Walls(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 7:
-				randomFormation5x5.Form3Bocks3SmallWalls1Wall(borderNegative, borderPositive);
+				randomFormation5x5.Form3Blocks3SmallWalls1Wall(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 8:
-				randomFormation5x5.FormBoostBock2Blocks2SmallWalls3Wall(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2Blocks2SmallWalls3Wall(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 9:
-				randomFormation5x5.FormBoostBock2WallsLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2WallsLeft(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 10:
-				randomFormation5x5.FormBoostBock2WallsRight(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2WallsRight(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 11:
-				randomFormation5x5.FormBoostBock2SmallWallsLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsLeft(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 12:
-				randomFormation5x5.FormBoostBock2SmallWallsRight(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsRight(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 13:
-				randomFormation5x5.FormBoostBock2SmallWallsLeftRight(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsLeftRight(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 14:
-				randomFormation5x5.FormBoostBock2SmallWallsRightLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsRightLeft(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 15:
@@ -256,39 +256,39 @@ public class FormationDifficulty1 : FormingAlgorithm
 				break;
 			case 2:
 				// The first argument (0, 1, 2) selects a variant of the same layout.
-				randomFormation5x5.FormBockLineWithTwoWallsAndBlock(0, borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(0, borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 3:
-				randomFormation5x5.FormBockLineWithTwoWallsAndBlock(1, borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(1, borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 4:
-				randomFormation5x5.FormBockLineWithTwoWallsAndBlock(2, borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(2, borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 5:
-				randomFormation5x5.FormBockLineWith4SmallWallsAnd3Blocks(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith4SmallWallsAnd3Blocks(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 6:
-				randomFormation5x5.FormBockLineWith2SmallWallsAnd4Blocks(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith2SmallWallsAnd4Blocks(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 7:
-				randomFormation5x5.FormBockLineWith4Walls(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith4Walls(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 8:
-				randomFormation5x5.FormBockLineWith3SmallWalls2Walls1Block(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith3SmallWalls2Walls1Block(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 9:
-				randomFormation5x5.FormBockLine1Block1SmallWall2Walls(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLine1Block1SmallWall2Walls(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 10:
-				randomFormation5x5.FormBottomBockLine4SmallWalls3Blocks(borderNegative, borderPositive);
+				randomFormation5x5.FormBottomBlockLine4SmallWalls3Blocks(borderNegative, borderPositive);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			default:
