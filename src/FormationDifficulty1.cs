@@ -143,8 +143,8 @@ public class FormationDifficulty1 : FormingAlgorithm
 	/// </summary>
 	private void FormPreparedWithoutLine()
 	{
-		int borderNegative = 1;
-		int borderPositive = 20;
+		int blockValueMin = 1;
+		int blockValueMax = 20;
 		int wallLifesMin = 1;
 		int wallLifesMax = 3;
 		int numberMin = 1;
@@ -156,79 +156,79 @@ public class FormationDifficulty1 : FormingAlgorithm
 		switch (random)
 		{
 			case 1:
-				randomFormation5x5.FormLeftTrapBlockWall(borderNegative, borderPositive,
+				randomFormation5x5.FormLeftTrapBlockWall(blockValueMin, blockValueMax,
 					wallLifesMin, wallLifesMax);
 				break;
 			case 2:
-				randomFormation5x5.FormRightTrapBlockWall(borderNegative, borderPositive,
+				randomFormation5x5.FormRightTrapBlockWall(blockValueMin, blockValueMax,
 					wallLifesMin, wallLifesMax);
 				break;
 			case 3:
-				randomFormation5x5.FormTwoBlocksSmallWallRight(borderNegative, borderPositive); ;
+				randomFormation5x5.FormTwoBlocksSmallWallRight(blockValueMin, blockValueMax); ;
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 4:
-				randomFormation5x5.FormTwoBlocksSmallWallLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormTwoBlocksSmallWallLeft(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 5:
-				randomFormation5x5.Form2BlocksWith3SmallWalls(borderNegative, borderPositive);
+				randomFormation5x5.Form2BlocksWith3SmallWalls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 6:
-				randomFormation5x5.Form4BlocksWith3Walls(borderNegative, borderPositive);
+				randomFormation5x5.Form4BlocksWith3Walls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 7:
-				randomFormation5x5.Form3Blocks3SmallWalls1Wall(borderNegative, borderPositive);
+				randomFormation5x5.Form3Blocks3SmallWalls1Wall(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 8:
-				randomFormation5x5.FormBoostBlock2Blocks2SmallWalls3Wall(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2Blocks2SmallWalls3Wall(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 9:
-				randomFormation5x5.FormBoostBlock2WallsLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2WallsLeft(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 10:
-				randomFormation5x5.FormBoostBlock2WallsRight(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2WallsRight(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 11:
-				randomFormation5x5.FormBoostBlock2SmallWallsLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsLeft(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 12:
-				randomFormation5x5.FormBoostBlock2SmallWallsRight(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsRight(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 13:
-				randomFormation5x5.FormBoostBlock2SmallWallsLeftRight(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsLeftRight(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 14:
-				randomFormation5x5.FormBoostBlock2SmallWallsRightLeft(borderNegative, borderPositive);
+				randomFormation5x5.FormBoostBlock2SmallWallsRightLeft(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 15:
-				randomFormation5x5.Form3SmallWalls6Blocks(borderNegative, borderPositive);
+				randomFormation5x5.Form3SmallWalls6Blocks(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 16:
-				randomFormation5x5.Form1BoostBlock5Blocks2SmallWalls(borderNegative, borderPositive);
+				randomFormation5x5.Form1BoostBlock5Blocks2SmallWalls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 17:
-				randomFormation5x5.Form4Block2SmallWalls2Walls(borderNegative, borderPositive);
+				randomFormation5x5.Form4Block2SmallWalls2Walls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 18:
-				randomFormation5x5.Form4Block2SmallWalls(borderNegative, borderPositive);
+				randomFormation5x5.Form4Block2SmallWalls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			default:
-				randomFormation5x5.Form4Block2SmallWalls(borderNegative, borderPositive);
+				randomFormation5x5.Form4Block2SmallWalls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 		}
@@ -240,8 +240,8 @@ public class FormationDifficulty1 : FormingAlgorithm
 	/// </summary>
 	private void FormPreparedWithLine()
 	{
-		int borderNegative = 1;
-		int borderPositive = 20;
+		int blockValueMin = 1;
+		int blockValueMax = 20;
 		int wallLifesMin = 1;
 		int wallLifesMax = 3;
 		int numberMin = 1;
@@ -251,48 +251,48 @@ public class FormationDifficulty1 : FormingAlgorithm
 		switch (random)
 		{
 			case 1:
-				randomFormation.FormLineWithCheckpoint(borderNegative, borderPositive);
+				randomFormation.FormLineWithCheckpoint(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 2:
 				// The first argument (0, 1, 2) selects a variant of the same layout.
-				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(0, borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(0, blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 3:
-				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(1, borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(1, blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 4:
-				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(2, borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWithTwoWallsAndBlock(2, blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 5:
-				randomFormation5x5.FormBlockLineWith4SmallWallsAnd3Blocks(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith4SmallWallsAnd3Blocks(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 6:
-				randomFormation5x5.FormBlockLineWith2SmallWallsAnd4Blocks(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith2SmallWallsAnd4Blocks(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 7:
-				randomFormation5x5.FormBlockLineWith4Walls(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith4Walls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 8:
-				randomFormation5x5.FormBlockLineWith3SmallWalls2Walls1Block(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLineWith3SmallWalls2Walls1Block(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 9:
-				randomFormation5x5.FormBlockLine1Block1SmallWall2Walls(borderNegative, borderPositive);
+				randomFormation5x5.FormBlockLine1Block1SmallWall2Walls(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 10:
-				randomFormation5x5.FormBottomBlockLine4SmallWalls3Blocks(borderNegative, borderPositive);
+				randomFormation5x5.FormBottomBlockLine4SmallWalls3Blocks(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			default:
-				randomFormation.FormLineWithCheckpoint(borderNegative, borderPositive);
+				randomFormation.FormLineWithCheckpoint(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 		}
