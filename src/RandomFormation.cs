@@ -332,20 +332,20 @@ public class RandomFormation : Formation
                 continue;
             }
 
-            int oldCircles = element.Circles;
+            int circles = element.Circles;
 
             // Counts up to the quest maximum and then wraps to 1. With a maximum of 3 the sequence
             // is 1, 2, 3, 1.
-            if (oldCircles < QuestController.Instance.QuestBlockMaxNumber())
+            if (circles < QuestController.Instance.QuestBlockMaxNumber())
             {
-                oldCircles++;
+                circles++;
             }
             else
             {
-                oldCircles = 1;
+                circles = 1;
             }
 
-            element.SetNumber(oldCircles);
+            element.SetNumber(circles);
         }
     }
     
@@ -450,7 +450,7 @@ public class RandomFormation : Formation
     /// </summary>
     public void FormLineWithCheckpoint(int y, int valueMin, int valueMax)
     {
-        int startFromZeroX = UnityEngine.Random.Range(0, xMax);
+        int passableX = UnityEngine.Random.Range(0, xMax);
 
         for (int x = 0; x < xMax; x++)
         {
@@ -459,18 +459,18 @@ public class RandomFormation : Formation
 
             // One random column is given a number below the player's current circles so the row
             // can be passed. When circles is 0 that column is left empty.
-            if (x == startFromZeroX)
+            if (x == passableX)
             {
-                int cir = (int)(Mathf.Abs(GameController.Instance.currentCircles));
+                int circles = (int)(Mathf.Abs(GameController.Instance.currentCircles));
 
-                if (cir == 0)
+                if (circles == 0)
                 {
                     continue;
                 }
 
                 // For example, 5 circles gives numbers 1..4, and 1 circle gives 1.
-                int val = (cir >= 2) ? cir - 1 : 1;
-                element = elementsPool.GetBlockWithRandomNumber(1, val);
+                int blockNumberMax = (circles >= 2) ? circles - 1 : 1;
+                element = elementsPool.GetBlockWithRandomNumber(1, blockNumberMax);
             }
             else
             {
@@ -489,7 +489,7 @@ public class RandomFormation : Formation
 
     public void FormLineWithOneMin(int y, int valueMin, int valueMedium, int valueMax)
     {
-        int startFromZeroX = UnityEngine.Random.Range(0, xMax);
+        int passableX = UnityEngine.Random.Range(0, xMax);
 
         for (int x = 0; x < xMax; x++)
         {
@@ -497,7 +497,7 @@ public class RandomFormation : Formation
             cells[x, y] = true;
             Blocker element;
 
-            if (x == startFromZeroX)
+            if (x == passableX)
             {
                 if (valueMin == 0)
                 {
