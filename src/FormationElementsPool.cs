@@ -127,16 +127,16 @@ public class FormationElementsPool : MonoBehaviour
 		return fencePool.GetElement ();
 	}
 
-	public void ReturnFence (Fence g) {
-		fencePool.ReturnElement (g);
+	public void ReturnFence (Fence fence) {
+		fencePool.ReturnElement (fence);
 	}
 
 	public FenceSmall GetFenceSmall () {
 		return fenceSmallPool.GetElement ();
 	}
 
-	public void ReturnFenceSmall (FenceSmall g) {
-		fenceSmallPool.ReturnElement (g);
+	public void ReturnFenceSmall (FenceSmall fenceSmall) {
+		fenceSmallPool.ReturnElement (fenceSmall);
 	}
 
 	public BonuceNumber GetBonuceNumber (int number) {
@@ -175,15 +175,14 @@ public class FormationElementsPool : MonoBehaviour
 	/// The finish line is not pooled: every call makes a new copy that the caller owns.
 	/// </summary>
 	public GameObject GetLevelFinishLine () {
-		var levelFinishLineObj = Instantiate (levelFinishLine);
-		return levelFinishLineObj;
+		return Instantiate (levelFinishLine);
 	}
 
 	public Border GetBorder () {
 		return borderPool.GetElement();
 	}
 
-	public void ReturnBorder (Border g) {
-		borderPool.ReturnElement(g);
+	public void ReturnBorder (Border border) {
+		borderPool.ReturnElement(border);
 	}
 }
