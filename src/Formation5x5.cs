@@ -1017,14 +1017,14 @@ public class Formation5x5 : RandomFormation
 
         // The checkpoint value depends on the snake's current size. Above 5 it reaches half of it,
         // so 12 gives 1..6. At 1–5 it is always 1.
-        int numberMax = (int)Mathf.Abs(GameController.Instance.currentCircles);
+        int circles = (int)Mathf.Abs(GameController.Instance.currentCircles);
 
-        if (numberMax == 0)
+        if (circles == 0)
         {
             return;
         }
 
-        int blockNumberMax = (numberMax > 5) ? (numberMax / 2) : 1;
+        int blockNumberMax = (circles > 5) ? (circles / 2) : 1;
 
         Blocker block = this.elementsPool.GetBlockWithRandomNumber(1, blockNumberMax);
 
