@@ -89,15 +89,15 @@ public class Formation5x5 : RandomFormation
         // it.
         if (!Formation5x5.levelCompleted && !isEmptyFormation)
         {
-            FormationTypesTo forTo = this.FormationTypeTo;
+            FormationTypesTo formationTypeTo = this.FormationTypeTo;
 
-            if (forTo == FormationTypesTo.Randomly)
+            if (formationTypeTo == FormationTypesTo.Randomly)
             {
                 // With Randomly, each activation has even odds of a random or a prepared layout.
-                forTo = (UnityEngine.Random.value < 0.5f) ? FormationTypesTo.ToRandom : FormationTypesTo.ToPrepared;
+                formationTypeTo = (UnityEngine.Random.value < 0.5f) ? FormationTypesTo.ToRandom : FormationTypesTo.ToPrepared;
             }
 
-            if (forTo == FormationTypesTo.ToRandom)
+            if (formationTypeTo == FormationTypesTo.ToRandom)
             {
                 this.FormationType = FormationTypes.Random;
 
@@ -403,11 +403,11 @@ public class Formation5x5 : RandomFormation
     {
         foreach (var wall in fencesSmall)
         {
-            int fenceMoveRightCell = wall.CellX - 1;          
+            int leftCellX = wall.CellX - 1;          
 
-            if (fenceMoveRightCell >= 0)
+            if (leftCellX >= 0)
             {
-                if (this.blockCells[wall.CellX, wall.CellY] || this.blockCells[fenceMoveRightCell, wall.CellY])
+                if (this.blockCells[wall.CellX, wall.CellY] || this.blockCells[leftCellX, wall.CellY])
                 {
                     wall.forefront.gameObject.SetActive(false);
                 }
@@ -438,19 +438,19 @@ public class Formation5x5 : RandomFormation
     {
         foreach (var wall in fences)
         {
-            int fenceMoveRightCell = wall.CellX - 1;
+            int leftCellX = wall.CellX - 1;
 
-            int cellYup = wall.CellY - 1;
+            int lowerCellY = wall.CellY - 1;
 
-            if (cellYup < 0)
+            if (lowerCellY < 0)
             {
                 wall.forefront.gameObject.SetActive(true);
             }
             else
             {
-                if (fenceMoveRightCell >= 0)
+                if (leftCellX >= 0)
                 {
-                    if (this.blockCells[wall.CellX, cellYup] || this.blockCells[fenceMoveRightCell, cellYup])
+                    if (this.blockCells[wall.CellX, lowerCellY] || this.blockCells[leftCellX, lowerCellY])
                     {
                         wall.forefront.gameObject.SetActive(false);
                     }
@@ -461,7 +461,7 @@ public class Formation5x5 : RandomFormation
                 }
                 else
                 {
-                    if (this.blockCells[wall.CellX, cellYup])
+                    if (this.blockCells[wall.CellX, lowerCellY])
                     {
                         wall.forefront.gameObject.SetActive(false);
                     }
@@ -483,7 +483,7 @@ public class Formation5x5 : RandomFormation
     {
         foreach (var wall in fences)
         {
-            bool finded = false;
+            bool found = false;
 
             Color blockColor = GameController.Instance.gameSceneParameters.WallDefaultColor;
 
@@ -500,7 +500,7 @@ public class Formation5x5 : RandomFormation
 
                     if (wall.mainRenderer != null)
                     {
-                        finded = true;
+                        found = true;
 
                         wall.mainRenderer.material.color = block.BaseColor;
                     }
@@ -509,7 +509,7 @@ public class Formation5x5 : RandomFormation
                 }
             }
 
-            if (!finded && wall.mainRenderer != null)
+            if (!found && wall.mainRenderer != null)
             {
                 wall.mainRenderer.material.color = blockColor;
             }
@@ -517,7 +517,7 @@ public class Formation5x5 : RandomFormation
 
         foreach (var wall in fencesSmall)
         {
-            bool finded = false;
+            bool found = false;
 
             Color blockColor = GameController.Instance.gameSceneParameters.WallDefaultColor;
 
@@ -534,7 +534,7 @@ public class Formation5x5 : RandomFormation
 
                     if (wall.mainRenderer != null)
                     {
-                        finded = true;
+                        found = true;
 
                         wall.mainRenderer.material.color = block.BaseColor;
                     }
@@ -543,7 +543,7 @@ public class Formation5x5 : RandomFormation
                 }
             }
 
-            if (!finded && wall.mainRenderer != null)
+            if (!found && wall.mainRenderer != null)
             {
                 wall.mainRenderer.material.color = blockColor;
             }
@@ -572,7 +572,7 @@ public class Formation5x5 : RandomFormation
         this.FormNumber(4, 0, UnityEngine.Random.Range(numberValueMin, numberValueMax + 1));
     }
 
-    public void FormBockLineWithTwoWallsAndBlock(int leftMiddleRight, int valueMin, int valueMax)
+    public void FormBlockLineWithTwoWallsAndBlock(int leftMiddleRight, int valueMin, int valueMax)
     {
         this.FormLineWithCheckpoint(4, valueMin, valueMax);
 
@@ -614,7 +614,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(x, y - 2, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith4SmallWallsAnd3Blocks(int valueMin, int valueMax)
+    public void FormBlockLineWith4SmallWallsAnd3Blocks(int valueMin, int valueMax)
     {
         this.FormLineWithCheckpoint(4, valueMin, valueMax);
 
@@ -636,7 +636,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(0, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith2SmallWallsAnd4Blocks(int valueMin, int valueMax)
+    public void FormBlockLineWith2SmallWallsAnd4Blocks(int valueMin, int valueMax)
     {
         // x 0..2 keeps x + 2 within column 4.
         int x = UnityEngine.Random.Range(0, 3);
@@ -656,7 +656,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(3, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void Form2BocksWith3SmallWalls(int valueMin, int valueMax)
+    public void Form2BlocksWith3SmallWalls(int valueMin, int valueMax)
     {
         // x is 2 or 3, so both x − 1 and x + 1 stay in range.
         int x = UnityEngine.Random.Range(2, 4);
@@ -672,7 +672,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(x - 1, 1, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith4Walls(int valueMin, int valueMax)
+    public void FormBlockLineWith4Walls(int valueMin, int valueMax)
     {
         this.FormFence(4, 4);
 
@@ -685,7 +685,7 @@ public class Formation5x5 : RandomFormation
         this.FormFence(3, 1);
     }
 
-    public void Form4BocksWith3Walls(int valueMin, int valueMax)
+    public void Form4BlocksWith3Walls(int valueMin, int valueMax)
     {
         // x is 0 or 1, so x + 3 reaches column 3 or 4 at most.
         int x = UnityEngine.Random.Range(0, 2);
@@ -705,7 +705,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(x + 3, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLineWith3SmallWalls2Walls1Block(int valueMin, int valueMax)
+    public void FormBlockLineWith3SmallWalls2Walls1Block(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(0, 2);
 
@@ -726,7 +726,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(UnityEngine.Random.Range(0, 5), 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void Form3Bocks3SmallWalls1Wall(int valueMin, int valueMax)
+    public void Form3Blocks3SmallWalls1Wall(int valueMin, int valueMax)
     {
         this.FormFence(UnityEngine.Random.Range(1, 5), 4);
 
@@ -748,7 +748,7 @@ public class Formation5x5 : RandomFormation
         this.FormBlock(UnityEngine.Random.Range(0, 5), 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBoostBock2Blocks2SmallWalls3Wall(int valueMin, int valueMax)
+    public void FormBoostBlock2Blocks2SmallWalls3Wall(int valueMin, int valueMax)
     {
         FormFence(1, 4);
 
@@ -767,7 +767,7 @@ public class Formation5x5 : RandomFormation
         FormBlock(4, 0, UnityEngine.Random.Range(valueMin, valueMax + 1));
     }
 
-    public void FormBockLine1Block1SmallWall2Walls(int valueMin, int valueMax)
+    public void FormBlockLine1Block1SmallWall2Walls(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 3);
 
@@ -782,7 +782,7 @@ public class Formation5x5 : RandomFormation
         FormLineWithCheckpoint(0, valueMin, valueMax);
     }
 
-    public void FormBoostBock2WallsLeft(int valueMin, int valueMax)
+    public void FormBoostBlock2WallsLeft(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 5);
 
@@ -793,7 +793,7 @@ public class Formation5x5 : RandomFormation
         this.FormFence(x, 1);
     }
 
-    public void FormBoostBock2WallsRight(int valueMin, int valueMax)
+    public void FormBoostBlock2WallsRight(int valueMin, int valueMax)
     {
         // x 0..3 keeps the walls at x + 1 inside the grid.
         int x = UnityEngine.Random.Range(0, 4);
@@ -805,7 +805,7 @@ public class Formation5x5 : RandomFormation
         this.FormFence(x + 1, 1);
     }
 
-    public void FormBoostBock2SmallWallsLeft(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsLeft(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 5);
 
@@ -816,7 +816,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x, 1);
     }
 
-    public void FormBoostBock2SmallWallsRight(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsRight(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(0, 4);
 
@@ -827,7 +827,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x + 1, 1);
     }
 
-    public void FormBoostBock2SmallWallsLeftRight(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsLeftRight(int valueMin, int valueMax)
     {
         // x 1..3 keeps both x and x + 1 within columns 1–4.
         int x = UnityEngine.Random.Range(1, 4);
@@ -839,7 +839,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x, 1);
     }
 
-    public void FormBoostBock2SmallWallsRightLeft(int valueMin, int valueMax)
+    public void FormBoostBlock2SmallWallsRightLeft(int valueMin, int valueMax)
     {
         int x = UnityEngine.Random.Range(1, 4);
 
@@ -850,7 +850,7 @@ public class Formation5x5 : RandomFormation
         this.FormFenceSmall(x + 1, 1);
     }
 
-    public void FormBottomBockLine4SmallWalls3Blocks(int valueMin, int valueMax)
+    public void FormBottomBlockLine4SmallWalls3Blocks(int valueMin, int valueMax)
     {
         this.FormBlock(2, 4, UnityEngine.Random.Range(valueMin, valueMax + 1));
 
@@ -1017,14 +1017,14 @@ public class Formation5x5 : RandomFormation
 
         // The checkpoint value depends on the snake's current size. Above 5 it reaches half of it,
         // so 12 gives 1..6. At 1–5 it is always 1.
-        int numberMax = (int)Mathf.Abs(GameController.Instance.currentCircles);
+        int circles = (int)Mathf.Abs(GameController.Instance.currentCircles);
 
-        if (numberMax == 0)
+        if (circles == 0)
         {
             return;
         }
 
-        int blockNumberMax = (numberMax > 5) ? (numberMax / 2) : 1;
+        int blockNumberMax = (circles > 5) ? (circles / 2) : 1;
 
         Blocker block = this.elementsPool.GetBlockWithRandomNumber(1, blockNumberMax);
 
