@@ -77,8 +77,8 @@ public class QuestBase
         }
         seconds = Mathf.Round(seconds);
 
-        int m = (int)(seconds / 60);
-        return string.Format("{0}.{1}", m.ToString("00"), (seconds - m * 60).ToString("00"));
+        int minutes = (int)(seconds / 60);
+        return string.Format("{0}.{1}", minutes.ToString("00"), (seconds - minutes * 60).ToString("00"));
     }
 }
 
@@ -158,7 +158,7 @@ public class Quest3 : QuestBase
 {
     public static int Score { get; set; }
     public static int Seconds { get; set; }
-    private float seconds;
+    private float elapsedSeconds;
 
     public override void Action(float deltaTime)
     {
@@ -175,15 +175,15 @@ public class Quest3 : QuestBase
         
         if (Menu<StatusBarMenu>.Instance != null)
         {
-            int sTotal = GameController.Instance.ResultTotalScore;
-            seconds += deltaTime;
+            int totalScore = GameController.Instance.ResultTotalScore;
+            elapsedSeconds += deltaTime;
 
-            string scoreStr = string.Format("{0}/{1} {2}", sTotal, Score, GetMinutesSecondsStr(Seconds - seconds));
+            string scoreStr = string.Format("{0}/{1} {2}", totalScore, Score, GetMinutesSecondsStr(Seconds - elapsedSeconds));
             Menu<StatusBarMenu>.Instance.SetScoreText(scoreStr);
 
             // Success is checked before timeout, so reaching the score on the very frame the time
             // runs out still counts as a win.
-            if (sTotal >= Score)
+            if (totalScore >= Score)
             {
                 QuestDone = true;
 
@@ -194,7 +194,7 @@ public class Quest3 : QuestBase
                     SimpleMenu<PopupQuestCompleted>.Show();
                 }
             }
-            else if (seconds > Seconds)
+            else if (elapsedSeconds > Seconds)
             {
                 QuestDone = true;
 
@@ -227,11 +227,11 @@ public class Quest4 : QuestBase
         if (Menu<StatusBarMenu>.Instance != null)
         {
             // Meters are truncated, so 49.9 counts as 49 against a target of 50.
-            int m = (int)GameController.Instance.ResultMeters;
-            string scoreStr = string.Format("{0}m/{1}m", m, Meters);
+            int meters = (int)GameController.Instance.ResultMeters;
+            string scoreStr = string.Format("{0}m/{1}m", meters, Meters);
             Menu<StatusBarMenu>.Instance.SetScoreText(scoreStr);
 
-            if (m >= Meters)
+            if (meters >= Meters)
             {
                 QuestDone = true;
 
@@ -266,11 +266,11 @@ public class Quest5 : QuestBase
         
         if (Menu<StatusBarMenu>.Instance != null)
         {
-            int sTotal = GameController.Instance.ResultTotalScore;
-            string scoreStr = string.Format("{0}/{1}", sTotal, Score);
+            int totalScore = GameController.Instance.ResultTotalScore;
+            string scoreStr = string.Format("{0}/{1}", totalScore, Score);
             Menu<StatusBarMenu>.Instance.SetScoreText(scoreStr);
 
-            if (sTotal >= Score)
+            if (totalScore >= Score)
             {
                 QuestDone = true;
 
@@ -293,7 +293,7 @@ public class Quest6 : QuestBase
 {
     public static int Meters { get; set; }
     public static int Seconds { get; set; }
-    private float seconds;
+    private float elapsedSeconds;
 
     public override void Action(float deltaTime)
     {
@@ -308,13 +308,13 @@ public class Quest6 : QuestBase
         
         if (Menu<StatusBarMenu>.Instance != null)
         {
-            int m = (int)GameController.Instance.ResultMeters;
-            seconds += deltaTime;
+            int meters = (int)GameController.Instance.ResultMeters;
+            elapsedSeconds += deltaTime;
 
-            string scoreStr = string.Format("{0}m/{1}m {2}", m, Meters, GetMinutesSecondsStr(Seconds - seconds));
+            string scoreStr = string.Format("{0}m/{1}m {2}", meters, Meters, GetMinutesSecondsStr(Seconds - elapsedSeconds));
             Menu<StatusBarMenu>.Instance.SetScoreText(scoreStr);
 
-            if (m >= Meters)
+            if (meters >= Meters)
             {
                 QuestDone = true;
 
@@ -325,7 +325,7 @@ public class Quest6 : QuestBase
                     SimpleMenu<PopupQuestCompleted>.Show();
                 }
             }
-            else if (seconds > Seconds)
+            else if (elapsedSeconds > Seconds)
             {
                 QuestDone = true;
 
@@ -386,7 +386,7 @@ public class Quest8 : QuestBase
     public static int SnakeValue { get; set; }
     public static int Seconds { get; set; }
     public static float SnakeSpeed { get; set; }
-    private float seconds;
+    private float elapsedSeconds;
 
     public override void Action(float deltaTime)
     {
@@ -402,17 +402,17 @@ public class Quest8 : QuestBase
         if (Menu<StatusBarMenu>.Instance != null)
         {
             // This value is computed but not used in this method.
-            int m = (int)GameController.Instance.ResultMeters;
-            seconds += deltaTime;
+            int meters = (int)GameController.Instance.ResultMeters;
+            elapsedSeconds += deltaTime;
 
             int count = Mathf.RoundToInt(GameController.Instance.currentCircles);
             count = count > 0 ? count : 0;
-            string scoreStr = string.Format("{0}/{1} {2}", count, SnakeValue, GetMinutesSecondsStr(Seconds - seconds));
+            string scoreStr = string.Format("{0}/{1} {2}", count, SnakeValue, GetMinutesSecondsStr(Seconds - elapsedSeconds));
             Menu<StatusBarMenu>.Instance.SetScoreText(scoreStr);
 
             // Here the timeout is the success case, and it is checked before the length, so
             // running out of time with an empty snake still wins.
-            if (seconds > Seconds)
+            if (elapsedSeconds > Seconds)
             {
                 QuestDone = true;
 
@@ -445,7 +445,7 @@ public class Quest9 : QuestBase
 {
     public static int Score { get; set; }
     public static int Seconds { get; set; }
-    private float seconds;
+    private float elapsedSeconds;
 
     public override void Action(float deltaTime)
     {
@@ -460,13 +460,13 @@ public class Quest9 : QuestBase
         
         if (Menu<StatusBarMenu>.Instance != null)
         {
-            int sTotal = GameController.Instance.ResultTotalScore;
-            seconds += deltaTime;
+            int totalScore = GameController.Instance.ResultTotalScore;
+            elapsedSeconds += deltaTime;
 
-            string scoreStr = string.Format("{0}/{1} {2}", sTotal, Score, GetMinutesSecondsStr(Seconds - seconds));
+            string scoreStr = string.Format("{0}/{1} {2}", totalScore, Score, GetMinutesSecondsStr(Seconds - elapsedSeconds));
             Menu<StatusBarMenu>.Instance.SetScoreText(scoreStr);
 
-            if (sTotal >= Score)
+            if (totalScore >= Score)
             {
                 QuestDone = true;
 
@@ -477,7 +477,7 @@ public class Quest9 : QuestBase
                     SimpleMenu<PopupQuestCompleted>.Show();
                 }
             }
-            else if (seconds > Seconds)
+            else if (elapsedSeconds > Seconds)
             {
                 QuestDone = true;
 

@@ -142,7 +142,7 @@ public class Quest11 : QuestBase
     /// The elapsed time is per instance and counts only frames in which the status bar is shown and
     /// no popup is open.
     /// </summary>
-    private float seconds;
+    private float elapsedSeconds;
 
     /// <summary>
     /// Время за которое нужно потерять кружки.
@@ -181,12 +181,12 @@ public class Quest11 : QuestBase
 
             // The meters result is read here but has no effect on the quest outcome.
             var metersCurrentLevelResult = GameController.Instance.ResultMeters;
-            seconds += deltaTime;
+            elapsedSeconds += deltaTime;
             var caughtCircles = Mathf.RoundToInt(GameController.Instance.currentCircles);
             caughtCircles = caughtCircles > 0 ? caughtCircles : 0;
 
             string statusStr = string.Format("{0} : {1} {2}", loseStr, caughtCircles.ToString(),
-                GetMinutesSecondsStr(Seconds - seconds));
+                GetMinutesSecondsStr(Seconds - elapsedSeconds));
             Menu<StatusBarMenu>.Instance.SetScoreText(statusStr);
 
             // Losing the last circle is checked before the timer, so reaching zero on the final
@@ -205,7 +205,7 @@ public class Quest11 : QuestBase
             }
             else
             {
-                if (seconds > Seconds)
+                if (elapsedSeconds > Seconds)
                 {
                     QuestDone = true;
 
@@ -233,7 +233,7 @@ public class Quest12 : QuestBase
     /// <value>The snake value.</value>
     public static int SnakeValue { get; set; }
 
-    private float seconds;
+    private float elapsedSeconds;
 
     /// <summary>
     /// Время за которое нужно собрать кружки.
@@ -259,10 +259,10 @@ public class Quest12 : QuestBase
         {
             var caughtCircles = Mathf.RoundToInt(GameController.Instance.currentCircles);
             caughtCircles = caughtCircles > 0 ? caughtCircles : 0;
-            seconds += deltaTime;
+            elapsedSeconds += deltaTime;
 
             string statusStr = string.Format("{0}/{1} {2}", caughtCircles.ToString(), SnakeValue,
-                GetMinutesSecondsStr(Seconds - seconds));
+                GetMinutesSecondsStr(Seconds - elapsedSeconds));
             Menu<StatusBarMenu>.Instance.SetScoreText(statusStr);
 
             if (caughtCircles >= SnakeValue)
@@ -279,7 +279,7 @@ public class Quest12 : QuestBase
             }
             else
             {
-                if (seconds > Seconds)
+                if (elapsedSeconds > Seconds)
                 {
                     QuestDone = true;
 
