@@ -526,7 +526,7 @@ public class QuestController
     private QuestTypes questType;
     public QuestTypes QuestType { get { return questType; } }
 
-    private int questTypeNumber;
+    private int levelNumber;
 
     public bool BackFromQuest { get; set; }
 
@@ -544,7 +544,7 @@ public class QuestController
         questTypeTxt = Quests[index];
         questType = questOrder[index];
         // The unclamped number is stored, so ReinitQuest repeats the same clamping.
-        questTypeNumber = number;
+        levelNumber = number;
 
         // A new quest object is created, so its progress (timers, destroyed counts) resets.
         quest = QuestBase.CreateQuest(QuestTypeTxt);
@@ -555,7 +555,7 @@ public class QuestController
     /// </summary>
     public void ReinitQuest()
     {
-        SetLevelPaletteQuest(questTypeNumber);
+        SetLevelPaletteQuest(levelNumber);
     }
 
     public void ClearQuest()
