@@ -54,7 +54,7 @@ public class PopupTapToStart : SimpleMenu<PopupTapToStart>
         {
             QuestController.Instance.QuestActionInSnake(false);
             QuestController.Instance.QuestActionInBlocker();
-            QuestController.Instance.OnClick();
+            QuestController.Instance.ApplyQuestModes();
         }
         GameController.Instance.OnTapToStartClick();
         

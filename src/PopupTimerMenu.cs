@@ -124,7 +124,7 @@ public class PopupTimerMenu : SimplePopup<PopupTimerMenu>
             instance.CreateSnake(instance.StartPosition.transform.position, instance.StartPosition.transform.rotation);
             if (QuestController.Instance.IsQuest())
             {
-                QuestController.Instance.OnClick();
+                QuestController.Instance.ApplyQuestModes();
             }
             Snake snake = GameController.Instance.snakeInGame;
             snake.ContinuePosition = instance.StartPosition.transform.position;

@@ -769,7 +769,7 @@ public class QuestController
     /// Calls Instance rather than this; the two are the same object because the class is a
     /// singleton.
     /// </summary>
-    public void OnClick()
+    public void ApplyQuestModes()
     {
         if (Instance.IsSnakeSpeed())
         {
