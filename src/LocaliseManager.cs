@@ -57,9 +57,9 @@ public class LocaliseManager : MonoBehaviour
 		// throws IndexOutOfRangeException rather than falling back to the key.
 		var index = (int) PlayerData.Instance.GetLanguageCached ();
 
-		foreach (var l in locales) {
-			if (l.key == key) {
-				return l.param [index];
+		foreach (var row in locales) {
+			if (row.key == key) {
+				return row.param [index];
 			}
 		}
 		return key;
@@ -71,9 +71,9 @@ public class LocaliseManager : MonoBehaviour
 	public string GetTextForKey (string key, Languages language) {
 		var index = (int) language;
 
-		foreach (var l in locales) {
-			if (l.key == key) {
-				return l.param [index];
+		foreach (var row in locales) {
+			if (row.key == key) {
+				return row.param [index];
 			}
 		}
 		return key;
@@ -83,8 +83,7 @@ public class LocaliseManager : MonoBehaviour
 	/// 3" or "Stage 3".
 	/// </summary>
 	public string GetTextForStage (int stageNumber) {
-		var str = string.Format ("{0} {1}", GetTextForKey (TextKeys.stage), stageNumber);
-		return str;
+		return string.Format ("{0} {1}", GetTextForKey (TextKeys.stage), stageNumber);
 	}
 
 	/// <summary>
