@@ -118,24 +118,24 @@ public class PopupTimerMenu : SimplePopup<PopupTimerMenu>
             ForegroundPopupMenu.Show();
         Menu<ForegroundPopupMenu>.Instance.SetPlayer1Text(PlayerData.Instance.GetPlayerName());
         
-        GameController instance = GameController.Instance;
-        if (instance.SnakeDestroyed)
+        GameController gameController = GameController.Instance;
+        if (gameController.SnakeDestroyed)
         {
-            instance.CreateSnake(instance.StartPosition.transform.position, instance.StartPosition.transform.rotation);
+            gameController.CreateSnake(gameController.StartPosition.transform.position, gameController.StartPosition.transform.rotation);
             if (QuestController.Instance.IsQuest())
             {
                 QuestController.Instance.ApplyQuestModes();
             }
             Snake snake = GameController.Instance.snakeInGame;
-            snake.ContinuePosition = instance.StartPosition.transform.position;
+            snake.ContinuePosition = gameController.StartPosition.transform.position;
             // The fall mode is restored in the game and on the new worm before play resumes.
-            instance.RestoreFromFallMode();
+            gameController.RestoreFromFallMode();
             snake.FallMode = false;
         }
         Snake snakeInGame = GameController.Instance.snakeInGame;
         if (snakeInGame != null)
         {
-            instance.currentCircles = PlayerData.Instance.CountGameDuration();
+            gameController.currentCircles = PlayerData.Instance.CountGameDuration();
             if (TrackBase.Instance != null)
             {
                 // Formations near the continue position are cleared so play does not end again at
@@ -144,7 +144,7 @@ public class PopupTimerMenu : SimplePopup<PopupTimerMenu>
             }
             snakeInGame.UpdateCounterInHead();
         }
-        instance.Paused = false;
+        gameController.Paused = false;
     }
     public void OnNoThanksClick()
     {
