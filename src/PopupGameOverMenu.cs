@@ -36,7 +36,7 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
     /// <summary>
     /// True while the gem animation plays; every button ignores clicks until then.
     /// </summary>
-    bool animation;
+    bool animationPlaying;
     int stars;
 
     protected override void Start()
@@ -44,10 +44,10 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
         base.Start();
         if (canvasScaler != null && GameController.Instance != null)
         {
-            float wh = GameController.Instance.GetMatchWidthOrHeight();
-            if (wh > 0.1f)
+            float matchWH = GameController.Instance.GetMatchWidthOrHeight();
+            if (matchWH > 0.1f)
             {
-                canvasScaler.matchWidthOrHeight = wh;
+                canvasScaler.matchWidthOrHeight = matchWH;
                 if (hLine != null)
                 {
                     hLine.SetActive(false);
@@ -68,7 +68,7 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
 
     public bool IsAnimation()
     {
-        return animation;
+        return animationPlaying;
     }
 
     public void SetHighScoreValue(int value)
@@ -119,7 +119,7 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
 
     public override void OnPopupClick()
     {
-        if (animation)
+        if (animationPlaying)
         {
             return;
         }
@@ -128,7 +128,7 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
 
     public void OnReplayClick()
     {
-        if (animation)
+        if (animationPlaying)
         {
             return;
         }
@@ -145,14 +145,14 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
     /// </summary>
     public void OnX2Click()
     {
-        if (animation)
+        if (animationPlaying)
         {
             return;
         }
-        var instance = UnityAdsPlacement.Instance;
-        if (instance != null)
+        var unityAdsPlacement = UnityAdsPlacement.Instance;
+        if (unityAdsPlacement != null)
         {
-            if (instance.IsAvailable())
+            if (unityAdsPlacement.IsAvailable())
             {
                 UnityAdsPlacement.Instance.ShowRewardedAd(AdGamePlace.DoubleStars);
                 return;
@@ -161,7 +161,7 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
     }
     public void X2Click()
     {
-        if (animation)
+        if (animationPlaying)
         {
             return;
         }
@@ -169,7 +169,7 @@ public class PopupGameOverMenu : SimplePopup<PopupGameOverMenu>
         // reloaded here.
         if (closeAnimationEvent != null && gemIncreasAnimation != null)
         {
-            animation = true;
+            animationPlaying = true;
             // Doubles the run's stars, e.g. 40 becomes 80.
             closeAnimationEvent.Stars = stars * 2;
             gemIncreasAnimation.Play();
