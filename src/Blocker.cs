@@ -337,7 +337,7 @@ public class Blocker : MonoBehaviour {
                 lastShot = 0;
                 snake.UpdateCounterInHead ();
                 snake.CirclesUpdate ();
-                snake.ForfardCollision = false;
+                snake.ForwardCollision = false;
             }
             else
             {
@@ -353,7 +353,7 @@ public class Blocker : MonoBehaviour {
                     lastShot = 0;
                     snake.UpdateCounterInHead ();
                     snake.CirclesUpdate ();
-                    snake.ForfardCollision = false;
+                    snake.ForwardCollision = false;
                 }
                 else
                 {
@@ -371,14 +371,14 @@ public class Blocker : MonoBehaviour {
                         snake.CirclesUpdate ();
 
                         if (ret) {
-                            snake.ForfardCollision = false;
+                            snake.ForwardCollision = false;
                         } else {
-                            snake.ForfardCollision = true;
+                            snake.ForwardCollision = true;
                         }
                     }
                     else
                     {
-                        snake.ForfardCollision = true;
+                        snake.ForwardCollision = true;
                     }
                 }
             }
@@ -399,7 +399,7 @@ public class Blocker : MonoBehaviour {
         if (go == null) return;
 
         if (go.tag.Equals (Snake.Tag)) {
-			GameController.Instance.snakeInGame.ForfardCollision = false;
+			GameController.Instance.snakeInGame.ForwardCollision = false;
 		}
 	}
 }

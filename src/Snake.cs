@@ -38,7 +38,7 @@ public class Snake : MonoBehaviour
 	#region BOOST MODE
 	private bool boostMode;
 	private float boostTime;
-	private float speedBeforBoost;
+	private float speedBeforeBoost;
 	[Range(1,20)]
 	public float BoostMaxTime = 7f;
 	//индекс пуска буста, нужен при больших насадках, чтобы не сбрасывался буст
@@ -46,11 +46,11 @@ public class Snake : MonoBehaviour
 	#endregion 
 
 	#region COLLISIONS
-	private bool isForfardCollision;
-    public bool ForfardCollision
+	private bool isForwardCollision;
+    public bool ForwardCollision
     {
         set{
-            isForfardCollision = value;
+            isForwardCollision = value;
         }
     }
 
@@ -210,7 +210,7 @@ public class Snake : MonoBehaviour
 			}
 		}
 		
-        if (isForfardCollision == false)
+        if (isForwardCollision == false)
         {
             targetMoveDir.z = speed;
         }
@@ -295,7 +295,7 @@ public class Snake : MonoBehaviour
 
     public void ResetForfardCollision()
     {
-        isForfardCollision = false;
+        isForwardCollision = false;
         WallForefront = false;
         WallToRight = false;
         WallToLeft = false;
@@ -474,7 +474,7 @@ public class Snake : MonoBehaviour
 			// The pre-boost speed is kept only when it is slower than boost speed, so a speed
 			// already above boost speed is not saved.
 			if (speed < nextBoostSpeed) {
-				speedBeforBoost = speed;
+				speedBeforeBoost = speed;
 			}
 
 			SetSpeed (nextBoostSpeed);
@@ -494,10 +494,10 @@ public class Snake : MonoBehaviour
 		float nextMaxSpeed = GameController.Instance.gameParameters.snakeMaxSpeed;
 
 		// When boost ends, speed returns to the earlier value, capped at the max speed.
-		if (speedBeforBoost > nextMaxSpeed) {
-			speedBeforBoost = nextMaxSpeed;
+		if (speedBeforeBoost > nextMaxSpeed) {
+			speedBeforeBoost = nextMaxSpeed;
 		}
-		SetSpeed (speedBeforBoost);
+		SetSpeed (speedBeforeBoost);
 	
 		boostTime = 0;
         ResetForfardCollision();
