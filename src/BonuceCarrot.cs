@@ -10,7 +10,7 @@ public class BonuceCarrot : Bonuce
 	public override void OnTake ()
 	{
 		GameController.Instance.ResultBonuses += 1;
-		GameController.Instance.snakeInGame.CirclesCoroutine(_difficulity);
+		GameController.Instance.snakeInGame.StartCirclesMultiplier(_difficulity);
 	}
 
 	public override void Reload (float difficulity)

@@ -35,7 +35,7 @@ public class BoostBlocker : Blocker {
 		if (_circles <= 0) {
 
 			GameController.Instance.ResultBlocks += 1;
-			GameController.Instance.snakeInGame.DestroyerCorutine();
+			GameController.Instance.snakeInGame.SetDestroyerMultiplier();
 
 			gameObject.SetActive (false);
 			incrementCircles++;

@@ -339,8 +339,7 @@ public class Snake : MonoBehaviour
 
         if (headCounter != null)
         {
-            string s = previewMode ? string.Empty : rounded.ToString();
-            headCounter.text = s;        
+            headCounter.text = previewMode ? string.Empty : rounded.ToString();
         }
 
 		if (Menu<ForegroundPopupMenu>.Instance != null) {
@@ -449,13 +448,13 @@ public class Snake : MonoBehaviour
 	}
 
 
-    public void DestroyerCorutine()
+    public void SetDestroyerMultiplier()
     {
         GameController.Instance.multiplierDestroer = 200;
 
     }
 
-    public void CirclesCoroutine(float _difficulity)
+    public void StartCirclesMultiplier(float difficulty)
     {
         circleBonusShot = 5f;
         GameController.Instance.multiplierCircles = 2;
