@@ -139,7 +139,7 @@ public class Snake : MonoBehaviour
 
 		// Subclass hooks run before GetForwardPoint; the base class returns null there, which
 		// Update dereferences.
-		Strt();
+		OnStart();
         forwardPoint = GetForwardPoint();
 	}
 		
@@ -174,7 +174,7 @@ public class Snake : MonoBehaviour
             
 			fallModeFrame++;
 			Move (fallVector.x, fallVector.y, fallVector.z);
-            Upd();
+            OnUpdate();
 			return;
 		}
 
@@ -252,7 +252,7 @@ public class Snake : MonoBehaviour
 			
 		Move(mov_x, 0, targetMoveDir.z);
 
-		Upd();
+		OnUpdate();
 
 		Vector3 finishPosition = forwardPoint.position;
 
@@ -516,11 +516,11 @@ public class Snake : MonoBehaviour
 		}
 	}
 
-	public virtual void Strt()
+	public virtual void OnStart()
 	{
 	}
 
-	public virtual void Upd()
+	public virtual void OnUpdate()
 	{
 	}
 

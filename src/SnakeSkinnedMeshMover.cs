@@ -84,7 +84,7 @@ public class SnakeSkinnedMeshMover : Snake
         }
     }
 
-    public override void Strt()
+    public override void OnStart()
     {
         if (PreviewMode)
         {
@@ -133,14 +133,14 @@ public class SnakeSkinnedMeshMover : Snake
         CreatTail();
     }
 
-    public override void Upd()
+    public override void OnUpdate()
     {
         UpdateBones();
     }
 
     public override Transform GetForwardPoint()
     {
-        // No tail exists in preview mode or before Strt has collected bones.
+        // No tail exists in preview mode or before OnStart has collected bones.
         if(PreviewMode || snakeTailParams == null)
         {
             return null;
