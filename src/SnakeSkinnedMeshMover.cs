@@ -11,7 +11,7 @@ public class SnakeSkinnedMeshMover : Snake
     public Transform zeroTail;
     List<float> tailDistances = new List<float>();
     public GameObject armature; //The armature of the SkinnedMesh
-    GameObject[] snakeTailParams = new GameObject[0];
+    GameObject[] tailBones = new GameObject[0];
     float smoothSpeed;
 
     GameObject[] snakeTail;
@@ -43,17 +43,17 @@ public class SnakeSkinnedMeshMover : Snake
         }
     }
 
-    void CreatTail()
+    void CreateTail()
     {
-        snakeTail = new GameObject[snakeTailParams.Length];
+        snakeTail = new GameObject[tailBones.Length];
 
-        for (int i = 0; i < snakeTailParams.Length; i++)
+        for (int i = 0; i < tailBones.Length; i++)
         {
             GameObject tailPiece = new GameObject(string.Format("SnakeTail{0}", i));
-            tailPiece.transform.position = snakeTailParams[i].transform.position;
+            tailPiece.transform.position = tailBones[i].transform.position;
             // Reparenting the bone under a fresh root lets each link be placed and aimed on its
             // own, free of the armature's parent chain.
-            snakeTailParams[i].transform.SetParent(tailPiece.transform);
+            tailBones[i].transform.SetParent(tailPiece.transform);
 
             snakeTail[i] = tailPiece;
 
@@ -99,7 +99,7 @@ public class SnakeSkinnedMeshMover : Snake
             return;
         }
 
-        List<GameObject> snakesTail = new List<GameObject>();
+        List<GameObject> bones = new List<GameObject>();
 
         if (armature != null)
         {
@@ -107,30 +107,30 @@ public class SnakeSkinnedMeshMover : Snake
             {
                 if (bone.name.StartsWith("Bone"))
                 {
-                    snakesTail.Add(bone.gameObject);
+                    bones.Add(bone.gameObject);
                 }
             }
 
-            snakeTailParams = snakesTail.ToArray();
+            tailBones = bones.ToArray();
         }
 
         // Rest distances come from the bone layout at start; index 0 is measured from zeroTail,
         // each later one from the bone before it.
-        for (int i = 0; i < snakeTailParams.Length; i++)
+        for (int i = 0; i < tailBones.Length; i++)
         {
             if (i == 0)
             {
-                tailDistances.Add(Vector3.Distance(snakeTailParams[i].transform.position, zeroTail.position));
+                tailDistances.Add(Vector3.Distance(tailBones[i].transform.position, zeroTail.position));
             }
             else
             {
-                tailDistances.Add(Vector3.Distance(snakeTailParams[i].transform.position, snakeTailParams[i - 1].transform.position));
+                tailDistances.Add(Vector3.Distance(tailBones[i].transform.position, tailBones[i - 1].transform.position));
             }
         }
 
-        // Must follow the distance pass, since CreatTail reparents the bones that were just
+        // Must follow the distance pass, since CreateTail reparents the bones that were just
         // measured.
-        CreatTail();
+        CreateTail();
     }
 
     public override void OnUpdate()
@@ -141,11 +141,11 @@ public class SnakeSkinnedMeshMover : Snake
     public override Transform GetForwardPoint()
     {
         // No tail exists in preview mode or before OnStart has collected bones.
-        if(PreviewMode || snakeTailParams == null)
+        if(PreviewMode || tailBones == null)
         {
             return null;
         }
 
-        return snakeTailParams[0].transform;
+        return tailBones[0].transform;
     }
 }
