@@ -63,30 +63,30 @@ public class Blocker : MonoBehaviour {
     protected void ApplyTransform(){        
         // The count maps onto the gradient over 0..50, so counts above 50 evaluate past the end of
         // the gradient.
-        float a = _circles / 50;
+        float gradientTime = _circles / 50;
         int currentTheme = PlayerData.Instance.GetBlockerThemeIndexCached();
         // The clamp keeps a stored theme index that is out of range from indexing past the
         // gradients array.
         currentTheme = Mathf.Clamp(currentTheme, 0, gradients.Length - 1);
-        Color c = gradients [currentTheme].Evaluate(a);
-        BaseColor = c;
+        Color color = gradients [currentTheme].Evaluate(gradientTime);
+        BaseColor = color;
         DefaultColor = gradients[currentTheme].Evaluate(0.2f);
 
-        Vector3[] vs = mesh.vertices;
-        Vector3[] vccs = childMesh.vertices;
-        Color[] cols = new Color[vs.Length];
-        Color[] colsCC = new Color[vccs.Length];
+        Vector3[] vertices = mesh.vertices;
+        Vector3[] childVertices = childMesh.vertices;
+        Color[] colors = new Color[vertices.Length];
+        Color[] childColors = new Color[childVertices.Length];
 
-        for (int i = 0; i < vs.Length; ++i) 
+        for (int i = 0; i < vertices.Length; ++i) 
         {
-			cols [i] = c;
+			colors [i] = color;
         }
-        for (int i = 0; i < vccs.Length; i++) {
-            colsCC [i] = c;        
+        for (int i = 0; i < childVertices.Length; i++) {
+            childColors [i] = color;        
         }
 
-        mesh.colors = cols;
-        childMesh.colors = colsCC;
+        mesh.colors = colors;
+        childMesh.colors = childColors;
         // The label shows the ceiling, so 2.3 remaining circles display as 3.
         setValue (Mathf.CeilToInt (_circles));
 	}
@@ -100,7 +100,7 @@ public class Blocker : MonoBehaviour {
         meshTransform = transform.GetChild(0).transform;
         numberUV0 = new Vector2(0f,0f);
         // One digit cell as a fraction of the atlas, for example 64/1024 = 0.0625 in both u and v.
-        numberUV1 = new Vector2((float)nubmerSize / (float)textureSize, (float)nubmerSize / (float)textureSize);
+        numberUV1 = new Vector2((float)nubmerSize / textureSize, (float)nubmerSize / textureSize);
         // These UVs are captured once, before any digit is written, and every later digit layout
         // is built from them.
         defaultUvs = mesh.uv;
@@ -167,14 +167,14 @@ public class Blocker : MonoBehaviour {
 			GameController.Instance.ResultBlocks += 1;
 			gameObject.SetActive (false);
 			incrementCircles++;
-			GameObject cc = Instantiate (particleOnDestroy, transform.position, transform.rotation) as GameObject;
-			float s = 0f;
-			PlayerData dt = PlayerData.Instance;
-			s = dt.GetSoundCached () ? dt.soundVolume : 0f;
+			GameObject particles = Instantiate (particleOnDestroy, transform.position, transform.rotation);
+			float volume = 0f;
+			PlayerData playerData = PlayerData.Instance;
+			volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
 
-			(cc.GetComponent<AudioSource> ()).volume = s;
+			(particles.GetComponent<AudioSource> ()).volume = volume;
 			
-			Destroy(cc,4f);
+			Destroy(particles,4f);
 
             if (QuestController.Instance.IsQuest())
             {
@@ -192,15 +192,15 @@ public class Blocker : MonoBehaviour {
 	}
 
 	protected void ShowSmallParticles(){
-		GameObject cc = Instantiate (particleOnDestroy, transform.position, transform.rotation) as GameObject;
+		GameObject particles = Instantiate (particleOnDestroy, transform.position, transform.rotation);
 		float scaleChild = 0.4f;
-		cc.transform.localScale = new Vector3(scaleChild,scaleChild,scaleChild);
-		float s = 0f;
-		PlayerData dt = PlayerData.Instance;
-		s = dt.GetSoundCached () ? dt.soundVolume : 0f;
-		(cc.GetComponent<AudioSource> ()).volume = s;
+		particles.transform.localScale = new Vector3(scaleChild,scaleChild,scaleChild);
+		float volume = 0f;
+		PlayerData playerData = PlayerData.Instance;
+		volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
+		(particles.GetComponent<AudioSource> ()).volume = volume;
 		// The short lifetime cuts the effect off after 0.2 s.
-		Destroy(cc,0.2f);
+		Destroy(particles,0.2f);
 	}
 
 	/// <summary>
@@ -278,24 +278,22 @@ public class Blocker : MonoBehaviour {
 	/// A single digit is spread over both quads: each quad shows half of the digit cell.
 	/// </summary>
 	private void setOneSideNumber(int number, int sideIndices, Vector2[] uvs){
-		int singleNumber = number;
-
-		Vector2 baseNumberUV = new Vector2(numberUV0.x + numberUV1.x * singleNumber, numberUV0.y);
+		Vector2 baseNumberUV = new Vector2(numberUV0.x + numberUV1.x * number, numberUV0.y);
 		Vector2 baseNumberUVw = numberUV1;
 
-        int checker = 0;
-        int checker2 = 4;
+        int leftHalfQuad = 0;
+        int rightHalfQuad = 4;
         // As in the two-digit case, the face at offset 16 swaps the left and right quads.
         if (sideIndices == 16) {
-            checker = 4;
-            checker2 = 0;
+            leftHalfQuad = 4;
+            rightHalfQuad = 0;
         }
 
-		for (int i = sideIndices + checker; i < sideIndices + checker +  4; i++) {
+		for (int i = sideIndices + leftHalfQuad; i < sideIndices + leftHalfQuad +  4; i++) {
 			uvs[i] = new Vector2 (baseNumberUV.x + baseNumberUVw.x * defaultUvs[i].x * 0.5f, baseNumberUV.y + baseNumberUVw.y * defaultUvs[i].y);
 		}
 
-        for (int i = sideIndices + checker2; i < sideIndices + checker2 + 4; i++) {
+        for (int i = sideIndices + rightHalfQuad; i < sideIndices + rightHalfQuad + 4; i++) {
 			uvs[i] = new Vector2 (baseNumberUV.x + baseNumberUVw.x * 0.5f + baseNumberUVw.x * defaultUvs[i].x * 0.5f, baseNumberUV.y + baseNumberUVw.y * defaultUvs[i].y);
 		}
 	}
@@ -363,14 +361,14 @@ public class Blocker : MonoBehaviour {
                     if (lastShot >= snake.blockTick)
                     {
                         GameController.Instance.currentScore += 1;
-                        bool ret = DamageBlock (1);//Наносим повреждение блоку со скоростью выстрела в секунду
+                        bool destroyed = DamageBlock (1);//Наносим повреждение блоку со скоростью выстрела в секунду
                         GameController.Instance.currentCircles--;
                         GameController.Instance.UpdateCirclesCounter ();
                         lastShot = 0;
                         snake.UpdateCounterInHead ();
                         snake.CirclesUpdate ();
 
-                        if (ret) {
+                        if (destroyed) {
                             snake.ForwardCollision = false;
                         } else {
                             snake.ForwardCollision = true;

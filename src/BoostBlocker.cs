@@ -40,12 +40,12 @@ public class BoostBlocker : Blocker {
 			gameObject.SetActive (false);
 			incrementCircles++;
 
-			GameObject cc = Instantiate (particleOnDestroy, transform.position, transform.rotation) as GameObject;
-			float s = 0f;
-			PlayerData dt = PlayerData.Instance;
-			s = dt.GetSoundCached () ? dt.soundVolume : 0f;
-			(cc.GetComponent<AudioSource> ()).volume = s;
-			Destroy(cc,4f);
+			GameObject particles = Instantiate (particleOnDestroy, transform.position, transform.rotation);
+			float volume = 0f;
+			PlayerData playerData = PlayerData.Instance;
+			volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
+			(particles.GetComponent<AudioSource> ()).volume = volume;
+			Destroy(particles,4f);
 			GameController.Instance.snakeInGame.SetBoostMode();
 			return true;
 		}
