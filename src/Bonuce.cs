@@ -9,7 +9,7 @@ public abstract class Bonuce : MonoBehaviour
 	{
 	}
 
-	public abstract void Reload (float difficulity);
+	public abstract void Reload (float difficulty);
 
 	/// <summary>
 	/// Used as a localisation key for the label over the snake's head.

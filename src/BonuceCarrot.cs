@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 public class BonuceCarrot : Bonuce
 {
-	private float _difficulity = 1f;
+	private float _difficulty = 1f;
 
 	public override void OnTake ()
 	{
 		GameController.Instance.ResultBonuses += 1;
-		GameController.Instance.snakeInGame.StartCirclesMultiplier(_difficulity);
+		GameController.Instance.snakeInGame.StartCirclesMultiplier(_difficulty);
 	}
 
-	public override void Reload (float difficulity)
+	public override void Reload (float difficulty)
 	{
 	}
 }

@@ -24,7 +24,7 @@ public class BonuceMine: Bonuce
 		GameController.Instance.UpdateCirclesCounter ();
 	}
 
-	public override void Reload (float difficulity)
+	public override void Reload (float difficulty)
 	{
 
 	}

@@ -22,7 +22,7 @@ public class BonuceNumber : Bonuce
 		GameController.Instance.UpdateCirclesCounter ();
 	}
 
-	public override void Reload (float difficulity)
+	public override void Reload (float difficulty)
 	{
 
 	}

@@ -9,7 +9,7 @@ public class BonuceVine : Bonuce
 	{
 	}
 
-	public override void Reload (float difficulity)
+	public override void Reload (float difficulty)
 	{
 
 	}

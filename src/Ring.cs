@@ -19,7 +19,7 @@ public class Ring : Bonuce
         GameController.Instance.UpdateCirclesCounter();
     }
 
-    public override void Reload(float difficulity)
+    public override void Reload(float difficulty)
     {
 
     }
