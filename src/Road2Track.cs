@@ -24,23 +24,23 @@ public class Road2Track : TrackBase
     CameraMyGausianBlur blurGameCamera;
     CameraMyGausianBlur blurGameCameraTop;
 
-    List<Formation> formationPull;
+    List<Formation> formationPool;
     Transform snakeTransform;
     Snake snake;
     float changeNumbersSeconds;
 
-    public List<Formation> FormationPull
+    public List<Formation> FormationPool
     {
         get
         {
-            return formationPull;
+            return formationPool;
         }
     }
 
     protected override void Start()
     {
-        formationPull = new List<Formation>();
-        // Build fills the formation pool through FormationPull, so the list must exist before this
+        formationPool = new List<Formation>();
+        // Build fills the formation pool through FormationPool, so the list must exist before this
         // call.
         trackData.Build(this);
     }
@@ -151,7 +151,7 @@ public class Road2Track : TrackBase
         nextTrack.transform.position = lastPosition;
         // Takes a formation from the pool before returning the old one, so the pool must hold at
         // least one spare.
-        nextTrack.Formation = GetRandomPullFormation();
+        nextTrack.Formation = GetRandomPoolFormation();
 
         Formation formation = tracks[0].Formation;
         if (formation != null)
@@ -161,7 +161,7 @@ public class Road2Track : TrackBase
             if (!formation.IsEmpty())
             {
                 formation.DontActivateBeforeReturning = false;
-                formationPull.Add(formation);
+                formationPool.Add(formation);
             }
             formation.Deactivate();
         }
@@ -205,9 +205,9 @@ public class Road2Track : TrackBase
             Track track = tracks[i];
 
             float distance = Mathf.Abs(position.z - track.transform.position.z);
-            float thr = track.BlockHeight / 2;
-            thr += thr * 0.2f;
-            if (distance <= thr)
+            float threshold = track.BlockHeight / 2;
+            threshold += threshold * 0.2f;
+            if (distance <= threshold)
             {
                 if (track.Formation.IsActivated())
                 {
@@ -238,26 +238,26 @@ public class Road2Track : TrackBase
         }
     }
 
-    public Formation GetRandomPullFormation()
+    public Formation GetRandomPoolFormation()
     {
-        return GetRandomPullFormation(false);
+        return GetRandomPoolFormation(false);
     }
 
     /// <summary>
     /// With emptyFormation the pool's first entry is taken, which FormRoad makes the empty
     /// formation; otherwise a random one is removed.
     /// </summary>
-    public Formation GetRandomPullFormation(bool emptyFormation)
+    public Formation GetRandomPoolFormation(bool emptyFormation)
     {
         int formationI = 0;
         if (!emptyFormation)
         {
             // Random.Range with ints excludes the upper bound, so any index in the pool can come
             // out; an empty pool makes the indexing throw.
-            formationI = Random.Range(0, formationPull.Count);
+            formationI = Random.Range(0, formationPool.Count);
         }
-        Formation formation = formationPull[formationI];
-        formationPull.RemoveAt(formationI);
+        Formation formation = formationPool[formationI];
+        formationPool.RemoveAt(formationI);
         return formation;
     }
 

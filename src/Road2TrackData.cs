@@ -55,13 +55,13 @@ public class Road2TrackData : MonoBehaviour
 	void FormRoad(Road2Track track)
 	{
 		Formation emptyFormation = Instantiate(emptyForamtion);
-		track.FormationPull.Add(emptyFormation);
+		track.FormationPool.Add(emptyFormation);
 		// Pool holds TrackNumber plus 2 random formations, so after TrackNumber pieces take
 		// theirs, spares remain for recycling.
 		for (int i = 0; i < TrackNumber + 2; i++)
 		{
 			RandomFormation randomFormation = Instantiate(this.randomFormation);
-			track.FormationPull.Add(randomFormation);
+			track.FormationPool.Add(randomFormation);
 		}
 
 		// formation tracks
@@ -103,7 +103,7 @@ public class Road2TrackData : MonoBehaviour
 			tr.transform.position = position;
 			prevBlockHeight = tr.BlockHeight / 2;
 			// Only the first piece gets the empty formation, leaving the start clear.
-			tr.Formation = track.GetRandomPullFormation(first);
+			tr.Formation = track.GetRandomPoolFormation(first);
 			first = false;
 		}
 	}
