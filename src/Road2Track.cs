@@ -394,7 +394,7 @@ public class Road2Track : TrackBase
         }
     }
 
-    public override float GetNormalizedMapPostion(Vector3 point)
+    public override float GetNormalizedMapPosition(Vector3 point)
     {
         float startZ = startPosition.position.z;
         float finishZ = finishPosition.position.z;

@@ -279,7 +279,7 @@ public class Snake : MonoBehaviour
 		}
 
 		if (Menu<ForegroundPopupMenu>.Instance != null) {
-			float relative_position = TrackBase.Instance.GetNormalizedMapPostion(finishPosition);
+			float relative_position = TrackBase.Instance.GetNormalizedMapPosition(finishPosition);
 
 			Menu<ForegroundPopupMenu>.Instance.SetMapPoint(relative_position);
 		}

@@ -37,7 +37,7 @@ public class TrackBase : MonoBehaviour
     {
     }
 
-    public virtual float GetNormalizedMapPostion(Vector3 point)
+    public virtual float GetNormalizedMapPosition(Vector3 point)
     {
         return 0f;
     }
