@@ -7,7 +7,7 @@ public class Track : MonoBehaviour
     Formation formation;
     MeshRenderer meshRenderer;
 
-    int meshRendererAbsence;
+    int blockSizeReads;
     float blockWidth;
     float blockHeight;
 
@@ -39,10 +39,10 @@ public class Track : MonoBehaviour
 	{
 		get
 		{
-			if (meshRendererAbsence <= 1)
+			if (blockSizeReads <= 1)
 			{
 				// The counter is shared with BlockHeight, so two reads of either stop the retries.
-				meshRendererAbsence++;
+				blockSizeReads++;
 				if (meshRenderer == null)
 				{
 					FormBlockSize();
@@ -56,9 +56,9 @@ public class Track : MonoBehaviour
 	{
 		get
 		{
-			if (meshRendererAbsence <= 1)
+			if (blockSizeReads <= 1)
 			{
-				meshRendererAbsence++;
+				blockSizeReads++;
 				if (meshRenderer == null)
 				{
 					FormBlockSize();
@@ -77,8 +77,7 @@ public class Track : MonoBehaviour
 			formation = value;
 			if (formation != null)
 			{
-				Vector3 position = transform.position;
-				formation.transform.position = position;
+				formation.transform.position = transform.position;
 			}
 		}
 		get

@@ -94,14 +94,14 @@ public class TrackBackgroundActivating : MonoBehaviour
 		// test
 		if (!deactivate)
 		{
-			GameObject go = new GameObject("Sectors");
+			GameObject sectorsRoot = new GameObject("Sectors");
 			for (int i = 0; i < SectorsCount; i++)
 			{
-				GameObject g = GameObject.CreatePrimitive(PrimitiveType.Cube);
-				g.name = "Start of Sector " + i;
-				g.transform.position = new Vector3(0, -5.5f, backgroundZStart + i * backgroundSectorZLength);
-				g.transform.localScale = new Vector3(5, 5, 5);
-				g.transform.SetParent(go.transform);
+				GameObject marker = GameObject.CreatePrimitive(PrimitiveType.Cube);
+				marker.name = "Start of Sector " + i;
+				marker.transform.position = new Vector3(0, -5.5f, backgroundZStart + i * backgroundSectorZLength);
+				marker.transform.localScale = new Vector3(5, 5, 5);
+				marker.transform.SetParent(sectorsRoot.transform);
 			}
 		}
 	}
