@@ -38,7 +38,7 @@ public class Snake : MonoBehaviour
 	#region BOOST MODE
 	private bool boostMode;
 	private float boostTime;
-	private float speedBeforBoost;
+	private float speedBeforeBoost;
 	[Range(1,20)]
 	public float BoostMaxTime = 7f;
 	//индекс пуска буста, нужен при больших насадках, чтобы не сбрасывался буст
@@ -46,11 +46,11 @@ public class Snake : MonoBehaviour
 	#endregion 
 
 	#region COLLISIONS
-	private bool isForfardCollision;
-    public bool ForfardCollision
+	private bool isForwardCollision;
+    public bool ForwardCollision
     {
         set{
-            isForfardCollision = value;
+            isForwardCollision = value;
         }
     }
 
@@ -139,7 +139,7 @@ public class Snake : MonoBehaviour
 
 		// Subclass hooks run before GetForwardPoint; the base class returns null there, which
 		// Update dereferences.
-		Strt();
+		OnStart();
         forwardPoint = GetForwardPoint();
 	}
 		
@@ -174,7 +174,7 @@ public class Snake : MonoBehaviour
             
 			fallModeFrame++;
 			Move (fallVector.x, fallVector.y, fallVector.z);
-            Upd();
+            OnUpdate();
 			return;
 		}
 
@@ -210,7 +210,7 @@ public class Snake : MonoBehaviour
 			}
 		}
 		
-        if (isForfardCollision == false)
+        if (isForwardCollision == false)
         {
             targetMoveDir.z = speed;
         }
@@ -252,7 +252,7 @@ public class Snake : MonoBehaviour
 			
 		Move(mov_x, 0, targetMoveDir.z);
 
-		Upd();
+		OnUpdate();
 
 		Vector3 finishPosition = forwardPoint.position;
 
@@ -279,7 +279,7 @@ public class Snake : MonoBehaviour
 		}
 
 		if (Menu<ForegroundPopupMenu>.Instance != null) {
-			float relative_position = TrackBase.Instance.GetNormalizedMapPostion(finishPosition);
+			float relative_position = TrackBase.Instance.GetNormalizedMapPosition(finishPosition);
 
 			Menu<ForegroundPopupMenu>.Instance.SetMapPoint(relative_position);
 		}
@@ -295,7 +295,7 @@ public class Snake : MonoBehaviour
 
     public void ResetForfardCollision()
     {
-        isForfardCollision = false;
+        isForwardCollision = false;
         WallForefront = false;
         WallToRight = false;
         WallToLeft = false;
@@ -339,8 +339,7 @@ public class Snake : MonoBehaviour
 
         if (headCounter != null)
         {
-            string s = previewMode ? string.Empty : rounded.ToString();
-            headCounter.text = s;        
+            headCounter.text = previewMode ? string.Empty : rounded.ToString();
         }
 
 		if (Menu<ForegroundPopupMenu>.Instance != null) {
@@ -449,13 +448,13 @@ public class Snake : MonoBehaviour
 	}
 
 
-    public void DestroyerCorutine()
+    public void SetDestroyerMultiplier()
     {
         GameController.Instance.multiplierDestroer = 200;
 
     }
 
-    public void CirclesCoroutine(float _difficulity)
+    public void StartCirclesMultiplier(float difficulty)
     {
         circleBonusShot = 5f;
         GameController.Instance.multiplierCircles = 2;
@@ -474,7 +473,7 @@ public class Snake : MonoBehaviour
 			// The pre-boost speed is kept only when it is slower than boost speed, so a speed
 			// already above boost speed is not saved.
 			if (speed < nextBoostSpeed) {
-				speedBeforBoost = speed;
+				speedBeforeBoost = speed;
 			}
 
 			SetSpeed (nextBoostSpeed);
@@ -494,10 +493,10 @@ public class Snake : MonoBehaviour
 		float nextMaxSpeed = GameController.Instance.gameParameters.snakeMaxSpeed;
 
 		// When boost ends, speed returns to the earlier value, capped at the max speed.
-		if (speedBeforBoost > nextMaxSpeed) {
-			speedBeforBoost = nextMaxSpeed;
+		if (speedBeforeBoost > nextMaxSpeed) {
+			speedBeforeBoost = nextMaxSpeed;
 		}
-		SetSpeed (speedBeforBoost);
+		SetSpeed (speedBeforeBoost);
 	
 		boostTime = 0;
         ResetForfardCollision();
@@ -517,11 +516,11 @@ public class Snake : MonoBehaviour
 		}
 	}
 
-	public virtual void Strt()
+	public virtual void OnStart()
 	{
 	}
 
-	public virtual void Upd()
+	public virtual void OnUpdate()
 	{
 	}
 
