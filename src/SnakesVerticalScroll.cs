@@ -50,10 +50,10 @@ public class SnakesVerticalScroll : VerticalScroll
     {
         if (snakePreviews == null)
             return;
-        ChangeUVThemesSnakeSkinnedMesh prev = snakePreviews[previewIndex];
-        if (prev != null)
+        ChangeUVThemesSnakeSkinnedMesh preview = snakePreviews[previewIndex];
+        if (preview != null)
         {
-            prev.changeThemeByUVsForAllChilds(paletteIndex);
+            preview.changeThemeByUVsForAllChilds(paletteIndex);
         }
     }
 
@@ -64,20 +64,20 @@ public class SnakesVerticalScroll : VerticalScroll
         int index = GetPreviewIndex();
         // GetPreviewIndex clamps to the timeline point count, so snakePreviews needs one entry per
         // point.
-        ChangeUVThemesSnakeSkinnedMesh prev = snakePreviews[index];
-        if (prev != null)
+        ChangeUVThemesSnakeSkinnedMesh preview = snakePreviews[index];
+        if (preview != null)
         {
             if (start)
             {
                 // The scale is captured on the first step only, so later steps lerp from the same
                 // base and ScalePreviewOut can restore it.
-                previewScaleOriginal = prev.gameObject.transform.localScale;
+                previewScaleOriginal = preview.gameObject.transform.localScale;
             }
             // Example: base (1,1,1) plus the (.1,.1,.1) delta at coefficient 0.5 gives
             // (1.05,1.05,1.05).
             var end = previewScaleOriginal + previewScaleInDelta;
             var toScale = Vector3.Lerp(previewScaleOriginal, end, coefficient);
-            prev.gameObject.transform.localScale = toScale;
+            preview.gameObject.transform.localScale = toScale;
         }
     }
 
@@ -86,10 +86,10 @@ public class SnakesVerticalScroll : VerticalScroll
         if (previews == null)
             return;
         int index = GetPreviewIndex();
-        ChangeUVThemesSnakeSkinnedMesh prev = snakePreviews[index];
-        if (prev != null)
+        ChangeUVThemesSnakeSkinnedMesh preview = snakePreviews[index];
+        if (preview != null)
         {
-            prev.gameObject.transform.localScale = previewScaleOriginal;
+            preview.gameObject.transform.localScale = previewScaleOriginal;
         }
     }
 

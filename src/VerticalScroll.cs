@@ -412,7 +412,7 @@ public class VerticalScroll : MonoBehaviour
         for (int i = 1; i <= framesNumber; i++)
         {
             var pos = tr.position;
-            float coef = (float)i / (float)framesNumber;
+            float coef = (float)i / framesNumber;
             pos.x = Mathf.Lerp(startX, targetX, coef);
             tr.position = pos;
             yield return null;
@@ -530,9 +530,9 @@ public class VerticalScroll : MonoBehaviour
     bool IsUnscrollableArea(Vector3 p)
     {
         float height = Screen.height;
-        float topArea = height * .18f;
-        float bottomArea = height - height * .08f;
-        if (p.y < topArea || p.y > bottomArea)
+        float bottomLimit = height * .18f;
+        float topLimit = height - height * .08f;
+        if (p.y < bottomLimit || p.y > topLimit)
             return true;
         return false;
     }
@@ -612,10 +612,10 @@ public class VerticalScroll : MonoBehaviour
     {
         if (previews == null)
             return;
-        ChangeUVThemesForChild prev = previews[previewIndex];
-        if (prev != null)
+        ChangeUVThemesForChild preview = previews[previewIndex];
+        if (preview != null)
         {
-            prev.changeThemeByUVsForAllChilds(paletteIndex);
+            preview.changeThemeByUVsForAllChilds(paletteIndex);
         }
     }
 
@@ -624,16 +624,16 @@ public class VerticalScroll : MonoBehaviour
         if (previews == null)
             return;
         int index = GetPreviewIndex();
-        ChangeUVThemesForChild prev = previews[index];
-        if (prev != null)
+        ChangeUVThemesForChild preview = previews[index];
+        if (preview != null)
         {
             if (start)
             {
-                previewScaleOriginal = prev.gameObject.transform.localScale;
+                previewScaleOriginal = preview.gameObject.transform.localScale;
             }
             var end = previewScaleOriginal + previewScaleInDelta;
             var toScale = Vector3.Lerp(previewScaleOriginal, end, coefficient);
-            prev.gameObject.transform.localScale = toScale;
+            preview.gameObject.transform.localScale = toScale;
         }
     }
 
@@ -642,10 +642,10 @@ public class VerticalScroll : MonoBehaviour
         if (previews == null)
             return;
         int index = GetPreviewIndex();
-        ChangeUVThemesForChild prev = previews[index];
-        if (prev != null)
+        ChangeUVThemesForChild preview = previews[index];
+        if (preview != null)
         {
-            prev.gameObject.transform.localScale = previewScaleOriginal;
+            preview.gameObject.transform.localScale = previewScaleOriginal;
         }
     }
 }
