@@ -353,7 +353,7 @@ public class StartMenu2 : SimpleMenu<StartMenu2>
 		// If neither scroll is active, themeIndex stays 0 and previewIndex -1, so button 0 shows
 		// selected and no button is treated as the preview.
 		int themeIndex = 0;
-		int previewIndex = -1;
+		int previewIndex = PlayerData.IntNotSet;
 
 		if (levelsScroll.Active)
 		{
@@ -498,62 +498,52 @@ public class StartMenu2 : SimpleMenu<StartMenu2>
 	/// </summary>
 	public void OnPalette1Click()
 	{
-		int index = 0;
-		OnPaletteClick(index);
+		OnPaletteClick(0);
 	}
 
 	public void OnPalette2Click()
 	{
-		int index = 1;
-		OnPaletteClick(index);
+		OnPaletteClick(1);
 	}
 
 	public void OnPalette3Click()
 	{
-		int index = 2;
-		OnPaletteClick(index);
+		OnPaletteClick(2);
 	}
 
 	public void OnPalette4Click()
 	{
-		int index = 3;
-		OnPaletteClick(index);
+		OnPaletteClick(3);
 	}
 
 	public void OnPalette5Click()
 	{
-		int index = 4;
-		OnPaletteClick(index);
+		OnPaletteClick(4);
 	}
 
 	public void OnPalette6Click()
 	{
-		int index = 5;
-		OnPaletteClick(index);
+		OnPaletteClick(5);
 	}
 
 	public void OnPalette7Click()
 	{
-		int index = 6;
-		OnPaletteClick(index);
+		OnPaletteClick(6);
 	}
 
 	public void OnPalette8Click()
 	{
-		int index = 7;
-		OnPaletteClick(index);
+		OnPaletteClick(7);
 	}
 
 	public void OnPalette9Click()
 	{
-		int index = 8;
-		OnPaletteClick(index);
+		OnPaletteClick(8);
 	}
 
 	public void OnPalette10Click()
 	{
-		int index = 9;
-		OnPaletteClick(index);
+		OnPaletteClick(9);
 	}
 
 	/// <summary>
