@@ -174,9 +174,9 @@ public class SnakesPreviews : MonoBehaviour
 
     public void CreateSnakesPreviews()
     {
-        GameObject[] snks = GameController.Instance.snakePref;
+        GameObject[] snakePrefabs = GameController.Instance.snakePref;
 
-        for (int i = 0; i < snks.Length; i++)
+        for (int i = 0; i < snakePrefabs.Length; i++)
         {
             if (i >= snakesPreviews.Length)
             {
@@ -207,8 +207,8 @@ public class SnakesPreviews : MonoBehaviour
 
     private Snake CreateSnake(int index)
     {
-        GameObject temp = Instantiate(GameController.Instance.snakePref[index]);
-        Snake s = temp.GetComponent<Snake>();
+        GameObject snakeObject = Instantiate(GameController.Instance.snakePref[index]);
+        Snake s = snakeObject.GetComponent<Snake>();
         // Set before Initialize so the snake starts in preview mode and builds no tail.
         s.PreviewMode = true;
         s.Initialize();
