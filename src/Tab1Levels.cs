@@ -20,12 +20,12 @@ public class Tab1Levels : MonoBehaviour
     private void Start()
     {
         int index = PlayerData.Instance.GetLevelIndex();
-        string sl = PlayerData.Instance.GetUnlockLevels();
+        string unlockLevels = PlayerData.Instance.GetUnlockLevels();
         for (int i = 0; i < locks.Length; i++)
         {
             // Character i of the saved string is '1' when level i is unlocked. The string must be
             // at least as long as locks. Locks are only hidden here, never shown.
-            if (sl[i].Equals('1'))
+            if (unlockLevels[i].Equals(PlayerData.OneChar))
                 locks[i].gameObject.SetActive(false);
         }
         // Selection and check mark both start on the saved level.

@@ -20,12 +20,12 @@ public class Tab1Snakes : MonoBehaviour
     private void Start()
     {
         int index = PlayerData.Instance.GetSnakeIndex();
-        string sl = PlayerData.Instance.GetUnlockSnakes();
+        string unlockSnakes = PlayerData.Instance.GetUnlockSnakes();
         for (int i = 0; i < locks.Length; i++)
         {
             // Character i of the saved string is '1' when snake i is unlocked. The string must be
             // at least as long as locks. Locks are only hidden here, never shown.
-            if (sl[i].Equals('1'))
+            if (unlockSnakes[i].Equals(PlayerData.OneChar))
                 locks[i].gameObject.SetActive(false);
         }
         SetCellIndex(index);

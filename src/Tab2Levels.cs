@@ -50,15 +50,15 @@ public class Tab2Levels : MonoBehaviour
         int levelThemeIndex = PlayerData.Instance.GetLevelThemeIndex();
         // Sky and fog are reapplied from the saved palette every time the tab is initialised.
         GameController.Instance.SetSkyFogColors(levelThemeIndex);
-        string sl = PlayerData.Instance.GetUnlockLevelThemes();
+        string unlockThemes = PlayerData.Instance.GetUnlockLevelThemes();
         for (int i = 0; i < locks.Length; i++)
         {
             // Character i of the saved string is '1' when palette i is unlocked. The string must
             // be at least as long as locks.
-            bool _lock = !sl[i].Equals('1');
+            bool locked = !unlockThemes[i].Equals(PlayerData.OneChar);
             if(levelTheme == i)
-                _lock = false;//палитра открытая если она дефлтовая для того лвла который открыт
-            locks[i].gameObject.SetActive(_lock);
+                locked = false;//палитра открытая если она дефлтовая для того лвла который открыт
+            locks[i].gameObject.SetActive(locked);
         }
         SetCellIndex(levelThemeIndex);
         SetCellCheckMark(levelThemeIndex);
@@ -72,74 +72,62 @@ public class Tab2Levels : MonoBehaviour
 
     public void Cell1Click()
     {
-        int index = 0;
-        CellClick(index);
+        CellClick(0);
     }
 
     public void Cell2Click()
     {
-        int index = 1;
-        CellClick(index);
+        CellClick(1);
     }
 
     public void Cell3Click()
     {
-        int index = 2;
-        CellClick(index);
+        CellClick(2);
     }
 
     public void Cell4Click()
     {
-        int index = 3;
-        CellClick(index);
+        CellClick(3);
     }
 
     public void Cell5Click()
     {
-        int index = 4;
-        CellClick(index);
+        CellClick(4);
     }
 
     public void Cell6Click()
     {
-        int index = 5;
-        CellClick(index);
+        CellClick(5);
     }
 
     public void Cell7Click()
     {
-        int index = 6;
-        CellClick(index);
+        CellClick(6);
     }
 
     public void Cell8Click()
     {
-        int index = 7;
-        CellClick(index);
+        CellClick(7);
     }
 
     public void Cell9Click()
     {
-        int index = 8;
-        CellClick(index);
+        CellClick(8);
     }
 
     public void Cell10Click()
     {
-        int index = 9;
-        CellClick(index);
+        CellClick(9);
     }
 
     public void Cell11Click()
     {
-        int index = 10;
-        CellClick(index);
+        CellClick(10);
     }
 
     public void Cell12Click()
     {
-        int index = 11;
-        CellClick(index);
+        CellClick(11);
     }
 
     /// <summary>

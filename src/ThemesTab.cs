@@ -44,11 +44,11 @@ public abstract class ThemesTab<TPopup> : MonoBehaviour where TPopup : SimplePop
 
         init = true;
         int themeIndex = GetThemeIndex();
-        string sl = GetUnlockThemes();
+        string unlockThemes = GetUnlockThemes();
         for (int i = 0; i < locks.Length; i++)
         {
             // Character i of the saved string is '1' when theme i is unlocked.
-            locks[i].gameObject.SetActive(!sl[i].Equals('1'));
+            locks[i].gameObject.SetActive(!unlockThemes[i].Equals(PlayerData.OneChar));
         }
         SetCellIndex(themeIndex);
         SetCellCheckMark(themeIndex);
