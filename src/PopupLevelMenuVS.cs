@@ -39,8 +39,8 @@ public class PopupLevelMenuVS : SimplePopup<PopupLevelMenuVS>
         {
             // Stars are spent from ResultStarsMaxSession, and the status bar is refreshed to
             // match.
-            int importedStars = GameController.Instance.ResultStarsMaxSession;
-            if (importedStars < starsCurrentUpgrade)
+            int current = GameController.Instance.ResultStarsMaxSession;
+            if (current < starsCurrentUpgrade)
             {
                 if (notEnoughStars.gameObject.activeSelf)
                 {
@@ -55,7 +55,7 @@ public class PopupLevelMenuVS : SimplePopup<PopupLevelMenuVS>
             }
             else
             {
-                GameController.Instance.ResultStarsMaxSession = importedStars - starsCurrentUpgrade;
+                GameController.Instance.ResultStarsMaxSession = current - starsCurrentUpgrade;
                 Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
                 DoClick();
             }

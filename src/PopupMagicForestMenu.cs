@@ -12,9 +12,9 @@ public class PopupMagicForestMenu : SimplePopup<PopupMagicForestMenu>
     {
         if (notEnoughStars != null)
         {
-            int importedStars = GameController.Instance.ResultStarsMaxSession;
+            int current = GameController.Instance.ResultStarsMaxSession;
             // Same two-tap pattern: show the warning, then hide it and close on the next tap.
-            if (importedStars < StarsToUpgrade)
+            if (current < StarsToUpgrade)
             {
                 if (notEnoughStars.gameObject.activeSelf)
                 {
@@ -29,7 +29,7 @@ public class PopupMagicForestMenu : SimplePopup<PopupMagicForestMenu>
             }
             else
             {
-                GameController.Instance.ResultStarsMaxSession = importedStars - StarsToUpgrade;
+                GameController.Instance.ResultStarsMaxSession = current - StarsToUpgrade;
                 Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
                 DoClick();
             }

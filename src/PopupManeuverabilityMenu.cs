@@ -32,9 +32,9 @@ public class PopupManeuverabilityMenu : SimplePopup<PopupManeuverabilityMenu>
     {
         if (notEnoughStars != null)
         {
-            int importedStars = GameController.Instance.ResultStarsMaxSession;
+            int current = GameController.Instance.ResultStarsMaxSession;
             // Price check and two-tap warning, as in the other purchase popups.
-            if (importedStars < starsCurrentUpgrade)
+            if (current < starsCurrentUpgrade)
             {
                 if (notEnoughStars.gameObject.activeSelf)
                 {
@@ -49,7 +49,7 @@ public class PopupManeuverabilityMenu : SimplePopup<PopupManeuverabilityMenu>
             }
             else
             {
-                GameController.Instance.ResultStarsMaxSession = importedStars - starsCurrentUpgrade;
+                GameController.Instance.ResultStarsMaxSession = current - starsCurrentUpgrade;
                 Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
                 DoClick();
             }

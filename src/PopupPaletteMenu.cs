@@ -55,8 +55,8 @@ public class PopupPaletteMenu : SimplePopup<PopupPaletteMenu>
         Debug.Log("PopupPaletteMenu palette index: " + Index);
         if (notEnoughStars != null)
         {
-            int importedStars = GameController.Instance.ResultStarsMaxSession;
-            if (importedStars < starsCurrentUpgrade)
+            int current = GameController.Instance.ResultStarsMaxSession;
+            if (current < starsCurrentUpgrade)
             {
                 if (notEnoughStars.gameObject.activeSelf)
                 {
@@ -71,7 +71,7 @@ public class PopupPaletteMenu : SimplePopup<PopupPaletteMenu>
             }
             else
             {
-                GameController.Instance.ResultStarsMaxSession = importedStars - starsCurrentUpgrade;
+                GameController.Instance.ResultStarsMaxSession = current - starsCurrentUpgrade;
                 Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
                 DoClick();
             }

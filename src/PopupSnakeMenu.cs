@@ -24,9 +24,9 @@ public class PopupSnakeMenu : SimplePopup<PopupSnakeMenu>
         Debug.Log("PopupSnakeMenu snake index: "+Index);
         if (notEnoughStars != null)
         {
-            int importedStars = GameController.Instance.ResultStarsMaxSession;
+            int current = GameController.Instance.ResultStarsMaxSession;
             // Price check and two-tap warning, as in the other purchase popups.
-            if (importedStars < starsCurrentUpgrade)
+            if (current < starsCurrentUpgrade)
             {
                 if (notEnoughStars.gameObject.activeSelf)
                 {
@@ -41,7 +41,7 @@ public class PopupSnakeMenu : SimplePopup<PopupSnakeMenu>
             }
             else
             {
-                GameController.Instance.ResultStarsMaxSession = importedStars - starsCurrentUpgrade;
+                GameController.Instance.ResultStarsMaxSession = current - starsCurrentUpgrade;
                 Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
                 DoClick();
             }

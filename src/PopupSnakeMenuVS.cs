@@ -33,9 +33,9 @@ public class PopupSnakeMenuVS : SimplePopup<PopupSnakeMenuVS>
         Debug.Log("PopupSnakeMenuVS level index: " + Index);
         if (notEnoughStars != null)
         {
-            int importedStars = GameController.Instance.ResultStarsMaxSession;
+            int current = GameController.Instance.ResultStarsMaxSession;
             // Price check and two-tap warning, as in the other purchase popups.
-            if (importedStars < starsCurrentUpgrade)
+            if (current < starsCurrentUpgrade)
             {
                 if (notEnoughStars.gameObject.activeSelf)
                 {
@@ -50,7 +50,7 @@ public class PopupSnakeMenuVS : SimplePopup<PopupSnakeMenuVS>
             }
             else
             {
-                GameController.Instance.ResultStarsMaxSession = importedStars - starsCurrentUpgrade;
+                GameController.Instance.ResultStarsMaxSession = current - starsCurrentUpgrade;
                 Menu<StatusBarMenu>.Instance.SetStarsMaxText(GameController.Instance.ResultStarsMaxSession);
                 DoClick();
             }
