@@ -64,10 +64,10 @@ public class PopupManeuverabilityMenu : SimplePopup<PopupManeuverabilityMenu>
     {
         CommonActionPopupClick();
         // Stays -1 in the analytics event when no slider is attached.
-        int index = -1;
+        int maneuverability = -1;
         if (slider != null)
         {
-            index = slider.GetRawValue();
+            maneuverability = slider.GetRawValue();
 
             PlayerData.Instance.SetManeuverability(slider.GetRawValue());
         }
@@ -75,7 +75,7 @@ public class PopupManeuverabilityMenu : SimplePopup<PopupManeuverabilityMenu>
         //Analitics
         FirebaseAnalytics.LogEvent(
           "snake_upgrade", // its name is defined, not random 
-          "maneuverability", index
+          "maneuverability", maneuverability
         );
 
         MenuManager.Instance.CloseMenu(this);
