@@ -14,10 +14,10 @@ public class PopupRatingMenu : SimpleMenu<PopupRatingMenu>
     /// <summary>
     /// Reset on each enable, so only the first button press per showing has an effect.
     /// </summary>
-    bool click;
+    bool clicked;
     void OnEnable()
     {
-        click = false;
+        clicked = false;
         GameController.Instance.BlurIn(2, 1, 3, 0.842f, 1f);
     }
     void OnDisable()
@@ -26,34 +26,34 @@ public class PopupRatingMenu : SimpleMenu<PopupRatingMenu>
     }
     public void OnLaterClick()
     {
-        if (click)
+        if (clicked)
             return;
-        click = true;
+        clicked = true;
         FirebaseAnalytics.LogEvent("rating_later_button");
         Menu<PopupRatingMenu>.Close();
     }
     public void OnOkClick()
     {
-        if (click)
+        if (clicked)
             return;
-        click = true;
+        clicked = true;
         FirebaseAnalytics.LogEvent("rating_ok_button");
         StartCoroutine(ToRaitingInGooglePlay());
     }
     public void OnNeverClick()
     {
-        if (click)
+        if (clicked)
             return;
-        click = true;
+        clicked = true;
 
         PlayerData.Instance.SetCanShowRating(false);
         Menu<PopupRatingMenu>.Close();
     }
     public void OnRateStarClick(int starNumber)
     {
-        if (click)
+        if (clicked)
             return;
-        click = true;
+        clicked = true;
         // The click is already consumed, so missing star images leave the popup open.
         if (rateStars == null || rateFullStar == null)
             return;
