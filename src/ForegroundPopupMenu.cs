@@ -37,8 +37,7 @@ public class ForegroundPopupMenu : SimplePopup<ForegroundPopupMenu>
         player1SliderImage.fillAmount = normalizeValue;
         if (plaer1ValueText != null)
         {
-            string but = circles >= 0 ? circles.ToString() : string.Empty;
-            plaer1ValueText.text = but;
+            plaer1ValueText.text = circles >= 0 ? circles.ToString() : string.Empty;
         }
     }
 
