@@ -30,8 +30,8 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
     /// instead.
     /// </summary>
     int[] rewardStars = new int[] { 25, 50, 100, 200, 500 };
-    int unlockLevelsThemeIndex = -1;
-    int unlockSnakesThemeIndex = -1;
+    int unlockLevelsThemeIndex = PlayerData.IntNotSet;
+    int unlockSnakesThemeIndex = PlayerData.IntNotSet;
     bool unlockGem = false;
 
     protected override void Start()
@@ -55,7 +55,7 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
 
         // Picks the prize: the first locked level theme among the first ten, else the first locked
         // snake theme, else a gem.
-        bool find = false;
+        bool found = false;
         if (themeImage != null)
         {
             // At least ten sprites are required because the same themes array is indexed up to
@@ -70,15 +70,15 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
                         break;
                     }
                     // A '0' character in the unlock string marks a locked theme.
-                    if (levelThemes[i].Equals('0'))
+                    if (levelThemes[i].Equals(PlayerData.ZeroChar))
                     {
-                        find = true;
+                        found = true;
                         themeImage.sprite = themes[i];
                         unlockLevelsThemeIndex = i;
                         break;
                     }
                 }
-                if (!find)
+                if (!found)
                 {
                     string snakeThemes = PlayerData.Instance.GetUnlockSnakeThemes();
                     for (int i = 0; i < 10; i++)
@@ -87,9 +87,9 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
                         {
                             break;
                         }
-                        if (snakeThemes[i].Equals('0'))
+                        if (snakeThemes[i].Equals(PlayerData.ZeroChar))
                         {
-                            find = true;
+                            found = true;
                             themeImage.sprite = themes[i];
                             unlockSnakesThemeIndex = i;
                             break;
@@ -98,7 +98,7 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
                 }
             }
         }
-        if(!find)
+        if(!found)
         {
             if (themeImage != null)
                 themeImage.sprite = gem;
@@ -226,11 +226,11 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
     /// </summary>
     void OpenTheme()
     {
-        if (unlockLevelsThemeIndex != -1)
+        if (unlockLevelsThemeIndex != PlayerData.IntNotSet)
         {
             PlayerData.Instance.UnlockLevelThemeIndex(unlockLevelsThemeIndex);
         }
-        else if (unlockSnakesThemeIndex != -1)
+        else if (unlockSnakesThemeIndex != PlayerData.IntNotSet)
         {
             PlayerData.Instance.UnlockSnakeThemeIndex(unlockSnakesThemeIndex);
         }
