@@ -94,15 +94,15 @@ namespace UnityEngine
     // The device's saves: in memory, and once the host loads a file, written to it (JSON) at each change.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> s = new Dictionary<string, object>();
+        static readonly Dictionary<string, object> s_prefs = new Dictionary<string, object>();
         static string s_file;
-        public static void SetInt(string key, int value) { s[key] = value; Write(); }
-        public static void SetString(string key, string value) { s[key] = value ?? ""; Write(); }
-        public static int GetInt(string key, int defaultValue = 0) => s.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => s.TryGetValue(key, out var v) && v is string t ? t : defaultValue;
-        public static void DeleteKey(string key) { s.Remove(key); Write(); }
-        public static void DeleteAll() { s.Clear(); Write(); }
-        static void Write() { if (s_file != null) File.WriteAllText(s_file, JsonSerializer.Serialize(s)); }
+        public static void SetInt(string key, int value) { s_prefs[key] = value; Write(); }
+        public static void SetString(string key, string value) { s_prefs[key] = value ?? ""; Write(); }
+        public static int GetInt(string key, int defaultValue = 0) => s_prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => s_prefs.TryGetValue(key, out var v) && v is string t ? t : defaultValue;
+        public static void DeleteKey(string key) { s_prefs.Remove(key); Write(); }
+        public static void DeleteAll() { s_prefs.Clear(); Write(); }
+        static void Write() { if (s_file != null) File.WriteAllText(s_file, JsonSerializer.Serialize(s_prefs)); }
 
         // Host side: a launch reads the saves of the file (PLAYER_PREFS_FILE, else the user's local
         // application data folder); a missing file is a fresh install.
@@ -113,9 +113,9 @@ namespace UnityEngine
             Directory.CreateDirectory(Path.GetDirectoryName(s_file));
             if (File.Exists(s_file))
                 foreach (var kv in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(s_file)))
-                    s[kv.Key] = kv.Value.ValueKind == JsonValueKind.Number ? kv.Value.GetInt32() : kv.Value.GetString();
+                    s_prefs[kv.Key] = kv.Value.ValueKind == JsonValueKind.Number ? kv.Value.GetInt32() : kv.Value.GetString();
         }
-        internal static void Reset() { s_file = null; s.Clear(); }
+        internal static void Reset() { s_file = null; s_prefs.Clear(); }
     }
 
     public static class Debug
