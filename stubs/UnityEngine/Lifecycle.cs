@@ -65,7 +65,7 @@ namespace UnityEngine
             {
                 foreach (var go in LiveGameObjects())
                     foreach (var c in go._components.ToArray()) if (!c._destroyed && type.IsInstanceOfType(c)) yield return c;
-                if (type.IsInterface == false) yield break;
+                if (!type.IsInterface) yield break;
             }
             foreach (var o in plainObjects.ToArray()) if (!o._destroyed && type.IsInstanceOfType(o)) yield return o;
         }
