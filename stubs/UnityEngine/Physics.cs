@@ -37,8 +37,8 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 Vector3 c = transform.position + Vector3.Scale(center, s);
-                Vector3 z = Vector3.Scale(size, s);
-                return new Bounds(c, new Vector3(Math.Abs(z.x), Math.Abs(z.y), Math.Abs(z.z)));
+                Vector3 worldSize = Vector3.Scale(size, s);
+                return new Bounds(c, new Vector3(Math.Abs(worldSize.x), Math.Abs(worldSize.y), Math.Abs(worldSize.z)));
             }
         }
     }
@@ -71,8 +71,8 @@ namespace UnityEngine
                     if (bodyOf.TryGetValue(b, out var rbB) && rbB == (object)bodyOf[a]) continue;
                     var key = a._id < b._id ? (a._id, b._id) : (b._id, a._id);
                     if (now.ContainsKey(key)) continue;
-                    Bounds x = boxes[a], y = boxes[b];
-                    if (x.min.x < y.max.x && x.max.x > y.min.x && x.min.y < y.max.y && x.max.y > y.min.y && x.min.z < y.max.z && x.max.z > y.min.z)
+                    Bounds boxA = boxes[a], boxB = boxes[b];
+                    if (boxA.min.x < boxB.max.x && boxA.max.x > boxB.min.x && boxA.min.y < boxB.max.y && boxA.max.y > boxB.min.y && boxA.min.z < boxB.max.z && boxA.max.z > boxB.min.z)
                         now[key] = a._id < b._id ? (a, b) : (b, a);
                 }
 
