@@ -32,8 +32,7 @@ public static class MenuPrefabs
 		StartScene.Label(Build.Add<Text>(Menu<PopupTraining>(menus).transform, "title"), "$training_up");
 		StartScene.Label(Build.Add<Text>(Menu<PopupTimerMenu>(menus).transform, "title"), "$continue");
 		StartScene.Label(Build.Add<Text>(Menu<PopupGameOverMenu>(menus).transform, "title"), "$result");
-		var gameOver = Menu<PopupGameOverMenu>(menus);
-		Extras.GemsAnimation(gameOver);
+		Extras.GemsAnimation(Menu<PopupGameOverMenu>(menus));
 		return menus.ToArray();
 	}
 
@@ -100,7 +99,7 @@ public static class MenuPrefabs
 	{
 		var menu = Menu<TabsSnakesMenu>();
 		var tabs = Build.Fill(Build.Add<Tabs>(menu.transform), "tabsImages", 3);
-		var snakes = Tab<Tab1Snakes>(menu.transform, tabs, 6);
+		var snakes = Tab<Tab1Snakes>(menu.transform, tabs, GameAssets.SnakesCount);
 		var upgrades = Build.Obj("Upgrades", menu.transform);
 		Slider<SliderStrength>(upgrades.transform, tabs);
 		Slider<SliderGainDuration>(upgrades.transform, tabs);
