@@ -342,11 +342,11 @@ public class Blocker : MonoBehaviour {
 
                 // On first contact, a block no larger than the impact force breaks at once for
                 // free. IsFirstGet is consumed even if the count test fails.
-                if (IsFirstGet && legacyCirclesCount <= PlayerData.Instance.ImpactForece)
+                if (IsFirstGet && legacyCirclesCount <= PlayerData.Instance.ImpactForce)
                 {
                     
                     GameController.Instance.currentScore += legacyCirclesCount;
-                    DamageBlock (PlayerData.Instance.ImpactForece);
+                    DamageBlock (PlayerData.Instance.ImpactForce);
                     GameController.Instance.UpdateCirclesCounter ();
                     lastShot = 0;
                     snake.UpdateCounterInHead ();

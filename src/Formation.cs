@@ -7,7 +7,7 @@ public class Formation : MonoBehaviour
 
 	public bool DontActivateBeforeReturning { get; set; }
 
-	public static FormationTypesTo ChooseNextFormatoinTypeTo (FormationTypes previous)
+	public static FormationTypesTo ChooseNextFormationTypeTo (FormationTypes previous)
 	{
 		return FormationTypesTo.ToAny;
 	}
@@ -16,7 +16,7 @@ public class Formation : MonoBehaviour
 	/// Two empty formations in a row force a prepared one, and two prepared ones force a random
 	/// one; every other pair allows any type.
 	/// </summary>
-	public static FormationTypesTo ChooseNextFormatoinTypeTo (FormationTypes beforePrevious, FormationTypes previous)
+	public static FormationTypesTo ChooseNextFormationTypeTo (FormationTypes beforePrevious, FormationTypes previous)
 	{
 		if (beforePrevious == FormationTypes.Empty && previous == FormationTypes.Empty) {
 			return FormationTypesTo.ToPrepared;

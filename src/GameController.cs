@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour
 			// resuming.
 			if (!isPaused && snakeInGame != null)
 			{
-				snakeInGame.ResetForfardCollision ();				
+				snakeInGame.ResetForwardCollision ();				
 			}
 		}
 	}
@@ -588,8 +588,8 @@ public class GameController : MonoBehaviour
 
 			gameWindowStates.Clear();
 
-			Debug.Log("Game Maneuverability: " + PlayerData.Instance.ControllSensitive);
-			Debug.Log("Game ImpactForece: " + PlayerData.Instance.ImpactForece);
+			Debug.Log("Game Maneuverability: " + PlayerData.Instance.ControlSensitivity);
+			Debug.Log("Game ImpactForce: " + PlayerData.Instance.ImpactForce);
 			Debug.Log("Game BoostTime: " + PlayerData.Instance.BoostTime);
 
 			if(QuestController.Instance.IsQuest())
@@ -884,7 +884,7 @@ public class GameController : MonoBehaviour
 		LevelsVerticalScroll levelsScroll = LevelsVerticalScroll.Instance;
 		if (levelsScroll != null)
 		{
-			levelsScroll.SetUnlockPrevies(PlayerData.Instance.GetUnlockLevels());
+			levelsScroll.SetUnlockPreviews(PlayerData.Instance.GetUnlockLevels());
 			levelsScroll.ShowPreview(levelIndex);
 		}
 		ResultHighScore = PlayerData.Instance.GetHighScore();
@@ -922,7 +922,7 @@ public class GameController : MonoBehaviour
 		SnakesVerticalScroll snakesScroll = SnakesVerticalScroll.Instance;
 		if (snakesScroll != null)
 		{
-			snakesScroll.SetUnlockPrevies(PlayerData.Instance.GetUnlockSnakes());
+			snakesScroll.SetUnlockPreviews(PlayerData.Instance.GetUnlockSnakes());
 			snakesScroll.ShowPreview(snakeIndex);
 		}
 		Debug.Log("Snake Index: " + snakeIndex);

@@ -151,7 +151,7 @@ public class LevelsPreviews : MonoBehaviour
     {
         SetPreviewSmallCamerasState(false);
     }
-    public void ClosePrevies()
+    public void ClosePreviews()
     {
         SetPreviewSmallCamerasState(false);
     }

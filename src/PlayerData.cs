@@ -288,7 +288,7 @@ public class PlayerData
 
     #region upgradable values
 
-    public int ImpactForece
+    public int ImpactForce
     {
         get
         {
@@ -318,7 +318,7 @@ public class PlayerData
         return PlayerPrefs.GetInt(impactForceKey + snakeIndexCached.ToString());
     }
 
-    public float ControllSensitive
+    public float ControlSensitivity
     {
         get
         {

@@ -89,7 +89,7 @@ public class PopupLevelMenuVS : SimplePopup<PopupLevelMenuVS>
         GameController.Instance.SwitchLevel(index);
         LevelsVerticalScroll levelsVerticalScroll = LevelsVerticalScroll.Instance;
         if (levelsVerticalScroll != null)
-            levelsVerticalScroll.SetUnlockPrevies(PlayerData.Instance.GetUnlockLevels());
+            levelsVerticalScroll.SetUnlockPreviews(PlayerData.Instance.GetUnlockLevels());
 
         //Analytics
         FirebaseAnalytics.LogEvent(

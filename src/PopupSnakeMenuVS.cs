@@ -82,7 +82,7 @@ public class PopupSnakeMenuVS : SimplePopup<PopupSnakeMenuVS>
         GameController.Instance.SwitchSnake(index);
         SnakesVerticalScroll snakesVerticalScroll = SnakesVerticalScroll.Instance;
         if (snakesVerticalScroll != null)
-            snakesVerticalScroll.SetUnlockPrevies(PlayerData.Instance.GetUnlockSnakes());
+            snakesVerticalScroll.SetUnlockPreviews(PlayerData.Instance.GetUnlockSnakes());
 
 
         //Analytics

@@ -93,11 +93,11 @@ public class Road2Track : TrackBase
             {
                 FormationTypes prevFormationType = tracks[i - 2].Formation.FormationType;
                 FormationTypes currFormationType = tracks[i - 1].Formation.FormationType;
-                type = Formation.ChooseNextFormatoinTypeTo(prevFormationType, currFormationType);
+                type = Formation.ChooseNextFormationTypeTo(prevFormationType, currFormationType);
             }
             else if (i >= 1)
             {
-                type = Formation.ChooseNextFormatoinTypeTo(tracks[i - 1].Formation.FormationType);
+                type = Formation.ChooseNextFormationTypeTo(tracks[i - 1].Formation.FormationType);
             }
 
             if (Mathf.Abs(snakeTransform.position.z - tr.transform.position.z) < formationActivateDistance)

@@ -290,10 +290,10 @@ public class Snake : MonoBehaviour
     private float CountMoveDirX(float x)
 	{
 		// Sensitivity s gives a factor of 2s+0.3, for example 0.5 gives 1.3.
-		return x * (PlayerData.Instance.ControllSensitive * 2 + 0.3f);
+		return x * (PlayerData.Instance.ControlSensitivity * 2 + 0.3f);
 	}
 
-    public void ResetForfardCollision()
+    public void ResetForwardCollision()
     {
         isForwardCollision = false;
         WallForefront = false;
@@ -483,7 +483,7 @@ public class Snake : MonoBehaviour
 
 			boostTime = 0;
 
-            ResetForfardCollision();
+            ResetForwardCollision();
 		}
 	}
 
@@ -499,7 +499,7 @@ public class Snake : MonoBehaviour
 		SetSpeed (speedBeforeBoost);
 	
 		boostTime = 0;
-        ResetForfardCollision();
+        ResetForwardCollision();
 
 		GameController.Instance.CountTotalScore();
 	}

@@ -255,11 +255,11 @@ public class SnakesPreviews : MonoBehaviour
         SetSnakesPreviews(snakesPreviews, false);
         HideMainSnakesPreviews();
         // When hiding, the main preview camera and the selected main preview stay active;
-        // ClosePrevies turns everything off.
+        // ClosePreviews turns everything off.
         SetPreviewCamerasState(false, mainPreviewCameraIndex);
     }
 
-    public void ClosePrevies()
+    public void ClosePreviews()
     {
         SetSnakesPreviews(snakesPreviews, false);
         SetSnakesPreviews(mainPreviews, false);

@@ -48,7 +48,7 @@ public class Tab1Levels : MonoBehaviour
     private void OnDestroy()
     {
         if (LevelsPreviews.Instance != null)
-            LevelsPreviews.Instance.ClosePrevies();
+            LevelsPreviews.Instance.ClosePreviews();
     }
 
     private void DealWithTabs()

@@ -57,7 +57,7 @@ public class Tab1Snakes : MonoBehaviour
     private void OnDestroy()
     {
         if (SnakesPreviews.Instance != null)
-            SnakesPreviews.Instance.ClosePrevies();
+            SnakesPreviews.Instance.ClosePreviews();
     }
 
     private void DealWithTabs()

@@ -488,7 +488,7 @@ public class VerticalScroll : MonoBehaviour
     /// <summary>
     /// Blank strings are ignored, so the old unlock state and lock stay as they were.
     /// </summary>
-    public void SetUnlockPrevies(string unlock)
+    public void SetUnlockPreviews(string unlock)
     {
         if (string.IsNullOrWhiteSpace(unlock))
             return;

@@ -45,7 +45,7 @@ public class LevelTests
 		Play.Do("touch Began 540 900");
 		for (int i = 0; i < 20 && Snake != null && Mathf.Abs(x - At.x) > 0.005f; i++)
 		{
-			float px = Mathf.Clamp(x - At.x, -0.3f, 0.3f) * 300f / (PlayerData.Instance.ControllSensitive * 2 + 0.3f);
+			float px = Mathf.Clamp(x - At.x, -0.3f, 0.3f) * 300f / (PlayerData.Instance.ControlSensitivity * 2 + 0.3f);
 			Play.Do(FormattableString.Invariant($"touch Moved {540 + px} 900 {px} 0"));
 		}
 		Play.Do("touch Ended 540 900");

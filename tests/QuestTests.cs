@@ -51,7 +51,7 @@ public class QuestTests
 				x = new[] { -0.8f, -0.4f, 0f, 0.4f, 0.8f }
 					.OrderBy(l => row.Where(e => Mathf.Abs(e.p.x - l) < 0.2f).Sum(e => e.cost) * 100 + Mathf.Abs(l - snake.x)).First();
 			}
-			float px = (x - snake.x) * 150f / (PlayerData.Instance.ControllSensitive * 2 + 0.3f);
+			float px = (x - snake.x) * 150f / (PlayerData.Instance.ControlSensitivity * 2 + 0.3f);
 			Play.Do(Mathf.Abs(px) < 20 ? "frames 10" : FormattableString.Invariant($"swipe {540 - px} 900 {540 + px} 900"), "frames 2");
 		}
 		return numbers;

@@ -173,8 +173,8 @@ public class ShopTests
 		Play.Do("tap TabsSnakesMenu.OnCloseAllTabsClick", "tap StartMenu2.OnPlayCenterButtonClick", "frames 60");
 		Assert.Equal(5, GameController.Instance.currentCircles);
 		Assert.Equal(3.4f, PlayerData.Instance.BoostTime, 3);
-		Assert.Equal(0.3f, PlayerData.Instance.ControllSensitive, 3);
-		Assert.Equal(1, PlayerData.Instance.ImpactForece);
+		Assert.Equal(0.3f, PlayerData.Instance.ControlSensitivity, 3);
+		Assert.Equal(1, PlayerData.Instance.ImpactForce);
 
 		// A block no larger than the impact force breaks on first touch, for no circles.
 		Play.Do("tap PopupTapToStart.OnTapToStartClick");
