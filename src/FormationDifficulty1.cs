@@ -164,7 +164,7 @@ public class FormationDifficulty1 : FormingAlgorithm
 					wallLifesMin, wallLifesMax);
 				break;
 			case 3:
-				randomFormation5x5.FormTwoBlocksSmallWallRight(blockValueMin, blockValueMax); ;
+				randomFormation5x5.FormTwoBlocksSmallWallRight(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 4:

@@ -135,7 +135,7 @@ public class FormationDifficulty3 : FormingAlgorithm
 					wallLifesMin, wallLifesMax);
 				break;
 			case 3:
-				randomFormation5x5.FormTwoBlocksSmallWallRight(blockValueMin, blockValueMax); ;
+				randomFormation5x5.FormTwoBlocksSmallWallRight(blockValueMin, blockValueMax);
 				randomFormation.FormRandomNumbers(numberMin, numberMax, wallLifesMin, wallLifesMax);
 				break;
 			case 4:
