@@ -168,9 +168,8 @@ public class Blocker : MonoBehaviour {
 			gameObject.SetActive (false);
 			incrementCircles++;
 			GameObject particles = Instantiate (particleOnDestroy, transform.position, transform.rotation);
-			float volume = 0f;
 			PlayerData playerData = PlayerData.Instance;
-			volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
+			float volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
 
 			(particles.GetComponent<AudioSource> ()).volume = volume;
 			
@@ -195,9 +194,8 @@ public class Blocker : MonoBehaviour {
 		GameObject particles = Instantiate (particleOnDestroy, transform.position, transform.rotation);
 		float scaleChild = 0.4f;
 		particles.transform.localScale = new Vector3(scaleChild,scaleChild,scaleChild);
-		float volume = 0f;
 		PlayerData playerData = PlayerData.Instance;
-		volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
+		float volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
 		(particles.GetComponent<AudioSource> ()).volume = volume;
 		// The short lifetime cuts the effect off after 0.2 s.
 		Destroy(particles,0.2f);

@@ -41,9 +41,8 @@ public class BoostBlocker : Blocker {
 			incrementCircles++;
 
 			GameObject particles = Instantiate (particleOnDestroy, transform.position, transform.rotation);
-			float volume = 0f;
 			PlayerData playerData = PlayerData.Instance;
-			volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
+			float volume = playerData.GetSoundCached () ? playerData.soundVolume : 0f;
 			(particles.GetComponent<AudioSource> ()).volume = volume;
 			Destroy(particles,4f);
 			GameController.Instance.snakeInGame.SetBoostMode();
