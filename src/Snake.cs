@@ -192,7 +192,7 @@ public class Snake : MonoBehaviour
 
 		// Touch is used if chosen or if no gyro is available; only the first touch counts, at 1/10
 		// of its pixel delta.
-		if (PlayerData.Instance.GetControlCached () == ControlType.Touch || PlayerData.Instance.HasGyro () == false) {
+		if (PlayerData.Instance.GetControlCached () == ControlType.Touch || !PlayerData.Instance.HasGyro ()) {
 			if (Input.touches.Length > 0) {
 				Touch tch = Input.GetTouch (0);	
 				if (tch.phase == TouchPhase.Moved) {
@@ -210,7 +210,7 @@ public class Snake : MonoBehaviour
 			}
 		}
 		
-        if (isForwardCollision == false)
+        if (!isForwardCollision)
         {
             targetMoveDir.z = speed;
         }
@@ -415,14 +415,14 @@ public class Snake : MonoBehaviour
 					break;
 				}
 
-				if (pl.IsStageSnakeWalked (i) == false) {
+				if (!pl.IsStageSnakeWalked (i)) {
 
 					pl.SetStageSnakeWalked (i, true);
 
 					if (pl.StageIndexClamped <= i) {
 
 
-						if (QuestController.Instance.IsQuest () == false) {
+						if (!QuestController.Instance.IsQuest ()) {
 							int currentLevelStageIndex = pl.LevelStartStageIndex + i;
 							pl.SetLevelStageIndex (currentLevelStageIndex);
 						}

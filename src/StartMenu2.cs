@@ -390,7 +390,7 @@ public class StartMenu2 : SimpleMenu<StartMenu2>
 
 				// Lock state comes from the string loaded for the active scroll, or the last one
 				// loaded if neither scroll is active.
-				if (unlockPalette[i] == '1')
+				if (unlockPalette[i] == PlayerData.OneChar)
 				{
 					paletteButtonsImages[i].sprite = buttonSprite;
 				}

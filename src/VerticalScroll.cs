@@ -466,7 +466,7 @@ public class VerticalScroll : MonoBehaviour
             bool locked = true;
             // An index past the end of the string counts as locked.
             if (previewIndex >= 0 && previewIndex < unlockPreviews.Length)
-                locked = !unlockPreviews[previewIndex].Equals('1');
+                locked = !unlockPreviews[previewIndex].Equals(PlayerData.OneChar);
 
             // lockImage must be assigned once unlockPreviews is set.
             lockImage.SetActive(locked);
