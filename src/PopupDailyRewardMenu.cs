@@ -60,10 +60,10 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
         {
             // At least ten sprites are required because the same themes array is indexed up to
             // nine for both theme kinds.
-            if (themes != null && themes.Length >= 10)
+            if (themes != null && themes.Length >= PlayerData.ThemesInUse)
             {
                 string levelThemes = PlayerData.Instance.GetUnlockLevelThemes();
-                for (int i = 0; i < 10; i++)
+                for (int i = 0; i < PlayerData.ThemesInUse; i++)
                 {
                     if (i >= levelThemes.Length)
                     {
@@ -81,7 +81,7 @@ public class PopupDailyRewardMenu : SimplePopup<PopupDailyRewardMenu>
                 if (!found)
                 {
                     string snakeThemes = PlayerData.Instance.GetUnlockSnakeThemes();
-                    for (int i = 0; i < 10; i++)
+                    for (int i = 0; i < PlayerData.ThemesInUse; i++)
                     {
                         if (i >= snakeThemes.Length)
                         {
