@@ -90,10 +90,9 @@ public class UnityAdsPlacement : MonoBehaviour
     void TryLevelOrSnake()
     {
         GameController.Instance.TryLevelMode = true;
-        PlayerData.Instance.LevelTryIndex = LevelsVerticalScroll.Instance.GetPreviewIndex();
-        PlayerData.Instance.SnakeTryIndex = SnakesVerticalScroll.Instance.GetPreviewIndex();
-        int indexLevel = Mathf.Clamp(PlayerData.Instance.LevelTryIndex, 0, GameController.Instance.levelNames.Length - 1);
+        int indexLevel = Mathf.Clamp(LevelsVerticalScroll.Instance.GetPreviewIndex(), 0, GameController.Instance.levelNames.Length - 1);
         PlayerData.Instance.LevelTryIndex = indexLevel;
+        PlayerData.Instance.SnakeTryIndex = SnakesVerticalScroll.Instance.GetPreviewIndex();
 
         if (PopupLevelMenuVS.Instance != null)
             PopupLevelMenuVS.Instance.OnPopupCloseClick();
